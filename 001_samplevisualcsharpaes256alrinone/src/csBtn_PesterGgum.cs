@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class csBtn_PesterGgum : MonoBehaviour {
+	public GameObject m_objListItem;
+	private void OnClick() {
+		if ( enabled && !csAppMng.m_bIsPauseApp && !csAppMng.m_bIsLoading && !csPopupMng.m_bIsShow &&
+		     !csShopMng.m_bIsOpen ) {
+			csKakaoMng.KakaoUser pKakaoUser = m_objListItem.GetComponent<csList_Rank_Item>().m_pKakaoUser;
+			csAppMng.m_csPopupMng.Set_Popup( true, csPopupMng.PopupType.YesNo,
+			                                 string.Format( csHanGul.Get( csHanGul.List.ASK_PESTER_GGUM_MSG ), pKakaoUser.m_strNickname),
+			                                 string.Empty, string.Empty,
+			                                 new csPopupMng.pBtn_ClickCB( Pester_Ggum ), null, null );
+		}
+	}
+	
+	private void Pester_Ggum() {
+		csKakaoMng.m_Selected_List_Rank_Item	= m_objListItem.GetComponent<csList_Rank_Item>();
+		csKakaoMng.m_pSelectedFriend			= csKakaoMng.m_Selected_List_Rank_Item.m_pKakaoUser;
+		csKakaoMng.m_CurMsgType					= csKakaoMng.MsgType.PesterGgum;
+		csKakaoMng.m_nIdxSelectedMsgUser		= csKakaoMng.m_pSelectedFriend.m_nIdxList;
+		csKakaoMng.m_strSelectedMsgUserID		= csKakaoMng.m_listAppFriends[csKakaoMng.m_pSelectedFriend.m_nIdxList]
+			.m_strUserID;
+		
+		csPopupMng.m_Inst.Close_Popup();
+		csKakaoMng.m_Inst.NetReq_PesterGgum();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class csBtn_RegCoupon : MonoBehaviour {
+	
+	void OnClick() {
+		if ( enabled ) {
+			csCouponPopup.m_Inst.Show( true );
+		}
+	}
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class csList_Ggum_Item : MonoBehaviour
+{
+    public int       m_nIndex;
+    // ------------------
+    // GonverterListitem
+    // ------------------
+    
+    public GameObject  m_objRope_Down;
+    public GameObject  m_objLbl_Price;
+    public GameObject  m_objLbl_SaleRatio;
+    public GameObject  m_objLbl_Amount_Basic;
+    public GameObject  m_objLbl_Amount_Bonus;
+    
+
+    public void Reset(int _nIndex)
+    {
+        m_nIndex = _nIndex;
+
+        csShopMng.ShopItem item = csShopMng.m_Inst.m_AryShop[(int)csCommon.ItemType.COIN].m_AryItem[m_nIndex];
+        
+        
+        // ----------------
+        // Reset Start!
+        csUtil.SetActivate(m_objRope_Down, (m_nIndex == (int)csShopMng.CounterMax_ItemList.DOWN));
+        
+        csUtil.SetUILabel_Txt(m_objLbl_Price, string.Format(csHanGul.Get(csHanGul.List.PRICE_AMOUNT), item.m_nPrice));
+
+        if (item.m_bIsEvent_Sale && item.m_nSaleRatio > 0)
+        {
+            csUtil.SetUILabel_Txt(m_objLbl_SaleRatio,           string.Format(csHanGul.Get(csHanGul.List.SALE_RATIO), item.m_nSaleRatio));
+        }
+        else
+        {
+            csUtil.SetUILabel_Txt(m_objLbl_SaleRatio,           string.Empty);
+        }
+
+        csUtil.SetUILabel_Txt(m_objLbl_Amount_Basic, item.m_nAmount_Basic.ToString("n0"));
+
+        if (item.m_bIsEvent_Bonus && item.m_nAmount_Bonus > 0)
+            csUtil.SetUILabel_Txt(m_objLbl_Amount_Bonus, string.Format("+ {0:n0}",      item.m_nAmount_Bonus));
+        else
+            csUtil.SetUILabel_Txt(m_objLbl_Amount_Bonus, string.Empty);
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class csUILbl_Num : MonoBehaviour {
+
+    public  csCommon.ItemCode m_ItemCode;
+
+    UILabel m_Label;
+
+    int m_nNum=-1;
+
+	// Use this for initialization
+	void Start () {
+        m_Label = GetComponent<UILabel>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+        if ( (int)m_ItemCode < 1001 )
+        {
+            int nNum = csDoc.Get_ItemNum(m_ItemCode);
+
+            if ( m_nNum != nNum )
+            {
+                m_nNum = nNum;
+
+                if ( m_ItemCode == csCommon.ItemCode.GGUM )
+                {
+                    if ( m_nNum > 5 )
+                    {
+                        m_Label.text = string.Format("+{0}",  m_nNum-5 );
+                    }
+                    else
+                    {
+                        m_Label.text = string.Empty;
+                    }
+                }
+                else
+                {
+                    m_Label.text = string.Format("{0:n0}", m_nNum);
+                }
+            }
+        }
+	}
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class csUIPet : MonoBehaviour
+{
+
+    public GameObject[] m_objAryPet = new GameObject[3];
+
+    int m_nIdxActivedRankPet;
+
+
+    public void Set_Rank( int _nRank )
+    {
+        bool bFreeAni = _nRank == -1;
+
+        if ( bFreeAni == true )
+        {
+            ++_nRank;
+        }
+
+        for ( int i = 0; i < 3; ++i )
+        {
+            m_objAryPet[i].active = (i == _nRank);
+        }
+
+        m_objAryPet[_nRank].GetComponent<csCharAni>().Set_State( ( bFreeAni == true )? csCharAni.State.FREE: csCharAni.State.IN, true );
+
+        m_nIdxActivedRankPet = _nRank;
+    }
+
+    public GameObject Get_Actived_Pet()
+    {
+        return m_objAryPet[m_nIdxActivedRankPet];
+    }
+}

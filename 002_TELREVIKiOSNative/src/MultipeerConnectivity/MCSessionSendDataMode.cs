@@ -1,0 +1,8 @@
+namespace TELREVIK.iOS.Native.MultipeerConnectivity
+{	
+	public enum MCSessionSendDataMode
+	{
+		Reliable,
+		Unreliable
+	};
+}
