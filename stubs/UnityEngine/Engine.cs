@@ -146,19 +146,19 @@ namespace UnityEngine
 		internal static Component AddComponent(GameObject go, Type type)
 		{
 			Component c = Attach(go, (Component)Activator.CreateInstance(type, true));
-			if (c is MonoBehaviour b) Adopt(new List<MonoBehaviour> { b }, go.transform);
+			if (c is MonoBehaviour b) Adopt(new List<MonoBehaviour> { b });
 			return c;
 		}
 
-		// new behaviours: Awake/OnEnable now, or after the scene builder returns
-		static void Adopt(List<MonoBehaviour> made, Transform root)
+		// new behaviours (in creation order): Awake/OnEnable now, or after the scene builder returns
+		static void Adopt(List<MonoBehaviour> made)
 		{
 			if (s_Pending != null)
 			{
 				foreach (MonoBehaviour b in made) b.m_Pending = true;
 				s_Pending.AddRange(made);
 			}
-			else SyncTree(root);
+			else foreach (MonoBehaviour b in made) Sync(b);
 		}
 
 		// brings the behaviour's Awake/OnEnable/OnDisable state in line with its object and enabled flag
@@ -250,7 +250,7 @@ namespace UnityEngine
 			foreach (KeyValuePair<object, object> kv in map)
 				if (kv.Key is Component c && !(c is Transform))
 					foreach (FieldInfo f in SerialFields(c.GetType())) f.SetValue(kv.Value, Copy(f.GetValue(c), map));
-			Adopt(made, dst.transform);
+			Adopt(made);
 			return (Object)map[original];
 		}
 
