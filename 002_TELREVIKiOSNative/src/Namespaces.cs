@@ -1,0 +1,23 @@
+// Frameworks that the generated files name in `using` lines only; none of their types is used.
+namespace TELREVIK.iOS.Native.ObjectiveC {}
+namespace TELREVIK.iOS.Native.EventKit {}
+namespace TELREVIK.iOS.Native.EventKitUI {}
+namespace TELREVIK.iOS.Native.CoreLocation {}
+namespace TELREVIK.iOS.Native.MapKit {}
+namespace TELREVIK.iOS.Native.AddressBook {}
+namespace TELREVIK.iOS.Native.AddressBookUI {}
+namespace TELREVIK.iOS.Native.MessageUI {}
+namespace TELREVIK.iOS.Native.Twitter {}
+namespace TELREVIK.iOS.Native.AVFoundation {}
+namespace TELREVIK.iOS.Native.CoreMedia {}
+namespace TELREVIK.iOS.Native.CoreVideo {}
+namespace TELREVIK.iOS.Native.CoreMotion {}
+namespace TELREVIK.iOS.Native.CoreGraphics {}
+namespace TELREVIK.iOS.Native.CoreImage {}
+namespace TELREVIK.iOS.Native.MediaPlayer {}
+namespace TELREVIK.iOS.Native.AssetsLibrary {}
+namespace TELREVIK.iOS.Native.Accounts {}
+namespace TELREVIK.iOS.Native.Social {}
+namespace TELREVIK.iOS.Native.GameKit {}
+namespace TELREVIK.iOS.Native.QuickLook {}
+namespace TELREVIK.iOS.Native.AudioToolbox {}
