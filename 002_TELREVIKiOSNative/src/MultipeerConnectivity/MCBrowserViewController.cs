@@ -124,7 +124,7 @@ namespace TELREVIK.iOS.Native.MultipeerConnectivity
 			
 			public override bool ShouldPresentNearby(MCBrowserViewController browserViewController, MCPeerID peerID, Dictionary<object, object> info)
 			{
-				return this._ShouldPresentNearbyHandler != null && this._ShouldPresentNearbyHandler(browserViewController, peerID, info);
+				return this._ShouldPresentNearbyHandler == null || this._ShouldPresentNearbyHandler(browserViewController, peerID, info);
 			}
 
 			public override void DidFinish(MCBrowserViewController browserViewController)
