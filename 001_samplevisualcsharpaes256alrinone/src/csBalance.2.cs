@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class csBalance 
+public partial class csBalance 
 {
 	public const int    POINT_BLOCK_1 = 22;
 	public const int    POINT_BLOCK_2 = 38;
@@ -30,7 +30,6 @@ public class csBalance
 
     // 펫 가격
     public static int[] m_nAryGgum_PetPrice = new int[] { 50, 150, 300 };
-    public static int[] m_nAryPopCorn_PetPrice = new int[] { 300, 900, 1800 }; // 낱개(각각) PET 가격
     public static int[] m_nAryGold_Price = new int[] {50, 150, 300, 4000, 10000, 30000}; // 낱개(각각) 골드 가격
 
     // 아이템
@@ -46,8 +45,4 @@ public class csBalance
     public const int ITEM_PET_FILL_BOMB = KINGBOMB_DAMEGE_BLOCK / POINT_BLOCK_1;
     public const int ITEM_PET_MIN = 0;
     public const int ITEM_PET_MAX = ITEM_PET_FILL_BOMB * 2;
-
-    public static int[] m_nAryItemPrice = new int[] { 20, 100, 200, 300 }; // 아이템  (낱개) 가격
-    public static int ITEM_PRICE_CONTINUE = 300;
-    public static int ITEM_PRICE_ALLCLEAR = 500;
 }

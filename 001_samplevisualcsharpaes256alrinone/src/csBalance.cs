@@ -3,7 +3,7 @@ using UnityEngine;
 
 using SimpleJSON;
 
-public class csBalance : MonoBehaviour {
+public partial class csBalance : MonoBehaviour {
 	private	const string		STR_JSON_ROOT_LIST_PET_RANK_AP			= "m_nAryPet_Rank_AP";
 	private	const string		STR_JSON_ROOT_LIST_PET_DIV_STAT			= "m_fAryPet_Div_Stat";
 	private	const string		STR_JSON_ROOT_LIST_PET_BLOCK_BONUS_START= "m_nAryPet_Block_Bonus_Start";
@@ -11,6 +11,15 @@ public class csBalance : MonoBehaviour {
 	private	const string		STR_JSON_ROOT_LIST_INVITE_REWARD 		= "InvitationRewardList";
 
 	public	static	csBalance	m_Inst;
+
+	//============================================================
+	// Count
+
+	public	const	int			MAX_GGUM							= csCommon.MAX_UI_ICON_GGUM;	// 꾹 최대 갯수
+	public	const	int			MAX_KIND_PET						= csCommon.MAX_BLOCK_TYPE;		// 등급별 펫 종류 (블럭 색)
+	public	const	int			MAX_BLOCK_TYPE						= csCommon.MAX_PET_RANK;		// 펫 등급 수
+	public	const	int			MAX_CNT_ITEMS						= csCommon.MAX_ITEM_TYPE;		// 아이템 종류
+	public	const	int			MAX_PLAYER_ITEMS					= MAX_CNT_ITEMS;				// 게스트, 무료체험에 지급하는 아이템
 
 	//============================================================
 	// Pet

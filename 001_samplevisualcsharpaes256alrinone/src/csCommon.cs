@@ -106,6 +106,12 @@ public enum TouchSts
 	TOUCH_UP,
 }
 
+//상점 종류 (csShopMng.Mode 순서), Item_Misc_Start 부터는 재화가 아닌 ItemCode.
+public enum ItemType { CASH, GOLD, COIN, Item_Misc_Start = (int)ItemCode.COUPON + 1 }
+
+//펫 효과 종류 (Block 종류 순서): 블랙홀%, 피버 시간, 골드, 게임 시간, 폭탄 게이지%.
+public enum BlockType { ATK, WAIT, ITEM, FALL, MORE }
+
 //Ani Clip.
 public const string ANI_CLIP_IDLE	= "Idle";
 public const string ANI_CLIP_BORE	= "Bore";
@@ -165,8 +171,8 @@ public static string Get_ItemInfo(ItemCode _ItemCode, int _nNum)
 		int nIdx_Pet = (int)_ItemCode-(int)Item_Code;
 
 		StrInfo = string.Format("{0} {1}", 
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_TYPE_NORMAL+nIdx_Type)) , 
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_KIND_DRAGON+nIdx_Pet)) );
+			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_RANK_0+nIdx_Type)) , 
+			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_0+nIdx_Pet)) );
 	}
 	
 	return StrInfo;
@@ -193,7 +199,7 @@ public static string Get_PetNameByItemCode(ItemCode _ItemCode)
 
 		return string.Format("{0} {1}", 
 			csHanGul.Get((csHanGul.List)(MAX_PET_TYPE+nIdx_Type)) , 
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_KIND_DRAGON+nIdx_Pet)) );
+			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_0+nIdx_Pet)) );
 	}
 	else {
 		return string.Empty;
@@ -243,8 +249,8 @@ public static string GetMsg_GettingItem(ItemCode _ItemCode, int _nNum)
 		}
 		
 		StrInfo = string.Format(StrFormat, 
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_TYPE_NORMAL+nIdx_Type)) , 
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_KIND_DRAGON+nIdx_Pet)) );
+			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_RANK_0+nIdx_Type)) , 
+			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_0+nIdx_Pet)) );
 	}
 	
 	return StrInfo;
@@ -287,8 +293,8 @@ public static string GetMsg_RecvGift(string _strNickName,ItemCode _ItemCode, int
 		//[닉네임]님으로 부터 [펫속성][펫종족] 펫을 선물 받았습니다!
 		StrInfo = string.Format(csHanGul.Get(csHanGul.List.MSG_GIFT_RECV_PET), 
 			_strNickName,
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_TYPE_NORMAL+nIdx_Type)) , 
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_KIND_DRAGON+nIdx_Pet)) );						
+			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_RANK_0+nIdx_Type)) , 
+			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_0+nIdx_Pet)) );						
 	}
 	return StrInfo;
 }

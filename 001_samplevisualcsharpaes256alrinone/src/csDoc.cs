@@ -6,6 +6,9 @@ public class csDoc : MonoBehaviour
 {
 	public static csDoc m_Inst = null;
 
+	// 펫 = 블럭 종류 (빨강, 분홍, 노랑, 초록, 파랑)
+	public enum ePET { ANGELA, BROTHERHOOD, JACK, DORA, HANS };
+
 	//=================================================================================
 	//  J S O N   key
 	//=================================================================================
@@ -309,7 +312,7 @@ public class csDoc : MonoBehaviour
 			}
 
 			csAppMng.m_csSoundMng.Play( csSoundMng.List.SND_VOICE_WOW );
-			csAppMng.m_csSoundMng.Play( (csSoundMng.List)(csSoundMng.List.SND_VOICE_PET + n_Block) );
+			csAppMng.m_csSoundMng.Play( (csSoundMng.List)(csSoundMng.List.SND_VOICE_PET_0 + n_Block) );
 		}
 
 		if( _bIsShowPopup && _nNum >= 0 )

@@ -4,9 +4,9 @@ public class csGachaBall : MonoBehaviour
 {
 	void FixedUpdate()
 	{
-		if (csGachaShopMng.m_State < csGachaShopMng.State.KNOCK)
+		if (csGachaShopMng.m_State < csGachaShopMng.State.BOOM)
 		{
-			rigidbody.AddForce(csShake.m_vtAryMove_World[(int)csShake.State.TWITCH], ForceMode.Force);
+			rigidbody.AddForce(csShake.m_vtAryMove_World[(int)csShake.SCENE_IDX_GACHASHOP], ForceMode.Force);
 		}
 	}
 }

@@ -460,7 +460,7 @@ public class csGachaShopMng : MonoBehaviour {
       int nMaxSnd = 8;
       
       int nIdxAryBrokenSnd = Mathf.Min(m_nCntBroken, nMaxSnd) - 1;
-      m_csAppMng.Play_Sound(csSoundMng.List.SND_BLOCK_BROKEN1 + (nMaxSnd - 1) - nIdxAryBrokenSnd, false);
+      m_csAppMng.Play_Sound(csSoundMng.List.SND_EFT_BLOCK_TOUCH_8 + (nMaxSnd - 1) - nIdxAryBrokenSnd, false);
     }
   }
   

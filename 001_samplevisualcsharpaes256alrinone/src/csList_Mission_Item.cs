@@ -184,7 +184,7 @@ public class csList_Mission_Item : MonoBehaviour
 		{
 			csUtil.SetActivate(m_objAryRewCompletedIcon[i], m_pData.m_nRewItemType == (int)DATA_nAryItemIcon[i]);
 		}
-		if(m_pData.m_nRewItemType < (int)csCommon.ItemCode.PET_R_RACCOON)
+		if(m_pData.m_nRewItemType < (int)csCommon.ItemCode.PET_NM_0)
 		{
 			csUtil.SetUILabel_Txt(m_objRewCompletedNum, m_pData.m_nRewItemNum.ToString("n0"));
 		}
@@ -203,7 +203,7 @@ public class csList_Mission_Item : MonoBehaviour
 		{
 			csUtil.SetActivate(m_objAryRewRunningIcon[i], m_pData.m_nRewItemType == (int)DATA_nAryItemIcon[i]);
 		}
-		if(m_pData.m_nRewItemType < (int)csCommon.ItemCode.PET_R_RACCOON)
+		if(m_pData.m_nRewItemType < (int)csCommon.ItemCode.PET_NM_0)
 		{
 			csUtil.SetUILabel_Txt(m_objRewRunningNum, m_pData.m_nRewItemNum.ToString("n0"));
 		}

@@ -4,6 +4,7 @@ public class csMenuMng : MonoBehaviour {
 	private const float		DELAY_MENU_ANI		= 0.3f;
 	private const float		DELAY_START_MENU_ANI= 0.1f;
 	public enum MENU {
+		NONE = -2,
 		PREV = -1,
 		RANKING = 0,
 		MY_ITEM,
@@ -359,7 +360,7 @@ public class csMenuMng : MonoBehaviour {
 	}
 
 	public static void Reset_InfoWindow_PetSkill_Txt( GameObject[] _objAryTxt_Info, int _nBlockType, int _nRank ) {
-		csHanGul.List nHanGul		= (csHanGul.List)((int)csHanGul.List.PET_INFO_SET_PERCENTAGE + _nBlockType * 2);
+		csHanGul.List nHanGul		= (csHanGul.List)((int)csHanGul.List.PET_0_INFO_0 + _nBlockType * 2);
 		csUtil.SetUILabel_Txt( _objAryTxt_Info[0], csHanGul.Get( nHanGul ) );
 		
 		csPet pInven				= csDoc.Get_Inven_Pet( _nBlockType, _nRank );
@@ -384,7 +385,7 @@ public class csMenuMng : MonoBehaviour {
 		}
 		if ( pInven.m_nRank != -1 ) {
 			csUtil.SetUILabel_Txt( _objAryTxt_Info[2], string.Format( "{0} {1}{2}",
-			                                         csHanGul.Get( csHanGul.List.PET_INFO_EFFECT_TYPE_ATK + _nBlockType ),
+			                                         csHanGul.Get( csHanGul.List.COLOR_RED + _nBlockType ),
 			                                         csHanGul.Get( csHanGul.List.PET_INFO_BLOCK_BONUS ),
 			                                         csBalance.GetPet_Block_Bonus( pInven.m_nRank, pInven.m_nLevel ) ) );
 		}

@@ -40,7 +40,7 @@ public class csMenu_Mission : MonoBehaviour
 	{
 		if(csMissionMng.m_nTotalNumCompletedData > 0)
 		{
-			for(int i=0;i<(int)csMissionMng.Category.Category_END;++i)
+			for(int i=0;i<(int)csMissionMng.Category.Max;++i)
 			{
 				if(csMissionMng.m_AryCategoryList[i].m_nNumCompleted > 0)
 				{
@@ -51,7 +51,7 @@ public class csMenu_Mission : MonoBehaviour
 		}
 		else
 		{
-			for(int i=0;i<(int)csMissionMng.Category.Category_END;++i)
+			for(int i=0;i<(int)csMissionMng.Category.Max;++i)
 			{
 				int nTabIdx = (int)DATA_AryTabOrderRank[i];
 				if(csMissionMng.m_AryCategoryList[nTabIdx].m_nNumFinished < csMissionMng.m_AryCategoryList[nTabIdx].m_nNum)
@@ -69,7 +69,7 @@ public class csMenu_Mission : MonoBehaviour
 	{
 		if(_nIdxTab == -1)
 		{
-			for(int i=0;i<(int)csMissionMng.Category.Category_END;++i)
+			for(int i=0;i<(int)csMissionMng.Category.Max;++i)
 			{			
 				csUtil.SetActivate(m_objAryMarkCompeleted[i], (csMissionMng.m_AryCategoryList[i].m_nNumCompleted > 0));
 			}
@@ -82,7 +82,7 @@ public class csMenu_Mission : MonoBehaviour
 
 	private void Reset_Tab()
 	{
-		for(int i=0;i<(int)csMissionMng.Category.Category_END;++i)
+		for(int i=0;i<(int)csMissionMng.Category.Max;++i)
 		{
 			if(i == (int)m_CurTab)
 			{

@@ -223,7 +223,7 @@ public class csMenu_MyItem : MonoBehaviour
 				case Wnd.ITEM:
 					csUtil.SetUILabel_Txt(m_objTxt_Name, csHanGul.Get((csHanGul.List)((int)csHanGul.List.ITEM_GGUM + m_Item_Cursor)));
 					
-					csHanGul.List listStartInfo = (csHanGul.List)csHanGul.List.ITEM_EXPLAIN_GGUM0 + m_Item_Cursor * 2;
+					csHanGul.List listStartInfo = (csHanGul.List)csHanGul.List.ITEM_0_INFO_0 + m_Item_Cursor * 2;
 					for(int i=0; i<2; ++i)
 					{
 						csUtil.SetUILabel_Txt(m_objAryTxt_Info[i], csHanGul.Get(listStartInfo));
@@ -243,7 +243,7 @@ public class csMenu_MyItem : MonoBehaviour
 						
 						csUtil.SetUILabel_Txt(m_objTxt_Name, 
 							csHanGul.Get((csHanGul.List)((int)csHanGul.List.PET_1 + m_EquipPet_Cursor)) + 
-							csHanGul.Get((csHanGul.List)((int)csHanGul.List.STR_RANK_NORMAL + rank)));
+							csHanGul.Get((csHanGul.List)((int)csHanGul.List.PET_RANK_0 + rank)));
 						
 						csMenuMng.Reset_InfoWindow_PetSkill_Txt(m_objAryTxt_Info, m_EquipPet_Cursor, rank);
 					}
@@ -254,7 +254,7 @@ public class csMenu_MyItem : MonoBehaviour
 					{
 						csUtil.SetUILabel_Txt(m_objTxt_Name, 
 							csHanGul.Get((csHanGul.List)((int)csHanGul.List.PET_1 + m_EquipPet_Cursor)) + 
-							csHanGul.Get((csHanGul.List)((int)csHanGul.List.STR_RANK_NORMAL + m_InvenPet_Cursor)));
+							csHanGul.Get((csHanGul.List)((int)csHanGul.List.PET_RANK_0 + m_InvenPet_Cursor)));
 						
 						// 한단계 낮은 펫의 등급이 승급되지 않았다면,
 						if( m_InvenPet_Cursor > 0 && 
@@ -264,7 +264,7 @@ public class csMenu_MyItem : MonoBehaviour
 							string str = 
 								string.Format("{0} {1} {2} {3}",
 											  csHanGul.Get(csHanGul.List.MARK_CONSULT),
-											  csHanGul.Get((csHanGul.List)((int)csHanGul.List.STR_RANK_GAMMA + m_InvenPet_Cursor)),
+											  csHanGul.Get((csHanGul.List)((int)csHanGul.List.PET_RANK_EX_0 + m_InvenPet_Cursor)),
 											  csHanGul.Get((csHanGul.List)((int)csHanGul.List.PET_1 + m_EquipPet_Cursor)),
 											  csHanGul.Get(csHanGul.List.UPPER_PET_CAN_NOT_BUY_0));
 							

@@ -149,7 +149,7 @@ public class csMissionMng : MonoBehaviour {
 		} catch ( System.Exception ) {
 			// Json Parsing Error
 		} finally {
-			if ( csMenuMng.m_CurMenu == csMenu.eMenu.MISSION ) {
+			if ( csMenuMng.m_CurMenu == csMenuMng.MENU.RANKING ) {
 				csGiftMng.m_Inst.NetReq_List_Gift();
 			}
 		}

@@ -45,6 +45,7 @@ public class csShopMng : MonoBehaviour
     public const int EVENT_CHECK_BIT_SALE  = 1;
     public const int EVENT_CHECK_BIT_BONUS = 2;
     public const int MAX_LIST = 5;
+    public enum CounterMax_ItemList { DOWN = MAX_LIST - 1, Max = MAX_LIST };
 
     const string STR_JSON_ROOT_LIST_SHOP_ITEM = "DisplayItemInfo";
     const string STR_PRICE        = "Price";

@@ -22,7 +22,7 @@ public class csUIPet : MonoBehaviour
             m_objAryPet[i].active = (i == _nRank);
         }
 
-        m_objAryPet[_nRank].GetComponent<csCharAni>().Set_State( ( bFreeAni == true )? csCharAni.State.FREE: csCharAni.State.IN, true );
+        m_objAryPet[_nRank].GetComponent<csCharAni>().Set_State( ( bFreeAni == true )? csCharAni.State.STATE_ZOMBIE: csCharAni.State.STATE_IDLE, true );
 
         m_nIdxActivedRankPet = _nRank;
     }
