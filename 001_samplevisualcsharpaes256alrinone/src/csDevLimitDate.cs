@@ -22,7 +22,9 @@ public class csDevLimitDate : MonoBehaviour {
                 || (timeCur.Month == m_nAryLimitDate[1] && timeCur.Day > m_nAryLimitDate[2])))) {
 
                 csAppMng.m_Inst.Change_Scene(csAppMng.Scene.OVER_DATE, false, false);
+                return;
             }
         }
+        csAppMng.m_Inst.GoScene_Title();
 	}
 }
