@@ -12,11 +12,11 @@ using sample_visual_c_sharp_aes256_alrino_net;
 
 public class csGameServer
 {
-	// Result values (csNetMng.ResultCode on the game's side)
-	public const int RESULT_OK = 0, RESULT_ALREADY_RECEIVED = -102, RESULT_NO_MAIL = -104,
-		RESULT_BAD_REQUEST = -1, RESULT_DISCONNECT_SESSION = -2, RESULT_NOT_ENOUGH_POPCORN = -11,
-		RESULT_NOT_ENOUGH_GOLD = -12, RESULT_NOT_ENOUGH_GGUM = -13, RESULT_NOT_ENOUGH_COUPON = -14,
-		RESULT_BAD_PET_EQUIP = -15, RESULT_COUPON_EXPIRE = -21, RESULT_COUPON_NONE_ID = -22;
+	// Result values, as csNetMng.ResultCode
+	public const int RESULT_OK = 0, RESULT_BAD_REQUEST = -100, RESULT_DISCONNECT_SESSION = -101, RESULT_ALREADY_RECEIVED = -102,
+		RESULT_KAKAO_UNREGISTED = -103, RESULT_NO_MAIL = -104, RESULT_NEED_CLIENT_UPDATE = -107,
+		RESULT_NOT_ENOUGH_GGUM = -110, RESULT_NOT_ENOUGH_GOLD = -111, RESULT_NOT_ENOUGH_POPCORN = -112, RESULT_NOT_ENOUGH_COUPON = -113,
+		RESULT_NOT_ENOUGH_GOLD_START_GAME = -114, RESULT_BAD_PET_EQUIP = -116, RESULT_COUPON_EXPIRE = -120, RESULT_COUPON_NONE_ID = -121;
 	static readonly int[] RESULT_NOT_ENOUGH = { 0, RESULT_NOT_ENOUGH_POPCORN, RESULT_NOT_ENOUGH_GOLD, RESULT_NOT_ENOUGH_GGUM, RESULT_NOT_ENOUGH_COUPON };
 
 	public const string KEY_COOKIE_AUTH = "ASP.NET_SessionId";
@@ -57,9 +57,10 @@ public class csGameServer
 		public string Aes(string _strKey) { return AES256Cipher.AES_decrypt(Str(_strKey), m_strKey); }
 	}
 
+	// alone: on the address of the game's settings file (Resources/ServerSetting.txt), or the one given
 	public static void Main(string[] args)
 	{
-		string strURL = args.Length > 0 ? args[0] : "http://localhost:5080";
+		string strURL = args.Length > 0 ? args[0] : File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ServerSetting.txt")).Trim();
 		new csGameServer().Start(strURL);
 		Console.WriteLine("GameServer stand-in on " + strURL + " (Ctrl+C ends it)");
 		Thread.Sleep(Timeout.Infinite);
@@ -111,6 +112,18 @@ public class csGameServer
 			["/Item/EndCashTradeForGift"] = Gift_Popcorn,
 			["/Item/BuyCoinItem"] = Buy_CoinItem,
 			["/Event/RequestCouponItem"] = Coupon,
+			["/Member/Login"] = f => Login(f, false),
+			["/Member/Regist"] = f => Login(f, true),
+			["/Member/Unregist"] = f => {
+				m_dicUser.Remove(f.m_User.m_strKakaoID);
+				foreach (string strSession in m_dicSession.Where(kv => kv.Value == f.m_User).Select(kv => kv.Key).ToList()) m_dicSession.Remove(strSession);
+				return new JsonObject();
+			},
+			["/Friend/GetInvitationCount"] = f => new JsonObject { ["InvitationCount"] = f.m_User.m_nInviteCount },
+			["/Friend/SendInvitation"] = Invite,
+			["/Friend/SendSocialCoin"] = f => Friend_Msg(f, true),
+			["/Friend/PesterSocialCoin"] = f => Friend_Msg(f, false),
+			["/Friend/SetMessageBlock"] = f => { f.m_User.m_bMessageBlocked = bool.Parse(f.Str("messageBlocked")); return new JsonObject(); },
 		};
 	}
 
@@ -141,10 +154,11 @@ public class csGameServer
 				form = new csForm(new StreamReader(_Ctx.Request.InputStream).ReadToEnd());
 				string strSession = _Ctx.Request.Cookies[KEY_COOKIE_AUTH]?.Value;
 				if (strSession != null && m_dicSession.TryGetValue(strSession, out form.m_User))
-					form.m_strKey = strSession;
+					form.m_strKey = KEY_COOKIE_AUTH + "=" + strSession;	// what csSessionCookie.GetSessionCookie() holds
 				string strPath = _Ctx.Request.Url.AbsolutePath;
 				if (!m_dicPath.TryGetValue(strPath, out Func<csForm, JsonObject> handler)) throw new csError(RESULT_BAD_REQUEST);
-				if (form.m_User == null && !strPath.StartsWith("/Precheck/")) throw new csError(RESULT_DISCONNECT_SESSION);
+				if (form.m_User == null && !strPath.StartsWith("/Precheck/") && strPath != "/Member/Login" && strPath != "/Member/Regist")
+					throw new csError(RESULT_DISCONNECT_SESSION);
 				reply = handler(form);
 				reply["Result"] = RESULT_OK;
 			}
@@ -175,7 +189,7 @@ public class csGameServer
 	int Price(int _nCode)
 	{
 		JsonNode item = Shop_Item(_nCode);
-		return ((int)item["EventType"] & 1) != 0 ? (int)item["SalePrice"] : (int)item["Price"];
+		return ((int?)item["EventType"] & 1) == 1 ? (int)item["SalePrice"] : (int)item["Price"];	// no EventType: 0
 	}
 
 	// the amount the shop shows: with the present while bit 2 of EventType is on
@@ -383,6 +397,7 @@ public class csGameServer
 		List<int> listPet = _Form.All("petList").Select(int.Parse).ToList();
 		if (!listPet.All(user.m_dicPet.ContainsKey)) throw new csError(RESULT_BAD_PET_EQUIP);
 		Check(user, GGUM, 1);
+		if (user.m_nAryCoin[GOLD] < nGold) throw new csError(RESULT_NOT_ENOUGH_GOLD_START_GAME);
 		Pay(user, GOLD, nGold);
 		Pay(user, GGUM, 1);
 		foreach (KeyValuePair<int, csServerUser.Pet> kv in user.m_dicPet)
@@ -494,5 +509,48 @@ public class csGameServer
 		m_setUsedCoupon.Add(strNum);
 		New_Mail(_Form.m_User, "1", (int)coupon["ItemCode"], (int)coupon["ItemAmount"], MAIL_SEVENT);
 		return new JsonObject();
+	}
+
+	//=================================================================================
+	//   M E M B E R   A N D   F R I E N D S
+	//=================================================================================
+	// log-in of a member (an unknown Kakao id is -103) or a new member; a new session each time
+	JsonObject Login(csForm _Form, bool _bIsRegist)
+	{
+		string strKakaoID = _Form.Str("kakaoID");
+		if (_Form.Int("appVersion") < (int)m_Data["MinAppVersion"]) throw new csError(RESULT_NEED_CLIENT_UPDATE);
+		if (!m_dicUser.TryGetValue(strKakaoID, out csServerUser user)) {
+			if (!_bIsRegist) throw new csError(RESULT_KAKAO_UNREGISTED);
+			user = New_User(strKakaoID);
+		}
+		_Form.m_strNewSession = Guid.NewGuid().ToString("N").Substring(0, 24);
+		m_dicSession[_Form.m_strNewSession] = user;
+		return new JsonObject();
+	}
+
+	// a ggum gift (a mail of one ggum for a friend who takes game messages) or a pester, each once per its delay in hours per friend
+	JsonObject Friend_Msg(csForm _Form, bool _bIsGift)
+	{
+		string strID = _Form.Str("friendID");
+		Dictionary<string, DateTime> dicNext = _bIsGift ? _Form.m_User.m_dicSentGgum : _Form.m_User.m_dicPester;
+		if (!m_dicUser.TryGetValue(strID, out csServerUser friend) || (_bIsGift && friend.m_bMessageBlocked)
+		 || (dicNext.TryGetValue(strID, out DateTime dtNext) && DateTime.Now < dtNext)) throw new csError(RESULT_BAD_REQUEST);
+		dicNext[strID] = DateTime.Now.AddHours(Code(_bIsGift ? "SendSocialCoinDelay" : "PesterSocialCoinDelay"));
+		if (_bIsGift) New_Mail(friend, _Form.m_User.m_strKakaoID, GGUM, 1, MAIL_SOCIAL_COIN);
+		return new JsonObject();
+	}
+
+	// InvitationLimitPerDay invites a day, the same friend again after InvitationDelay days; each reward count reached sends its mail
+	JsonObject Invite(csForm _Form)
+	{
+		csServerUser user = _Form.m_User;
+		string strID = _Form.Str("friendID");
+		if (user.m_dicInvited.Values.Count(dt => dt.Date == DateTime.Today) >= Code("InvitationLimitPerDay")
+		 || (user.m_dicInvited.TryGetValue(strID, out DateTime dtSent) && DateTime.Now < dtSent.AddDays(Code("InvitationDelay")))) throw new csError(RESULT_BAD_REQUEST);
+		user.m_dicInvited[strID] = DateTime.Now;
+		user.m_nInviteCount++;
+		foreach (JsonNode reward in m_Data["CodeTable"]["InvitationRewardList"].AsArray().Where(r => (int)r["InvitationCount"] == user.m_nInviteCount))
+			New_Mail(user, "1", (int)reward["RewardItemCode"], (int)reward["RewardItemAmount"], MAIL_INVITE_REW);
+		return new JsonObject { ["InvitationCount"] = user.m_nInviteCount };
 	}
 }

@@ -43,15 +43,17 @@ public class csServerUser
 		}
 	}
 
-	// as csDoc.Take_Item does on the game's side: a currency is added; a pet is given at that level (at least 1)
-	// or, if owned and under the cap, set to it (or raised by one when the level is 0)
+	// as csDoc.Take_Item does on the game's side: a currency is added; a new pet comes at that level (at least 1),
+	// selected in place of its kind's; an owned one under the cap is set to it (or raised by one when it is 0)
 	public void Give(int _nItemCode, int _nAmount, int _nMaxPetLevel)
 	{
 		if (_nItemCode < m_nAryCoin.Length) {
 			m_nAryCoin[_nItemCode] += _nAmount;
 		}
 		else if (!m_dicPet.TryGetValue(_nItemCode, out Pet pet)) {
-			m_dicPet[_nItemCode] = new Pet { m_nLevel = Math.Max(1, _nAmount) };
+			foreach (KeyValuePair<int, Pet> kv in m_dicPet)
+				if (kv.Key % 1000 == _nItemCode % 1000) kv.Value.m_bIsSelected = false;
+			m_dicPet[_nItemCode] = new Pet { m_nLevel = Math.Max(1, _nAmount), m_bIsSelected = true };
 		}
 		else if (pet.m_nLevel < _nMaxPetLevel) {
 			pet.m_nLevel = _nAmount > 0 ? _nAmount : pet.m_nLevel + 1;
