@@ -1,0 +1,13 @@
+// Stands in for the game's MENU scene. PLACEHOLDER until the MENU scene is built: only what reaching MENU from TITLE
+// needs, and the settings menu's log-out and unregister buttons.
+using UnityEngine;
+
+public static class Scene_Menu
+{
+	public static void Build_Scene()
+	{
+		GameObject root = Build.Obj("Menu");
+		Build.Obj<csBtn_LogOut>("Btn_LogOut", root);
+		Build.Obj<csBtn_Unregist>("Btn_Unregist", root);
+	}
+}
