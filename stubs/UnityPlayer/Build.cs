@@ -2,6 +2,7 @@
 // and inspector links. How to use them:
 //   GameObject go = Build.Obj("Name", parent, "Tag");        // an object (under parent, tagged); parent first, so an
 //   T c = Build.Obj<T>("Name", parent);                       // object under a prefab gets no Awake (only its clones do)
+//   Build.Obj<csBtn_X>("Btn_X", parent);                      // a button: an object with a script that has OnClick
 //   Build.Label("Lbl_X", parent, "text");                     // an NGUI label
 //   Build.Fill(c);                                            // a child for every null GameObject field or array slot of c,
 //        named after the field without "m_obj" ("m_objLbl_Title" -> "Lbl_Title"; array slots get "_0", "_1", ...), with

@@ -138,14 +138,16 @@ public static class Host
 		GameObject[] live = Engine.Objects.Where(go => go.activeInHierarchy).ToArray();
 		if (csAppMng.m_bIsLoading) sb.Append("loading: " + Text(csAppMng.m_Inst.m_objLbl_LoadingTxt) + "\n");
 		if (csPopupMng.m_bIsShow)
-			sb.Append("popup: [" + Text(pm.m_objLbl_Title) + "] " + Text(pm.m_objLbl_Contents) + " (" + Text(pm.m_objLbl_Note) + ")  buttons: "
+			sb.Append("popup:" + Part(" [", pm.m_objLbl_Title, "]") + Part(" ", pm.m_objLbl_Contents, "") + Part(" (", pm.m_objLbl_Note, ")") + "  buttons: "
 				+ string.Join(" ", new[] { pm.m_objBtn_Yes, pm.m_objBtn_No, pm.m_objBtn_Close }.Where(b => b.activeInHierarchy).Select(b => b.name)) + "\n");
 		if (full)
 		{
-			foreach (GameObject go in live.Where(go => go.GetComponent<UILabel>() != null && Text(go).Length > 0 && !Under(go, pm.m_objPopup)))
-				sb.Append("  " + go.name + ": " + Text(go) + "\n");
+			GameObject[] lbl = live.Where(go => go.GetComponent<UILabel>() != null && Text(go).Length > 0 && !Under(go, pm.m_objPopup)).ToArray();
+			foreach (GameObject go in lbl) sb.Append("  " + Name(go, lbl) + ": " + Text(go) + "\n");
+			string sprites = string.Join(" ", live.Where(go => go.GetComponent<UISprite>() != null).Select(go => go.name));
+			if (sprites.Length > 0) sb.Append("sprites: " + sprites + "\n");
 			GameObject[] btn = live.Where(go => go.GetComponents<MonoBehaviour>().Any(b => b.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)).ToArray();
-			sb.Append("click: " + string.Join(" ", btn.Select(b => btn.Count(o => o.name == b.name) > 1 ? b.transform.parent.name + "/" + b.name : b.name)) + "\n");
+			if (btn.Length > 0) sb.Append("click: " + string.Join(" ", btn.Select(b => Name(b, btn))) + "\n");
 		}
 		if (Application.quitRequested) sb.Append("app quit\n");
 		foreach (string url in Application.openedURLs) sb.Append("opened URL: " + url + "\n");
@@ -153,11 +155,19 @@ public static class Host
 		return sb.ToString();
 	}
 
+	// Parent/Name where the name alone is not unique among those shown
+	static string Name(GameObject go, GameObject[] among)
+	{
+		return among.Count(o => o.name == go.name) > 1 && go.transform.parent != null ? go.transform.parent.name + "/" + go.name : go.name;
+	}
+
 	static bool Under(GameObject go, GameObject root)
 	{
 		for (Transform t = go.transform; t != null; t = t.parent) if (t.gameObject == root) return true;
 		return false;
 	}
+
+	static string Part(string before, GameObject go, string after) { return Text(go).Length > 0 ? before + Text(go) + after : ""; }
 
 	static string Text(GameObject go) { return go.GetComponent<UILabel>().text.Replace("\n", " / "); }
 }

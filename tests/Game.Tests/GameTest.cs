@@ -32,10 +32,9 @@ public abstract class GameTest : IDisposable
 	// typed commands; what they printed
 	protected static string Run(params string[] lines) { return string.Concat(lines.Select(Host.Run)); }
 
-	// from a fresh start: agree to the terms and log in (Kakao or guest) up to MENU
-	protected string LogIn(bool kakao = true)
+	// at the title: agree to the terms and log in (Kakao or guest) up to MENU
+	protected static string LogIn(bool kakao = true)
 	{
-		Start();
 		return Run("click Btn_Agreement", "click Chk_Agree", kakao ? "click Btn_KakaoLogin" : "click Btn_GuestLogin");
 	}
 
