@@ -17,14 +17,15 @@ public static class Host
 	public static UnityPlayerActivity Activity;
 	public static GameObject AppMngPrefab;
 
-	// the game has settled when none of these holds; scene builders add their own (e.g. a menu still moving)
+	// the game has settled when none of these holds; a scene adds its own once (in this initializer, e.g. a menu still moving)
 	public static readonly List<Func<bool>> Busy = new List<Func<bool>> {
 		() => csAppMng.m_bIsLoading || csAppMng.m_bIsSceneLoading || Application.isLoadingLevel,
 		() => Engine.Objects.Any(go => go.GetComponents<iTween>().Any(t => (iTween.LoopType)s_Loop.GetValue(t) == iTween.LoopType.none)),
 	};
 	static readonly FieldInfo s_Loop = typeof(iTween).GetField("m_Loop", BindingFlags.NonPublic | BindingFlags.Instance);
 
-	// typed commands: the words of the line -> what to print before the screen. GAME adds "drag" and "blocks" here.
+	// typed commands: the words of the line (at most 3: the last keeps its spaces) -> what to print before the screen.
+	// GAME adds "drag" (over listed blocks) and "blocks" (list them) here.
 	public static readonly Dictionary<string, Func<string[], string>> Commands = new Dictionary<string, Func<string[], string>> {
 		["click"] = a => Act(a, go => go.SendMessage("OnClick")),
 		["type"] = a => Act(a, go => go.GetComponent<UIInput>().text = a.Length > 2 ? a[2] : ""),
@@ -73,6 +74,7 @@ public static class Host
 		Application.SetSceneBuilder((int)csAppMng.Scene.EMPTY, Scene_Logo.Build_Empty);
 		Application.SetSceneBuilder((int)csAppMng.Scene.OVER_DATE, Scene_OverDate.Build_Scene);
 		Application.SetSceneBuilder((int)csAppMng.Scene.MENU, Scene_Menu.Build_Scene);
+		// GAME, GACHASHOP: one line each, as above (Scene_Game.Build_Scene, Scene_GachaShop.Build_Scene)
 
 		Application.LoadLevel(0);
 		Settle();
@@ -107,8 +109,10 @@ public static class Host
 	{
 		string[] a = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length == 0) return "";
-		if (!Commands.TryGetValue(a[0], out Func<string[], string> cmd)) return "commands: " + string.Join(", ", Commands.Keys) + "\n";
-		return cmd(a) + Screen(a[0] == "show");
+		string usage = "commands: " + string.Join(", ", Commands.Keys) + "\n";
+		if (!Commands.TryGetValue(a[0], out Func<string[], string> cmd)) return usage;
+		try { return cmd(a) + Screen(a[0] == "show"); }
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { return usage; }	// a mistyped argument
 	}
 
 	// NAME or Parent/NAME: an active object
@@ -121,8 +125,8 @@ public static class Host
 
 	static string Act(string[] a, Action<GameObject> act)
 	{
-		GameObject go = a.Length > 1 ? Find(a[1]) : null;
-		if (go == null) return "no active object " + (a.Length > 1 ? a[1] : "") + "\n";
+		GameObject go = Find(a[1]);
+		if (go == null) return "no active object " + a[1] + "\n";
 		act(go);
 		Settle();
 		return "";

@@ -1,5 +1,6 @@
 // Stands in for the game's MENU scene. PLACEHOLDER until the MENU scene is built: only what reaching MENU from TITLE
-// needs, and the settings menu's log-out and unregister buttons.
+// needs, and the settings menu's log-out and unregister buttons (tests/Game.Tests StartTests' G26 clicks Btn_LogOut and
+// Btn_Unregist: the real MENU keeps those names, or the test opens the settings menu first).
 using UnityEngine;
 
 public static class Scene_Menu

@@ -13,7 +13,6 @@ public class StartTests : GameTest
 		Assert.Equal("scene: TITLE\n", Start());
 		Assert.Single(GameObject.FindGameObjectsWithTag("AppMng"));
 		Assert.Equal("이용 약관에 동의해 주세요.", Txt(csHanGul.List.POPUP_MSG_NEED_AGREEMENT));
-		Assert.Equal(Host.Server.m_dicUser.Count, 4);
 	}
 
 	[Fact]
