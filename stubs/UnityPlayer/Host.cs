@@ -21,11 +21,12 @@ public static class Host
 	public static readonly List<Func<bool>> Busy = new List<Func<bool>> {
 		() => csAppMng.m_bIsLoading || csAppMng.m_bIsSceneLoading || Application.isLoadingLevel,
 		() => Engine.Objects.Any(go => go.GetComponents<iTween>().Any(t => (iTween.LoopType)s_Loop.GetValue(t) == iTween.LoopType.none)),
+		() => csAppMng.m_Cur_Scene == csAppMng.Scene.GAME && Time.timeScale > 0 && csScore.m_fScore_Cur < csScore.m_fScore_Dest,	// the score counting up
+		() => csPopup_Result.m_Inst != null && csPopup_Result.m_Inst.gameObject.activeInHierarchy && !csPopup_Result.m_Inst.m_objBtn_Retry.activeSelf,	// the results counting up
 	};
 	static readonly FieldInfo s_Loop = typeof(iTween).GetField("m_Loop", BindingFlags.NonPublic | BindingFlags.Instance);
 
 	// typed commands: the words of the line (at most 3: the last keeps its spaces) -> what to print before the screen.
-	// GAME adds "drag" (over listed blocks) and "blocks" (list them) here.
 	public static readonly Dictionary<string, Func<string[], string>> Commands = new Dictionary<string, Func<string[], string>> {
 		["click"] = a => Act(a, go => go.SendMessage("OnClick")),
 		["type"] = a => Act(a, go => go.GetComponent<UIInput>().text = a.Length > 2 ? a[2] : ""),
@@ -40,6 +41,9 @@ public static class Host
 		["key"] = a => { if (a[1] == "escape") Input.SetKeyDown(KeyCode.Escape); Settle(); return ""; },
 		["wait"] = a => { Settle((int)(float.Parse(a[1]) * 30)); return ""; },
 		["show"] = a => "",
+		["blocks"] = Scene_Game.Blocks,
+		["drag"] = Scene_Game.Drag,
+		["shake"] = Scene_Game.Shake,
 		["quit"] = a => { Application.Quit(); return ""; },
 	};
 
@@ -74,7 +78,8 @@ public static class Host
 		Application.SetSceneBuilder((int)csAppMng.Scene.EMPTY, Scene_Logo.Build_Empty);
 		Application.SetSceneBuilder((int)csAppMng.Scene.OVER_DATE, Scene_OverDate.Build_Scene);
 		Application.SetSceneBuilder((int)csAppMng.Scene.MENU, Scene_Menu.Build_Scene);
-		// GAME, GACHASHOP: one line each, as above (Scene_Game.Build_Scene, Scene_GachaShop.Build_Scene)
+		Application.SetSceneBuilder((int)csAppMng.Scene.GAME, Scene_Game.Build_Scene);
+		Application.SetSceneBuilder((int)csAppMng.Scene.GACHASHOP, Scene_GachaShop.Build_Scene);
 
 		Application.LoadLevel(0);
 		Settle();
