@@ -21,6 +21,7 @@ public static class Host
 	public static readonly List<Func<bool>> Busy = new List<Func<bool>> {
 		() => csAppMng.m_bIsLoading || csAppMng.m_bIsSceneLoading || Application.isLoadingLevel,
 		() => Engine.Objects.Any(go => go.GetComponents<iTween>().Any(t => (iTween.LoopType)s_Loop.GetValue(t) == iTween.LoopType.none)),
+		Scene_Menu.Busy,
 	};
 	static readonly FieldInfo s_Loop = typeof(iTween).GetField("m_Loop", BindingFlags.NonPublic | BindingFlags.Instance);
 

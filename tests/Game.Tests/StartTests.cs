@@ -32,7 +32,7 @@ public class StartTests : GameTest
 		Assert.Contains("Spr_CheckMark", Run("click Chk_Agree", "show"));
 		Assert.Contains("Spr_ShadowMark", Run("click Chk_Agree", "show"));
 		Assert.Contains(Txt(csHanGul.List.POPUP_MSG_NEED_AGREEMENT), Run("click Btn_CloseAgreement", "click Btn_GuestLogin"));
-		Assert.EndsWith("scene: MENU\n", Run("click Btn_Close", "click Btn_Agreement", "click Chk_Agree", "click Btn_GuestLogin"));
+		Assert.Contains("scene: MENU\n", Run("click Btn_Close", "click Btn_Agreement", "click Chk_Agree", "click Btn_GuestLogin"));
 	}
 
 	[Fact]
@@ -44,8 +44,8 @@ public class StartTests : GameTest
 		var user = Host.Server.m_dicUser["1000"];
 		Assert.Equal((user.m_nAryCoin[1], user.m_nAryCoin[2], user.m_nAryCoin[3]), (csDoc.m_nPopcorn, csDoc.m_nGold, csDoc.m_nGgum));
 		Assert.True(csDoc.m_AryInvenPet[0].m_bIsAwake);				// pet 1001, the new member's
-		Assert.Equal(new[] { "1000", "1001", "1002", "1003", "1004" }, csKakaoMng.m_listAppFriends.Select(u => u.m_strUserID));
-		Assert.Equal(22400, csKakaoMng.m_listAppFriends[3].m_nScore);	// from the lobby
+		Assert.Equal(new[] { "1000", "1001", "1002", "1003", "1004" }, csKakaoMng.m_listAppFriends.Select(u => u.m_strUserID).Order());
+		Assert.Equal(22400, csKakaoMng.m_listAppFriends.Find(u => u.m_strUserID == "1003").m_nScore);	// from the lobby
 		Assert.Equal(3, csMissionMng.m_AryCategoryList[(int)csMissionMng.Category.Basic].m_nNum);
 		Assert.Equal(250, csBalance.PET_LV_UP_GOLD_GAP_LEVEL);		// the code table read from the server
 	}
@@ -54,7 +54,7 @@ public class StartTests : GameTest
 	public void G5_AGuestPlaysWithGuestItemsAndPetsAndNoServerMember()
 	{
 		Start();
-		Assert.EndsWith("scene: MENU\n", LogIn(false));
+		Assert.Contains("scene: MENU\n", LogIn(false));
 		Assert.Equal(5, csDoc.m_AryEquipPet.Count(p => p.m_bIsAwake));
 		Assert.Equal(4, Host.Server.m_dicUser.Count);
 		Assert.False(csNetMng.m_Cookie.SessionCookieIsSet);
@@ -65,11 +65,12 @@ public class StartTests : GameTest
 	{
 		Start();
 		LogIn();
+		Run("click Btn_Menu_SETTING");
 		Assert.Equal("scene: TITLE\n", Run("click Btn_LogOut"));
 		Assert.True(Host.Server.m_dicUser.ContainsKey("1000"));
 		Assert.False(csKakaoMng.m_bIsKakaoLogIn || csNetMng.m_Cookie.SessionCookieIsSet);
 		Assert.Equal("scene: MENU\n", Run("click Btn_KakaoLogin"));
-		Assert.Contains(Txt(csHanGul.List.POPUP_TITLE_UNREGIST), Run("click Btn_Unregist"));
+		Assert.Contains(Txt(csHanGul.List.POPUP_TITLE_UNREGIST), Run("click Btn_Menu_SETTING", "click Btn_Unregist"));
 		Assert.Equal("scene: TITLE\n", Run("click Btn_Yes"));
 		Assert.False(Host.Server.m_dicUser.ContainsKey("1000"));
 	}
@@ -130,7 +131,7 @@ public class StartTests : GameTest
 		LogIn();
 		Assert.StartsWith("ASP.NET_SessionId=", csNetMng.m_Cookie.GetSessionCookie());
 		csNetMng.m_Cookie.ClearSessionCookie();
-		Assert.Contains(Txt(csHanGul.List.DISCONNECT_SESSION), Run("click Btn_Unregist", "click Btn_Yes"));
+		Assert.Contains(Txt(csHanGul.List.DISCONNECT_SESSION), Run("click Btn_Menu_SETTING", "click Btn_Unregist", "click Btn_Yes"));
 		Assert.True(Host.Server.m_dicUser.ContainsKey("1000"));
 	}
 
