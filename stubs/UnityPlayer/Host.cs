@@ -21,8 +21,8 @@ public static class Host
 	public static readonly List<Func<bool>> Busy = new List<Func<bool>> {
 		() => csAppMng.m_bIsLoading || csAppMng.m_bIsSceneLoading || Application.isLoadingLevel,
 		() => Engine.Objects.Any(go => go.GetComponents<iTween>().Any(t => (iTween.LoopType)s_Loop.GetValue(t) == iTween.LoopType.none)),
-		() => csAppMng.m_Cur_Scene == csAppMng.Scene.GAME && Time.timeScale > 0 && csScore.m_fScore_Cur < csScore.m_fScore_Dest,	// the score counting up
-		() => csPopup_Result.m_Inst != null && csPopup_Result.m_Inst.gameObject.activeInHierarchy && !csPopup_Result.m_Inst.m_objBtn_Retry.activeSelf,	// the results counting up
+		Scene_Menu.Busy,
+		Scene_Game.Busy,
 	};
 	static readonly FieldInfo s_Loop = typeof(iTween).GetField("m_Loop", BindingFlags.NonPublic | BindingFlags.Instance);
 

@@ -244,6 +244,13 @@ public static class Scene_Game
 		return btn.gameObject;
 	}
 
+	// busy (Host.Busy) while the score or the results count up
+	public static bool Busy()
+	{
+		return csAppMng.m_Cur_Scene == csAppMng.Scene.GAME && Time.timeScale > 0 && (csScore.m_fScore_Cur < csScore.m_fScore_Dest
+			|| csPopup_Result.m_Inst != null && csPopup_Result.m_Inst.gameObject.activeInHierarchy && !csPopup_Result.m_Inst.m_objBtn_Retry.activeSelf);
+	}
+
 	//-------------------------------------------------------------------------------------------------
 	// commands
 	//-------------------------------------------------------------------------------------------------
