@@ -44,6 +44,7 @@ public static class Host
 		["blocks"] = Scene_Game.Blocks,
 		["drag"] = Scene_Game.Drag,
 		["shake"] = Scene_Game.Shake,
+		["seed"] = a => { UnityEngine.Random.seed = int.Parse(a[1]); return ""; },	// the same session plays the same round
 		["quit"] = a => { Application.Quit(); return ""; },
 	};
 

@@ -110,6 +110,7 @@ public static class Scene_Menu
 		Build.Obj<csIcon_MissionCompleted>("Icon_Mission", bar).objIcon_Completed = Build.Obj<UISprite>("Spr_NewMission", bar).gameObject;
 		Build.Obj<csIcon_GiftRecv>("Icon_Gift", bar).objIcon_GiftRecv = Build.Obj<UISprite>("Spr_NewGift", bar).gameObject;
 		Build.Obj<csBtn_ShowTip>("Btn_ShowTip", bar);
+		Scene_Game.Wired("Btn_GachaShop", bar, () => csAppMng.m_Inst.Change_Scene(csAppMng.Scene.GACHASHOP, true, true));	// the gacha shop's way in
 
 		foreach (csShopMng.Mode mode in new[] { csShopMng.Mode.Popcorn, csShopMng.Mode.Gold, csShopMng.Mode.Ggum })
 		{
