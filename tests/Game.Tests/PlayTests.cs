@@ -1,0 +1,158 @@
+// Tests of playing a round (G18-G21) and the gacha shop (G23), from the menu through the host's GAME and GACHASHOP
+// scenes, and the rules the round rests on. Rounds are short (the server's balance data) and their blocks come from a
+// fixed Random.seed.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PlayTests : GameTest
+{
+	static csServerUser Me { get { return Host.Server.m_dicUser["1000"]; } }
+
+	// log in (a member with `gold`), close the tip, equip the boosters in MY_ITEM, start a round of `seconds` (a continue or the
+	// add-time booster gives 5 more) and wait out the ready-go
+	string Play(int seconds = 15, int gold = 3000, params string[] boosters)
+	{
+		Start();
+		Host.Server.m_Data["Balance"]["m_MAX_PLAY_TIME_DEFAULT"] = seconds;
+		Host.Server.m_Data["Balance"]["m_ITEM_ADD_PLAY_TIME"] = 5;
+		Host.Server.m_Data["NewUser"]["GoldCoin"] = gold;
+		LogIn();
+		Run("click Btn_CloseTip", "click Btn_Start");
+		foreach (string b in boosters) Run("click Btn_" + b);
+		UnityEngine.Random.seed = 1;
+		return Run("click Btn_Start", "show") + Run("wait 5");
+	}
+
+	static csBlock[] Blocks() { return GameObject.FindGameObjectsWithTag("Block").Select(go => go.GetComponent<csBlock>()).ToArray(); }
+
+	static bool Plain(csBlock b) { return !b.m_bIsBomb && !b.m_bIsKingBomb && !b.m_bIsSameBlock; }
+
+	// the blocks in the game's reach of b (csBlock.Enter_Touch)
+	static IEnumerable<csBlock> Reach(csBlock b)
+	{
+		return Physics.OverlapSphere(b.transform.position, csGameCursor.Get_Radius(b.m_fScale, true), 256).Select(c => c.transform.root.GetComponent<csBlock>());
+	}
+
+	// numbers the blocks (`blocks`) and finds a path of n plain blocks of one type, each in reach of the one before
+	static List<csBlock> Chain(int n)
+	{
+		Run("blocks");
+		List<csBlock> path = new List<csBlock>();
+		bool Walk(csBlock b)
+		{
+			path.Add(b);
+			if (path.Count == n || Reach(b).Any(o => !path.Contains(o) && Plain(o) && o.m_nType == b.m_nType && Walk(o))) return true;
+			path.Remove(b);
+			return false;
+		}
+		return Blocks().Any(b => Plain(b) && Walk(b)) ? path : null;
+	}
+
+	static string Drag(IEnumerable<csBlock> path)
+	{
+		csBlock[] all = Blocks();
+		return Run("drag " + string.Join(" ", path.Select(b => Array.IndexOf(all, b))));
+	}
+
+	static string Label(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
+
+	[Fact]
+	public void G18_ARoundFromTheMenuPopsAChainOfThreeAndEndsWhenTheTimeRunsOut()
+	{
+		Assert.Contains("Lbl_ReadyGo", Play());
+		Assert.Equal(csGameMng.GameState.GAME_PLAY, csGameMng.m_GameState);
+		Assert.Equal(csBalance.MAX_BLOCK_NUM, Blocks().Length);
+		List<csBlock> chain = Chain(3);
+		Drag(chain);
+		Assert.All(chain, b => Assert.True(b == null));
+		Assert.Contains("Lbl_Score: 300", Run("show"));
+		Assert.Contains("Lbl_TimeOver: TIME OVER", Run("wait 15", "show"));
+		Assert.Contains("Lbl_Score_Total: 303", Run("wait 3", "show"));
+	}
+
+	[Fact]
+	public void G19_BoostersGiveAKingBombASameBlockAWiderReachAndMoreTime()
+	{
+		Play(15, 5000, "KingBomb", "SameBlock", "MagicFinger", "AddTime");
+		Assert.Equal(15 + 5 - 0.3f, csTimeGage.m_Remain_PlayTime, 1);		// the ready-go took 4.7 of the 5 s waited
+		Assert.Equal(csGameCursor.Get_Radius(1) * csBalance.ITEM_MAGIC_FINGER_ADD_RADIUS_SCALE, csGameCursor.Get_Radius(1, true));
+		csBlock king = Blocks().Single(b => b.m_bIsKingBomb), same = Blocks().Single(b => b.m_bIsSameBlock);
+		csBlock[] near = Physics.OverlapSphere(Vector3.zero, csGameCursor.HIT_AREA_RADIUS * 2, 256).Select(c => c.transform.root.GetComponent<csBlock>()).ToArray();
+		Run("blocks");
+		Drag(new[] { king });
+		Assert.All(near.Append(king), b => Assert.True(b == null));
+		csBlock[] kind = Blocks().Where(b => b.m_nType == same.m_nType).ToArray();
+		float score = csScore.m_fScore_Dest;
+		Run("blocks");
+		Drag(new[] { same });
+		Assert.All(kind, b => Assert.True(b == null));
+		Assert.True(csScore.m_fScore_Dest > score);
+	}
+
+	[Fact]
+	public void G20_PauseStopsTheRoundAndResumeGoesOn()
+	{
+		Play();
+		Assert.Contains("click: Btn_Resume", Run("click Btn_Pause", "show"));
+		float left = csTimeGage.m_Remain_PlayTime;
+		List<csBlock> chain = Chain(3);
+		Drag(chain);
+		Run("wait 2");
+		Assert.Equal(left, csTimeGage.m_Remain_PlayTime);
+		Assert.All(chain, b => Assert.False(b == null));
+		Assert.Contains("click: Btn_Pause", Run("click Btn_Resume", "show"));
+		Run("wait 2");
+		Assert.True(csTimeGage.m_Remain_PlayTime < left - 1.9f);
+	}
+
+	[Fact]
+	public void G21_AfterABestOver20000AContinueAndAnAllClearAreOfferedThenEndGameAndTheResults()
+	{
+		Play(15, 3000, "KingBomb");
+		Run("blocks");
+		Drag(Blocks().Where(b => b.m_bIsKingBomb));
+		string screen = Run("wait 20", "show");
+		Assert.Contains("Lbl_NewRecord", screen);
+		Assert.Equal(csPopup_Result.m_nFixedTotalScore, Me.m_nWeeklyBestScore);
+		Assert.Contains("Lbl_Score_Total: " + Me.m_nWeeklyBestScore.ToString("n0"), screen);
+		Assert.True(csDoc.m_nWeeklyBestScore > 20000);
+
+		Run("click Btn_Retry", "click Btn_KingBomb");
+		UnityEngine.Random.seed = 1;
+		Run("click Btn_Start", "wait 5", "blocks");
+		Drag(Blocks().Where(b => b.m_bIsKingBomb));
+		Assert.Contains("click: Btn_Pause Btn_Item_Continue Btn_No_Item_Continue", Run("wait 18", "show"));
+		Run("click Btn_Item_Continue");
+		Assert.Equal((15, 15), (csDoc.m_nPopcorn, Me.m_nAryCoin[1]));
+		Assert.Equal(csBalance.ITEM_ADD_PLAY_TIME, csTimeGage.m_Remain_PlayTime, 1);
+		Assert.Contains("Btn_Item_AllClear Btn_No_Item_AllClear", Run("wait 12", "show"));
+		screen = Run("click Btn_Item_AllClear", "wait 3", "show");
+		Assert.Equal((13, 13), (csDoc.m_nPopcorn, Me.m_nAryCoin[1]));
+		Assert.Empty(Blocks());
+		Assert.Contains("Lbl_Score_Total: " + csPopup_Result.m_nFixedTotalScore.ToString("n0"), screen);
+	}
+
+	[Fact]
+	public void G23_TheGachaShopTakesGoldAndAfterTheShakingGivesThePrize()
+	{
+		Start();
+		Host.Server.m_Data["CodeTable"]["GachaPrizeList"] = System.Text.Json.Nodes.JsonNode.Parse("[{\"ItemCode\": 4, \"ItemAmount\": 10, \"Weight\": 1}]");
+		LogIn();
+		Assert.Contains("Lbl_My_COUPON: 0", Run("click Btn_CloseTip", "click Btn_GachaShop", "show"));
+		Assert.Contains(csHanGul.Get(csHanGul.List.ERROR_NET_NOT_ENOUGH_COUPON), Run("click Btn_Gacha_COUPON"));
+		Run("click Btn_Close", "click Btn_Gacha_GOLD", "wait 2");
+		Assert.Equal(csGachaShopMng.State.PLAY, csGachaShopMng.m_State);
+		Assert.Contains("Spr_Broken_1", Run("shake 9 9 0", "shake -9 -9 0", "show"));
+		string screen = Run("wait 10", "show");
+		Assert.Contains("Lbl_GettingItemMsg: " + csCommon.GetMsg_GettingItem(csCommon.ItemCode.COUPON, 10), screen);
+		Assert.Contains("Spr_Prize_COUPON", screen);
+		Assert.Contains("Lbl_My_GOLD: 2,500", screen);
+		Assert.Contains("Lbl_My_COUPON: 10", screen);
+		Assert.Equal((2500, 10), (Me.m_nAryCoin[2], Me.m_nAryCoin[4]));
+		Assert.Contains("click: Btn_Gacha_GOLD", Run("click Btn_Retry", "show"));
+		Assert.Equal("scene: MENU\n", Run("click Btn_Exit"));
+	}
+}
