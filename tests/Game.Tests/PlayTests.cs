@@ -79,8 +79,9 @@ public class PlayTests : GameTest
 		Play(15, 5000, "KingBomb", "SameBlock", "MagicFinger", "AddTime");
 		Assert.Equal(15 + 5 - 0.3f, csTimeGage.m_Remain_PlayTime, 1);		// the ready-go took 4.7 of the 5 s waited
 		Assert.Equal(csGameCursor.Get_Radius(1) * csBalance.ITEM_MAGIC_FINGER_ADD_RADIUS_SCALE, csGameCursor.Get_Radius(1, true));
+		Run("wait 2");		// the blocks at rest
 		csBlock king = Blocks().Single(b => b.m_bIsKingBomb), same = Blocks().Single(b => b.m_bIsSameBlock);
-		csBlock[] near = Physics.OverlapSphere(Vector3.zero, csGameCursor.HIT_AREA_RADIUS * 2, 256).Select(c => c.transform.root.GetComponent<csBlock>()).ToArray();
+		csBlock[] near = Physics.OverlapSphere(Vector3.zero, csGameCursor.HIT_AREA_RADIUS * 2, 256).Select(c => c.transform.root.GetComponent<csBlock>()).Where(Plain).ToArray();
 		Run("blocks");
 		Drag(new[] { king });
 		Assert.All(near.Append(king), b => Assert.True(b == null));
@@ -120,11 +121,13 @@ public class PlayTests : GameTest
 		Assert.Contains("Lbl_Score_Total: " + Me.m_nWeeklyBestScore.ToString("n0"), screen);
 		Assert.True(csDoc.m_nWeeklyBestScore > 20000);
 
-		Run("click Btn_Retry", "click Btn_KingBomb");
+		Run("click Btn_Retry", "click Btn_KingBomb", "click Btn_SameBlock");
 		UnityEngine.Random.seed = 1;
 		Run("click Btn_Start", "wait 5", "blocks");
 		Drag(Blocks().Where(b => b.m_bIsKingBomb));
-		Assert.Contains("click: Btn_Pause Btn_Item_Continue Btn_No_Item_Continue", Run("wait 18", "show"));
+		Run("blocks");
+		Drag(Blocks().Where(b => b.m_bIsSameBlock));
+		Assert.Contains("click: Btn_Pause Btn_Item_Continue Btn_No_Item_Continue", Run("wait 16", "show"));
 		Run("click Btn_Item_Continue");
 		Assert.Equal((15, 15), (csDoc.m_nPopcorn, Me.m_nAryCoin[1]));
 		Assert.Equal(csBalance.ITEM_ADD_PLAY_TIME, csTimeGage.m_Remain_PlayTime, 1);
