@@ -158,4 +158,77 @@ public class PlayTests : GameTest
 		Assert.Contains("click: Btn_Gacha_GOLD", Run("click Btn_Retry", "show"));
 		Assert.Equal("scene: MENU\n", Run("click Btn_Exit"));
 	}
+
+	[Fact]
+	public void AChainTakesOnlyBlocksOfItsTypeInReachAndPopsFromThree()
+	{
+		Play();
+		List<csBlock> pair = Chain(2);
+		csBlock other = Reach(pair[1]).First(b => Plain(b) && b.m_nType != pair[1].m_nType);
+		csBlock far = Blocks().First(b => Plain(b) && b.m_nType == pair[1].m_nType && !pair.Contains(b) && !Reach(pair[1]).Contains(b));
+		Drag(pair);
+		Drag(pair.Append(other));
+		Drag(pair.Append(far));
+		Assert.All(pair.Append(other).Append(far), b => Assert.False(b == null));
+		Assert.Equal(0, csScore.m_fScore_Dest);
+	}
+
+	[Fact]
+	public void LongChainsScoreMoreCountCombosUpToTheFeverAndFillTheBombGauge()
+	{
+		Play(60);
+		Drag(Chain(4));
+		Assert.Equal((460f, 430f), (csScore.m_fScore_Dest, csBombGage_Bar.m_Point_Dest));	// 3 x 100, then 100 + 20 % (10 % for the gauge) of the rest
+		Assert.Equal("1", Label("Lbl_Combo"));
+		Drag(Chain(3));
+		Assert.Equal(760f, csScore.m_fScore_Dest);
+		Assert.Equal("", Label("Lbl_Combo"));
+		for (int i = 0; i < csBalance.PEVER_CHANCE; i++)
+			Drag(Enumerable.Range(4, 5).Reverse().Select(Chain).First(c => c != null));
+		Assert.True(csFeverEft.m_bIsEnable);
+		Run("blocks");
+		csBlock[] far = Blocks().Where(Plain).GroupBy(b => b.m_nType).Select(g => g.Where(b => !Reach(g.First()).Contains(b)).Prepend(g.First()).Take(3).ToArray()).First(g => g.Length == 3);
+		float score = csScore.m_fScore_Dest;
+		Drag(far);
+		Assert.Equal(score + 300, csScore.m_fScore_Dest);	// in the fever any distance links
+
+		for (int i = 0; i < 10 && !Blocks().Any(b => b.m_bIsBomb); i++) Drag(Enumerable.Range(4, 5).Reverse().Select(Chain).First(c => c != null));
+		csBlock bomb = Blocks().Single(b => b.m_bIsBomb);
+		Assert.Equal(csBlockMaker_Product.m_nIdxBombBlockType, bomb.m_nType);
+		csBlock[] near = Physics.OverlapSphere(bomb.transform.position, csGameCursor.Get_Radius(bomb.m_fScale) * 1.1f, 256).Select(c => c.transform.root.GetComponent<csBlock>()).Where(Plain).ToArray();
+		Run("blocks");
+		Drag(new[] { bomb });
+		Assert.All(near.Append(bomb), b => Assert.True(b == null));
+	}
+
+	[Fact]
+	public void AtTheTimeOutTheBlocksStopComingAndTheItemsLeftPopInTheBonusFinishBeforeEndGame()
+	{
+		Play(8, 3000, "KingBomb");
+		Run("wait 7.3");
+		Drag(Chain(3));
+		Assert.Equal(csGameMng.GameState.GAME_TIMEOVER, csGameMng.m_GameState);
+		Run("wait 2");
+		Assert.Equal(csGameMng.GameState.GAME_TIMEOVER, csGameMng.m_GameState);
+		Assert.Equal(csBalance.MAX_BLOCK_NUM - 3, Blocks().Length);
+		string screen = Run("wait 3", "show");		// no continue under a best of 20000: the bonus finish pops the king bomb
+		Assert.Equal(csGameMng.GameState.GAME_SCORE, csGameMng.m_GameState);
+		Assert.DoesNotContain(Blocks(), b => b.m_bIsKingBomb);
+		Assert.True(csScore.m_fScore_Dest > 300);
+		Assert.Contains("Lbl_Score_Total: " + Me.m_nWeeklyBestScore.ToString("n0"), screen);
+	}
+
+	[Fact]
+	public void AnEndGameThatFailsAsksToResendOrLeaveWithoutSaving()
+	{
+		Play(5);
+		Drag(Chain(3));
+		Host.Server.Stop();
+		Assert.Contains(csHanGul.Get(csHanGul.List.ERROR_NET_BASIC_ASK_RECONN), Run("wait 8"));
+		Assert.Contains(csHanGul.Get(csHanGul.List.ERROR_EXIT_GAME_WITHOUT_SAVE), Run("click Btn_No"));
+		Assert.Contains(csHanGul.Get(csHanGul.List.ERROR_NET_BASIC_ASK_RECONN), Run("click Btn_No"));
+		Host.Server.Start(csNetMng.m_strServerURL);
+		Assert.Contains("Lbl_Score_Total: 303", Run("click Btn_Yes", "show"));
+		Assert.Equal(303, Me.m_nWeeklyBestScore);
+	}
 }
