@@ -20,7 +20,7 @@ public static class Host
 	// the game has settled when none of these holds; a scene adds its own once (in this initializer, e.g. a menu still moving)
 	public static readonly List<Func<bool>> Busy = new List<Func<bool>> {
 		() => csAppMng.m_bIsLoading || csAppMng.m_bIsSceneLoading || Application.isLoadingLevel,
-		() => Engine.Objects.Any(go => go.GetComponents<iTween>().Any(t => (iTween.LoopType)s_Loop.GetValue(t) == iTween.LoopType.none)),
+		() => Engine.Objects.Any(go => go.activeInHierarchy && go.GetComponents<iTween>().Any(t => (iTween.LoopType)s_Loop.GetValue(t) == iTween.LoopType.none)),
 		Scene_Menu.Busy,
 	};
 	static readonly FieldInfo s_Loop = typeof(iTween).GetField("m_Loop", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -100,10 +100,11 @@ public static class Host
 		}
 	}
 
-	// runs at least `frames` frames, then on until the game settles (at most MAX_SETTLE_FRAMES more)
+	// runs at least `frames` frames, then on until the game settles (at most MAX_SETTLE_FRAMES more), and one more
 	public static void Settle(int frames = 1)
 	{
 		for (int i = 0; i < frames || (i < frames + MAX_SETTLE_FRAMES && Busy.Any(b => b())); i++) Engine.Frame();
+		Engine.Frame();		// an answer handled in the last frame's coroutines shows in the next Update (labels, menus)
 	}
 
 	public static string Run(string line)

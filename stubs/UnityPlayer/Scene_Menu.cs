@@ -45,23 +45,27 @@ public static class Scene_Menu
 		Build_PetShop(Cam(mng, MENU.PET_SHOP).AddComponent<csMenu_PetShop>());
 		Build.Fill(Cam(mng, MENU.MY_INFO).AddComponent<csMenu_MyInfo>());
 
-		// missions: a tab per category; the selected tab holds its list
+		// missions: a tab per category; the selected tab holds its list (made before csMenu_Mission, whose Awake hides it)
 		p = Cam(mng, MENU.MISSION);
-		csMenu_Mission mission = p.AddComponent<csMenu_Mission>();
 		GameObject pfMission = Mission_Item();
 		string[] cats = { "Event", "Weekly", "Daily", "Basic" };
-		for (int i = 0; i < csMissionMng.MAX_CATEGORY; i++)
+		GameObject[] tabs = new GameObject[cats.Length], tabsOn = new GameObject[cats.Length], marks = new GameObject[cats.Length];
+		for (int i = 0; i < cats.Length; i++)
 		{
 			csBtn_MissionTab tab = Build.Obj<csBtn_MissionTab>("Tab_" + cats[i], p);
 			tab.m_objPanel = p;
 			tab.m_TargetCategoryTab = (csMissionMng.Category)i;
-			mission.m_objAryTabDisable[i] = tab.gameObject;
-			mission.m_objAryMarkCompeleted[i] = Build.Obj<UISprite>("Spr_Completed", tab.gameObject).gameObject;
-			mission.m_objAryTabEnable[i] = Build.Obj<UISprite>("Spr_Tab_" + cats[i], p).gameObject;
-			tab.m_objList_Mission = mng.m_objAryGrid_List_Mission[i] = Grid<csList_Mission>(mission.m_objAryTabEnable[i], "Mission_" + cats[i], null, pfMission);
+			tabs[i] = tab.gameObject;
+			marks[i] = Build.Obj<UISprite>("Spr_Completed", tab.gameObject).gameObject;
+			tabsOn[i] = Build.Obj<UISprite>("Spr_Tab_" + cats[i], p).gameObject;
+			tab.m_objList_Mission = mng.m_objAryGrid_List_Mission[i] = Grid<csList_Mission>(tabsOn[i], "Mission_" + cats[i], null, pfMission);
 			tab.m_objList_Mission.GetComponent<csList_Mission>().m_TargetCategory = (csMissionMng.Category)i;
 			Area(p, "Area_ScrollView_Mission_" + cats[i]);
 		}
+		csMenu_Mission mission = p.AddComponent<csMenu_Mission>();
+		mission.m_objAryTabDisable = tabs;
+		mission.m_objAryTabEnable = tabsOn;
+		mission.m_objAryMarkCompeleted = marks;
 
 		// invite: the friends who don't play, the invite count and the reward tiers
 		p = Cam(mng, MENU.INVITE);
