@@ -61,6 +61,6 @@ public class csCouponPopup : MonoBehaviour {
 
     private void OnComplete_RegCoupon(SimpleJSON.JSONNode _strResult) {
         Reset_InputText();
-        csPopupMng.m_Inst.Set_Popup(true, csPopupMng.PopupType.OK, csHanGul.Get(csHanGul.List.RESULT_MSG_COUPON_COMPLETE), string.Empty, string.Empty, null, null, csGiftMng.m_Inst.NetReq_List_Gift);
+        csPopupMng.m_Inst.Set_Popup(true, csPopupMng.PopupType.OK, csHanGul.Get(csHanGul.List.RESULT_MSG_COUPON_COMPLETE), string.Empty, string.Empty, null, null, delegate { csPopupMng.m_Inst.Close_Popup(); csGiftMng.m_Inst.NetReq_List_Gift(); });
     }
 }

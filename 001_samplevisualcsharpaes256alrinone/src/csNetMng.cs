@@ -106,7 +106,7 @@ public class csNetMng : MonoBehaviour
 			catch {}
 		}
 
-		if( Code == ResultCode.SUCCESS )
+		if( Code == ResultCode.SUCCESS || Code == ResultCode.NO_MAIL )		// 우편 없음 : 빈 우편함의 응답 (csGiftMng 주석)
 			_pOnCompleteCB( root );
 		else if( _pOnErrorCB != null )
 			_pOnErrorCB( Code );

@@ -38,7 +38,7 @@ public class csSlot_InviteReward : MonoBehaviour
             csUtil.SetActivate(m_objAryIcon_Reward[i], const_nAryItemIconIndex[i] == (int)ItemCode);
 
         // Item String
-        int         nIdxItemString  = (int)csHanGul.List.ITEM_1 + (int)ItemCode - 1;
+        int         nIdxItemString  = (int)csHanGul.List.ITEM_POPCORN + (int)ItemCode - 1;
         string      strItemString   = (ItemCode == csCommon.ItemCode.GOLD)  ? string.Format("{0}{1}", nAmount, csHanGul.Get((csHanGul.List)nIdxItemString))    // 100Gold
                                                                             : string.Format("{0}{1}{2}", csHanGul.Get((csHanGul.List)nIdxItemString), nAmount, csHanGul.Get(csHanGul.List.BUNDLE_NUM));   // 동전55개
         
