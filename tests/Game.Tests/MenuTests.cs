@@ -1,4 +1,6 @@
 // Tests of the menu jobs (G6-G17, G22, G24, G25, G27, G30) and the rules they rest on, through the host's MENU scene.
+using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,15 +10,308 @@ public class MenuTests : GameTest
 
 	static csServerUser Me { get { return Host.Server.m_dicUser["1000"]; } }
 
-	[Fact]
-	public void G16_StartPaysAGgumAndTheBoostersGoldThenLoadsTheGame()
+	// the game logged in with Kakao, at the ranking with the tip closed
+	string Menu()
 	{
 		Start();
 		LogIn();
+		return Run("click Btn_CloseTip", "show");
+	}
+
+	// a friend's row of the ranking
+	static csList_Rank_Item Row(string id)
+	{
+		return Engine.Objects.Select(go => go.GetComponent<csList_Rank_Item>()).First(r => r != null && r.m_pKakaoUser.m_strUserID == id);
+	}
+
+	static string Click(GameObject go)
+	{
+		go.SendMessage("OnClick");
+		Host.Settle();
+		return Host.Screen(true);
+	}
+
+	static string Coupon(string number)
+	{
+		return Run("click Btn_RegCoupon", "type Input_Coupon " + number, "click Btn_CouponYes");
+	}
+
+	[Fact]
+	public void G6_MenusChangeAndGoBackAndTheTipOpensAndCloses()
+	{
+		Start();
+		Assert.Contains("Lbl_TipTitle", LogIn() + Run("show"));		// the first menu after the title shows the tip
+		Assert.DoesNotContain("Lbl_TipTitle", Run("click Btn_CloseTip", "show"));
+		Assert.Contains("Txt_MyName: 하늘", Run("click Btn_Menu_MY_INFO", "show"));
+		Assert.Equal(csMenuMng.MENU.MY_INFO, csMenuMng.m_CurMenu);
+		Assert.Contains("UI/Lbl_Name: 서연", Run("click Btn_Back", "show"));
+		Assert.Equal(csMenuMng.MENU.RANKING, csMenuMng.m_CurMenu);
+		Assert.Contains("Lbl_TipTitle", Run("click Btn_ShowTip", "show"));
+	}
+
+	[Fact]
+	public void G7_TheWeeklyRankingListsFriendsByScoreWithMedalsTabsAndTimeLeft()
+	{
+		string screen = Menu();
+		string[] names = screen.Split('\n').Where(l => l.StartsWith("  UI/Lbl_Name: ")).Select(l => l.Substring(15)).ToArray();
+		Assert.Equal(new[] { "서연", "민지", "준호", "도윤", "하늘" }, names);
+		Assert.Contains("UI/Lbl_Score: 22,400", screen);
+		Assert.Contains("UI/Lbl_Rank: 4", screen);
+		Assert.True(Row("1003").m_objAryMedal[0].activeInHierarchy && Row("1002").m_objAryMedal[2].activeInHierarchy);
+		Assert.Contains("Lbl_RemainTimeWeeklyRank: 주간 랭킹 마감까지", screen);
+		Assert.Contains("Spr_Tab_SendGgum", screen);
+		screen = Run("click Tab_PesterGgum", "show");
+		Assert.Contains("Spr_Tab_PesterGgum", screen);
+		Assert.Contains("Btn_PesterGgum", screen);
+		Assert.DoesNotContain("Btn_SendGgum", screen);
+	}
+
+	[Fact]
+	public void G8_GgumSentToAFriendWaitsItsDelayAndMyMessagesBlockAndUnblock()
+	{
+		Menu();
+		Assert.Contains(string.Format(Txt(csHanGul.List.ASK_SEND_GIFT_GGUM), "서연"), Run("click Btn_SendGgum"));
+		Assert.Contains("Lbl_RemainTime_SendGgum: 07:59", Run("click Btn_Yes", "show"));
+		Assert.Single(Host.Server.m_dicUser["1003"].m_listMail, m => m.m_strSenderID == "1000" && m.m_nItemCode == 3);
+		Assert.Equal("1003", Host.Activity.m_listKakaoMessages.Single().m_strTarget);
+		Assert.False(Row("1003").m_objAryBtn_SendGgum[0].activeInHierarchy);
+
+		Assert.Contains(Txt(csHanGul.List.ASK_SET_MSG_BLOCK), Click(Row("1000").m_objAryBtn_SendGgum[0]));
+		Run("click Btn_Yes");
+		Assert.True(Me.m_bMessageBlocked);
+		Click(Row("1000").m_objAryBtn_SendGgum[3]);			// unblock on my own row
+		Assert.False(Me.m_bMessageBlocked || Row("1000").m_objAryBtn_SendGgum[3].activeInHierarchy);
+	}
+
+	[Fact]
+	public void G9_PesteringAFriendSendsAKakaoMessageAndWaitsItsDelay()
+	{
+		Menu();
+		Assert.Contains(string.Format(Txt(csHanGul.List.ASK_PESTER_GGUM_MSG), "서연"), Run("click Tab_PesterGgum", "click Btn_PesterGgum"));
+		Assert.Contains("Lbl_RemainTime_PesterGgum: 07:59", Run("click Btn_Yes", "show"));
+		Assert.True(Me.m_dicPester["1003"] > DateTime.Now.AddHours(7));
+		Assert.Equal(string.Format(Txt(csHanGul.List.STR_KAKAO_MSG_DEFAULT_PESTER_GGUM), "하늘"), Host.Activity.m_listKakaoMessages.Single().m_strText);
+	}
+
+	[Fact]
+	public void G10_PopcornGiftedThroughAPurchaseReachesTheFriendsMailbox()
+	{
+		Menu();
+		Run("click Tab_SendPopcorn", "click Btn_SendPopcorn", "click Btn_Yes");
+		Assert.Equal(csShopMng.Mode.Popcorn, csShopMng.m_Mode);
+		Host.Activity.Test_PayNextPurchase();
+		Assert.Contains(string.Format(Txt(csHanGul.List.RESULT_MSG_COMPLETE_GIFT_POPCORN), "서연", 10), Run("click Btn_Buy"));
+		Assert.Single(Host.Server.m_dicUser["1003"].m_listMail, m => m.m_strSenderID == "1000" && m.m_nItemCode == 1 && m.m_nItemAmount == 10);
+		Assert.Equal(20, Me.m_nAryCoin[1]);
+	}
+
+	[Fact]
+	public void G11_TheMailboxListsMailsTakesOneThenAll()
+	{
+		Menu();
+		Coupon("WELCOME2014");
+		string screen = Run("click Btn_Close", "click Btn_CouponClose", "click Btn_Menu_GIFT", "show");
+		Assert.Contains("UI/Lbl_Comment: " + string.Format(Txt(csHanGul.List.MSG_GIFT_RECV_ITEM), "운영자", "팝콘", 5), screen);
+		Assert.Equal(2, screen.Split('\n').Count(l => l.Contains("Lbl_Comment")));
+		Assert.Contains("팝콘 5개를 얻었습니다", Run("click Btn_Recv_Popcorn"));
+		Assert.Equal((25, 1), (csDoc.m_nPopcorn, Me.m_listMail.Count));
+		Assert.Contains(Txt(csHanGul.List.MSG_SUCC_GET_ALL_ITEM), Run("click Btn_Close", "click Btn_RecvAll"));
+		Assert.Equal((35, 35, 0), (csDoc.m_nPopcorn, Me.m_nAryCoin[1], Me.m_listMail.Count));
+		Assert.DoesNotContain("Lbl_Comment", Run("click Btn_Close", "show"));
+		Assert.Equal("scene: MENU\n", Run("click Btn_Menu_RANKING"));	// an empty mailbox (-104) is no error
+	}
+
+	[Fact]
+	public void G12_InvitingFriendsCountsTheInvitesAndWarnsOfBlockingFriends()
+	{
+		Menu();
+		string screen = Run("click Btn_Menu_INVITE", "show");
+		Assert.Contains("Slot_0/Lbl_Reward: 쿠폰20개", screen);
+		Assert.Contains("Slot_1/Lbl_Reward: 1250골드", screen);
+		Assert.Contains(string.Format(Txt(csHanGul.List.POPUP_CONTENTS_INVITE), "지우"), Run("click Btn_Invite"));
+		Assert.Contains(Txt(csHanGul.List.POPUP_CONTENTS_INVITE_SUCC), Run("click Btn_Yes"));
+		Assert.Contains("Lbl_InviteCnt: 초대한 친구 1명", Run("click Btn_Close", "show"));
+		Assert.Equal(1, Me.m_nInviteCount);
+		Run("click Btn_Invite", "click Btn_Yes", "click Btn_Close");
+		Assert.Contains(Txt(csHanGul.List.POPUP_CONTENTS_INVITE_BLOCKED), Run("click Btn_Invite", "click Btn_Yes"));	// 수아
+		Assert.Equal(2, Me.m_nInviteCount);
+		Assert.DoesNotContain("Btn_Invite", Run("click Btn_Close", "show"));
+	}
+
+	[Fact]
+	public void G13_AMissionDoneIsClaimedOnceForItsReward()
+	{
+		Menu();
+		Run("click Btn_Menu_PET_SHOP", "click Btn_Slot_1", "click Btn_Buy", "click Btn_Close", "click Btn_Menu_RANKING", "click Btn_CloseTip");
+		string screen = Run("click Btn_Menu_MISSION", "show");
+		Assert.Contains("Spr_Tab_Basic", screen);
+		Assert.Contains("Txt_RewCompleted: " + Txt(csHanGul.List.MISSION_COMPLETE), screen);
+		Assert.Contains("Running/Txt_RewRunning: 0 / 1", screen);
+		Assert.Contains("쿠폰 10개를 얻었습니다", Run("click Btn_Reward"));
+		Assert.Equal((10, 10), (csDoc.m_nCoupon, Me.m_nAryCoin[4]));
+		Assert.Contains(3, Me.m_setRewarded);
+		Assert.DoesNotContain("Btn_Reward", Run("click Btn_Close", "show"));
+	}
+
+	[Fact]
+	public void G14_BoostersEquipPetRanksAreChosenAndMyInfoShowsLevelsAndRecords()
+	{
+		Menu();
+		Assert.Contains("Txt_Name: 킹 폭탄", Run("click Btn_Menu_MY_ITEM", "click Btn_KingBomb", "show"));
+		Assert.Equal(1, csDoc.m_nAryItem[0]);
+		Assert.Contains("Btn_KingBomb ", Run("click Btn_KingBomb_On", "show"));
+		Assert.Equal(0, csDoc.m_nAryItem[0]);
+
+		Me.m_nAryCoin[1] = csDoc.m_nPopcorn = 40;
+		Assert.Contains("Txt_Name: 엔젤라[레어]", Run("click Btn_Pet_0", "click Btn_Rank_1", "show"));
+		Assert.Contains("[레어] 엔젤라", Run("click Btn_BuyNow"));
+		Assert.Equal(1, csDoc.m_AryEquipPet[0].m_nRank);
+		Assert.Contains("Spr_Rank_1", Run("click Btn_Close", "show"));
+		Run("click Btn_Rank_0");
+		Assert.Equal(0, csDoc.m_AryEquipPet[0].m_nRank);
+
+		Me.m_nBestScore = 12345;
+		Run("click Btn_Menu_SETTING", "click Btn_LogOut", "click Btn_KakaoLogin", "click Btn_CloseTip");
+		string screen = Run("click Btn_Menu_MY_INFO", "show");
+		Assert.Contains("Txt_BestScore: 12,345점", screen);
+		Assert.Contains("AryTxt_PetLevel_5: Lv 1", screen);
+	}
+
+	[Fact]
+	public void G15_PetsAreBoughtWithPopcornAndLeveledWithGoldEachWithItsNotEnoughPopup()
+	{
+		Menu();
+		Assert.Contains("Txt_Name: 브라더후드[노멀]", Run("click Btn_Menu_PET_SHOP", "click Btn_Slot_1", "show"));
+		Assert.Contains("[노멀] 브라더후드", Run("click Btn_Buy"));
+		Assert.Equal((10, 10), (csDoc.m_nPopcorn, Me.m_nAryCoin[1]));
+		Assert.True(Me.m_dicPet.ContainsKey(1002) && csDoc.m_AryInvenPet[1].m_bIsAwake);
+		Assert.Contains(Txt(csHanGul.List.ERROR_NET_NOT_ENOUGH_POPCORN), Run("click Btn_Close", "click Btn_Slot_6", "click Btn_Buy"));
+		Run("click Btn_Yes");
+		Assert.Equal(csShopMng.Mode.Popcorn, csShopMng.m_Mode);
+
+		Assert.Contains("Txt_Price_Gold: 200", Run("click Btn_CloseShop", "click Btn_Menu_MY_ITEM", "click Btn_Pet_0", "show"));
+		Assert.Contains("Btn_Pet_0/Txt_Level: Lv.2", Run("click Btn_LvUp", "show"));
+		Assert.Equal((2800, 2800, 2), (csDoc.m_nGold, Me.m_nAryCoin[2], Me.m_dicPet[1001].m_nLevel));
+		Me.m_nAryCoin[2] = csDoc.m_nGold = 399;
+		Assert.Contains(Txt(csHanGul.List.ERROR_NET_NOT_ENOUGH_GOLD), Run("click Btn_LvUp"));
+		Run("click Btn_Yes");
+		Assert.Equal(csShopMng.Mode.Gold, csShopMng.m_Mode);
+		Assert.Equal(2, Me.m_dicPet[1001].m_nLevel);
+	}
+
+	[Fact]
+	public void G16_StartPaysAGgumAndTheBoostersGoldThenLoadsTheGame()
+	{
+		Menu();
 		Run("click Btn_Start", "click Btn_KingBomb");
 		Assert.StartsWith("scene: GAME", Run("click Btn_Start"));
 		Assert.Equal((4, 2500), (Me.m_nAryCoin[3], Me.m_nAryCoin[2]));
 		Assert.Equal((4, 2500, 1), (csDoc.m_nGgum, csDoc.m_nGold, csDoc.m_nPlayCount));
 		Assert.True(Me.m_dicGame.ContainsKey(csDoc.m_strScoreID));
+	}
+
+	[Fact]
+	public void G17_TheFreeTrialPlaysWithEverythingThenCountsDownToTheNextDay()
+	{
+		Menu();
+		Assert.Contains(Txt(csHanGul.List.ASK_START_FREE_TRIAL_GAME), Run("click Btn_FreeTrial"));
+		Assert.StartsWith("scene: GAME", Run("click Btn_Yes"));
+		Assert.True(csDoc.m_bIsFreeTrialGame && Me.m_dicGame[csDoc.m_strScoreID]);
+		Assert.True(Me.m_dtNextFreeTrial > DateTime.Now.AddHours(23.9));
+		Assert.Equal(5, csDoc.m_AryEquipPet.Count(p => p.m_nRank == 2 && p.m_nLevel == csBalance.MAX_PET_LEVEL));
+		Assert.All(csDoc.m_nAryItem, n => Assert.Equal(1, n));
+		Assert.False(csDoc.m_bIsEnable_FreeTrialGame);
+	}
+
+	[Fact]
+	public void TheFreeTrialButtonComesBackWhenItsCountdownEnds()
+	{
+		Menu();
+		csDoc.m_bIsEnable_FreeTrialGame = false;
+		csDoc.m_Time_RegenFreeTrialGame = DateTime.Now.AddMinutes(90);
+		string screen = Run("wait 0.1", "show");
+		Assert.Contains("Lbl_RemainTime_FreeTrial: 01:29:59", screen);
+		Assert.DoesNotContain("Btn_FreeTrial", screen);
+		csDoc.m_Time_RegenFreeTrialGame = DateTime.Now;
+		Assert.Contains("Btn_FreeTrial", Run("wait 0.1", "show"));
+	}
+
+	[Fact]
+	public void G22_GoldAndGgumAreBoughtWithPopcornAndPopcornWithMoneyOnlyWhenPaid()
+	{
+		Menu();
+		Assert.Contains("골드 5000개를 얻었습니다", Run("click Btn_Shop_Gold", "click Btn_Buy"));
+		Assert.Contains("꿈 1개를 얻었습니다", Run("click Btn_Close", "click Btn_CloseShop", "click Btn_Shop_Ggum", "click Btn_Buy"));
+		Assert.Contains("Lbl_Ggum: +1", Run("click Btn_Close", "click Btn_CloseShop", "show"));
+		Assert.Equal((14, 8000, 6), (Me.m_nAryCoin[1], Me.m_nAryCoin[2], Me.m_nAryCoin[3]));
+		Assert.Equal((14, 8000, 6), (csDoc.m_nPopcorn, csDoc.m_nGold, csDoc.m_nGgum));
+
+		Assert.Contains(Txt(csHanGul.List.ERROR_NET_PURCHASE_FAIL), Run("click Btn_Shop_Popcorn", "click Btn_Buy"));
+		Assert.Equal(14, Me.m_nAryCoin[1]);
+		Host.Activity.Test_PayNextPurchase();
+		Assert.Contains("팝콘 10개를 얻었습니다", Run("click Btn_Yes"));		// the purchase tried again
+		Assert.Equal((24, 24), (csDoc.m_nPopcorn, Me.m_nAryCoin[1]));
+	}
+
+	[Fact]
+	public void G24_ACouponNumberIsNeededAGoodOneRewardsOnceBadOnesShowWhy()
+	{
+		Menu();
+		Assert.Contains(Txt(csHanGul.List.MSG_NONE_COUPON_NUMBER), Coupon(""));
+		Assert.Contains(Txt(csHanGul.List.RESULT_MSG_COUPON_NONE_ID), Run("click Btn_Close") + Coupon("XYZ"));
+		Assert.Contains(Txt(csHanGul.List.RESULT_MSG_COUPON_EXPIRE), Run("click Btn_No") + Coupon("XMAS2013"));
+		Assert.Contains(Txt(csHanGul.List.RESULT_MSG_COUPON_COMPLETE), Run("click Btn_No") + Coupon("WELCOME2014"));
+		Assert.Equal("scene: MENU\n", Run("click Btn_Close"));			// closing reloads the mailbox
+		Assert.Equal(2, csGiftMng.m_Inst.m_listData.Count);
+		Assert.Contains(Txt(csHanGul.List.RESULT_MSG_COUPON_EXPIRE), Coupon("WELCOME2014"));
+		Assert.Equal(2, Me.m_listMail.Count);
+		Assert.DoesNotContain("Input_Coupon", Run("click Btn_No", "click Btn_CouponClose", "show"));
+	}
+
+	[Fact]
+	public void G25_SettingsShowIdAndVersionAndAreSavedAppliedAndLoadedAgain()
+	{
+		Menu();
+		string screen = Run("click Btn_Menu_SETTING", "show");
+		Assert.Contains("LblKakaoID: 1000", screen);
+		Assert.Contains("LblVersion: v.1.2.0", screen);
+		Run("click Btn_BGM_On", "click Btn_EFT_On", "click Btn_ZYRO_On");
+		Assert.False(GameObject.Find("Channel_0").audio.isPlaying);
+		Run("click Btn_BGM_Off");
+		Assert.True(GameObject.Find("Channel_0").audio.isPlaying);
+
+		Assert.Contains(Txt(csHanGul.List.ASK_SET_MSG_BLOCK), Run("click Btn_MSG_On"));
+		Assert.Contains("Btn_MSG_Off", Run("click Btn_Yes", "show"));
+		Assert.True(Me.m_bMessageBlocked);
+		Run("click Btn_MSG_Off");
+		Assert.False(Me.m_bMessageBlocked);
+
+		Menu();
+		Assert.Equal(new[] { 1, 0, 1, 0 }, csAppMng.m_nArySetting);
+		Assert.Contains("Btn_EFT_Off", Run("click Btn_Menu_SETTING", "show"));
+	}
+
+	[Fact]
+	public void G27_TheWebPageOpens()
+	{
+		Menu();
+		Assert.EndsWith("opened URL: http://www.kakao.com/\n", Run("click Btn_Menu_SETTING", "click Btn_OpenWeb"));
+	}
+
+	[Fact]
+	public void G30_GgumComesBackOneAtATimeWhileUnderTheCap()
+	{
+		Menu();
+		csDoc.m_nGgum = 3;
+		csDoc.m_Time_RegenGgum = DateTime.Now;
+		Assert.Contains("Lbl_RegenGgumTime: 19:59", Run("wait 0.1", "show"));
+		Assert.Equal(4, csDoc.m_nGgum);
+		Assert.Equal(new[] { 1f, 1f, 1f, 1f, 0.2f }, Enumerable.Range(0, 5).Select(i => GameObject.Find("Spr_Ggum_" + i).GetComponent<UISprite>().color.a));
+		csDoc.m_Time_RegenGgum = DateTime.Now;
+		Assert.DoesNotContain("Lbl_RegenGgumTime", Run("wait 0.1", "show"));
+		Assert.Equal(5, csDoc.m_nGgum);
+		csDoc.m_Time_RegenGgum = DateTime.Now;
+		Run("wait 0.1");
+		Assert.Equal(5, csDoc.m_nGgum);
 	}
 }
