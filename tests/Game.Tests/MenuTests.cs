@@ -151,6 +151,9 @@ public class MenuTests : GameTest
 		Assert.Equal((10, 10), (csDoc.m_nCoupon, Me.m_nAryCoin[4]));
 		Assert.Contains(3, Me.m_setRewarded);
 		Assert.DoesNotContain("Btn_Reward", Run("click Btn_Close", "show"));
+		screen = Run("click Tab_Event", "show");
+		Assert.Contains("Lbl_Name: 3만점 이벤트", screen);
+		Assert.DoesNotContain("첫 펫", screen);
 	}
 
 	[Fact]
@@ -188,8 +191,11 @@ public class MenuTests : GameTest
 		Assert.Contains(Txt(csHanGul.List.ERROR_NET_NOT_ENOUGH_POPCORN), Run("click Btn_Close", "click Btn_Slot_6", "click Btn_Buy"));
 		Run("click Btn_Yes");
 		Assert.Equal(csShopMng.Mode.Popcorn, csShopMng.m_Mode);
+		string screen = Run("click Btn_CloseShop", "click Btn_Slot_12", "show");		// legend Jack without the rare one
+		Assert.Contains(Txt(csHanGul.List.UPPER_PET_CAN_NOT_BUY_1), screen);
+		Assert.DoesNotContain("Btn_Buy", screen);
 
-		Assert.Contains("Txt_Price_Gold: 200", Run("click Btn_CloseShop", "click Btn_Menu_MY_ITEM", "click Btn_Pet_0", "show"));
+		Assert.Contains("Txt_Price_Gold: 200", Run("click Btn_Menu_MY_ITEM", "click Btn_Pet_0", "show"));
 		Assert.Contains("Btn_Pet_0/Txt_Level: Lv.2", Run("click Btn_LvUp", "show"));
 		Assert.Equal((2800, 2800, 2), (csDoc.m_nGold, Me.m_nAryCoin[2], Me.m_dicPet[1001].m_nLevel));
 		Me.m_nAryCoin[2] = csDoc.m_nGold = 399;
@@ -313,5 +319,53 @@ public class MenuTests : GameTest
 		csDoc.m_Time_RegenGgum = DateTime.Now;
 		Run("wait 0.1");
 		Assert.Equal(5, csDoc.m_nGgum);
+	}
+
+	[Fact]
+	public void GiftAndPesterDelaysComeBackFromTheServerAtTheNextLogInAndBlockingFriendsShowIt()
+	{
+		Menu();
+		Run("click Btn_SendGgum", "click Btn_Yes", "click Tab_PesterGgum", "click Btn_PesterGgum", "click Btn_Yes");
+		Run("click Btn_Menu_SETTING", "click Btn_LogOut", "click Btn_KakaoLogin", "click Btn_CloseTip");
+		Assert.Contains("Lbl_RemainTime_SendGgum: 07:59", Run("show"));
+		Assert.True(Row("1004").m_objAryBtn_SendGgum[2].activeInHierarchy && !Row("1004").m_objAryBtn_SendGgum[0].activeInHierarchy);
+		Assert.Contains("Lbl_RemainTime_PesterGgum: 07:59", Run("click Tab_PesterGgum", "show"));
+		Assert.True(Row("1004").m_objAryBtn_PesterGgum[2].activeInHierarchy && !Row("1004").m_objAryBtn_PesterGgum[0].activeInHierarchy);
+	}
+
+	[Fact]
+	public void NotEnoughIsCheckedBeforeAskingTheServerAndAgainByIt()
+	{
+		Menu();
+		csDoc.m_nGgum = 0;
+		csDoc.m_Time_RegenGgum = DateTime.Now.AddMinutes(20);
+		Assert.Contains(Txt(csHanGul.List.ERROR_NET_NOT_ENOUGH_GGUM), Run("click Btn_Start", "click Btn_Start"));
+		Run("click Btn_Yes");
+		Assert.Equal(csShopMng.Mode.Ggum, csShopMng.m_Mode);
+		csDoc.m_nGgum = 5;
+		csDoc.m_nGold = 499;
+		Assert.Contains(Txt(csHanGul.List.ERROR_NET_NOT_ENOUGH_GOLD_START_GAME), Run("click Btn_CloseShop", "click Btn_KingBomb", "click Btn_Start"));
+		Assert.Empty(Me.m_dicGame);
+
+		csDoc.m_nPopcorn = 100;		// the server has 20 for a rare pet of 30
+		Assert.Contains(Txt(csHanGul.List.ERROR_NET_NOT_ENOUGH_POPCORN), Run("click Btn_No", "click Btn_Menu_PET_SHOP", "click Btn_Slot_5", "click Btn_Buy"));
+		Assert.False(Me.m_dicPet.ContainsKey(2001) || csDoc.m_AryInvenPet[5].m_bIsAwake);
+		Assert.Equal(20, Me.m_nAryCoin[1]);
+	}
+
+	[Fact]
+	public void AFriendIsInvitedOnceIn31DaysAndTheFifthInviteMailsItsReward()
+	{
+		Menu();
+		Me.m_nInviteCount = 4;
+		Run("click Btn_Menu_INVITE", "click Btn_Invite", "click Btn_Yes", "click Btn_Close");
+		Run("click Btn_Menu_SETTING", "click Btn_LogOut", "click Btn_KakaoLogin", "click Btn_CloseTip");
+		string screen = Run("click Btn_Menu_INVITE", "show");
+		Assert.Contains("Lbl_InviteCnt: 초대한 친구 5명", screen);
+		Assert.True(GameObject.Find("Slot_0").transform.Find("Spr_Finished").gameObject.activeInHierarchy);
+		Assert.False(GameObject.Find("Slot_1").transform.Find("Spr_Finished").gameObject.activeInHierarchy);
+		Assert.Contains(string.Format(Txt(csHanGul.List.POPUP_CONTENTS_INVITE_WARN_LIMIT_31_DAY), 31), Run("click Btn_Invite", "click Btn_Yes"));	// 지우 again
+		Assert.Equal(5, Me.m_nInviteCount);
+		Assert.Contains("운영자님에게서 쿠폰 20개를", Run("click Btn_Close", "click Btn_Menu_GIFT", "show"));
 	}
 }
