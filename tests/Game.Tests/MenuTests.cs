@@ -18,6 +18,12 @@ public class MenuTests : GameTest
 		return Run("click Btn_CloseTip", "show");
 	}
 
+	// log out and in again: what the server keeps comes back
+	static void LogInAgain()
+	{
+		Run("click Btn_Menu_SETTING", "click Btn_LogOut", "click Btn_KakaoLogin", "click Btn_CloseTip");
+	}
+
 	// a friend's row of the ranking
 	static csList_Rank_Item Row(string id)
 	{
@@ -174,7 +180,7 @@ public class MenuTests : GameTest
 		Assert.Equal(0, csDoc.m_AryEquipPet[0].m_nRank);
 
 		Me.m_nBestScore = 12345;
-		Run("click Btn_Menu_SETTING", "click Btn_LogOut", "click Btn_KakaoLogin", "click Btn_CloseTip");
+		LogInAgain();
 		string screen = Run("click Btn_Menu_MY_INFO", "show");
 		Assert.Contains("Txt_BestScore: 12,345점", screen);
 		Assert.Contains("AryTxt_PetLevel_5: Lv 1", screen);
@@ -326,7 +332,7 @@ public class MenuTests : GameTest
 	{
 		Menu();
 		Run("click Btn_SendGgum", "click Btn_Yes", "click Tab_PesterGgum", "click Btn_PesterGgum", "click Btn_Yes");
-		Run("click Btn_Menu_SETTING", "click Btn_LogOut", "click Btn_KakaoLogin", "click Btn_CloseTip");
+		LogInAgain();
 		Assert.Contains("Lbl_RemainTime_SendGgum: 07:59", Run("show"));
 		Assert.True(Row("1004").m_objAryBtn_SendGgum[2].activeInHierarchy && !Row("1004").m_objAryBtn_SendGgum[0].activeInHierarchy);
 		Assert.Contains("Lbl_RemainTime_PesterGgum: 07:59", Run("click Tab_PesterGgum", "show"));
@@ -359,7 +365,7 @@ public class MenuTests : GameTest
 		Menu();
 		Me.m_nInviteCount = 4;
 		Run("click Btn_Menu_INVITE", "click Btn_Invite", "click Btn_Yes", "click Btn_Close");
-		Run("click Btn_Menu_SETTING", "click Btn_LogOut", "click Btn_KakaoLogin", "click Btn_CloseTip");
+		LogInAgain();
 		string screen = Run("click Btn_Menu_INVITE", "show");
 		Assert.Contains("Lbl_InviteCnt: 초대한 친구 5명", screen);
 		Assert.True(GameObject.Find("Slot_0").transform.Find("Spr_Finished").gameObject.activeInHierarchy);
