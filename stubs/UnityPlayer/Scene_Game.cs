@@ -55,7 +55,7 @@ public static class Scene_Game
 		gage.transform.position = new Vector3(-1.8f, 4.5f, 0);
 
 		GameObject fever = Build.Obj("Eft_Fever", null, csCommon.TAG_EFT_FEVER);
-		fever.AddComponent<csFeverEft>().m_pfSign = Label(Eft("Eft_FeverSign", 1.5f), "Lbl_Fever", "FEVER!");
+		fever.AddComponent<csFeverEft>().m_pfSign = Label(Eft("Eft_FeverSign", 5f), "Lbl_Fever", "FEVER!");
 		Build.Obj<tk2dSprite>("Spr_Flash", fever).gameObject.AddComponent<csFlash>();
 
 		// pets: one per block colour, the rank-0 one shown
