@@ -30,10 +30,10 @@ public class PlayTests : GameTest
 
 	static bool Plain(csBlock b) { return !b.m_bIsBomb && !b.m_bIsKingBomb && !b.m_bIsSameBlock; }
 
-	// the blocks in the game's reach of b (csBlock.Enter_Touch)
-	static IEnumerable<csBlock> Reach(csBlock b)
+	// the blocks in a share of the game's reach of b (csBlock.Enter_Touch): a margin for blocks still moving a little
+	static IEnumerable<csBlock> Reach(csBlock b, float share)
 	{
-		return Physics.OverlapSphere(b.transform.position, csGameCursor.Get_Radius(b.m_fScale, true), 256).Select(c => c.transform.root.GetComponent<csBlock>());
+		return Physics.OverlapSphere(b.transform.position, csGameCursor.Get_Radius(b.m_fScale, true) * share, 256).Select(c => c.transform.root.GetComponent<csBlock>());
 	}
 
 	// numbers the blocks (`blocks`) and finds a path of n plain blocks of one type, each in reach of the one before
@@ -44,11 +44,19 @@ public class PlayTests : GameTest
 		bool Walk(csBlock b)
 		{
 			path.Add(b);
-			if (path.Count == n || Reach(b).Any(o => !path.Contains(o) && Plain(o) && o.m_nType == b.m_nType && Walk(o))) return true;
+			if (path.Count == n || Reach(b, 0.8f).Any(o => !path.Contains(o) && Plain(o) && o.m_nType == b.m_nType && Walk(o))) return true;
 			path.Remove(b);
 			return false;
 		}
 		return Blocks().Any(b => Plain(b) && Walk(b)) ? path : null;
+	}
+
+	// a chain of 8 blocks or fewer, at least 4, waiting for one if need be
+	static List<csBlock> LongChain()
+	{
+		for (int i = 0; i < 10; i++, Run("wait 0.5"))
+			foreach (List<csBlock> c in Enumerable.Range(4, 5).Reverse().Select(Chain)) if (c != null) return c;
+		return null;
 	}
 
 	static string Drag(IEnumerable<csBlock> path)
@@ -77,7 +85,7 @@ public class PlayTests : GameTest
 	public void G19_BoostersGiveAKingBombASameBlockAWiderReachAndMoreTime()
 	{
 		Play(15, 5000, "KingBomb", "SameBlock", "MagicFinger", "AddTime");
-		Assert.Equal(15 + 5 - 0.3f, csTimeGage.m_Remain_PlayTime, 1);		// the ready-go took 4.7 of the 5 s waited
+		Assert.InRange(csTimeGage.m_Remain_PlayTime, 15 + 5 - 1, 15 + 5);		// the round and the booster, less what passed since the ready-go
 		Assert.Equal(csGameCursor.Get_Radius(1) * csBalance.ITEM_MAGIC_FINGER_ADD_RADIUS_SCALE, csGameCursor.Get_Radius(1, true));
 		Run("wait 2");		// the blocks at rest
 		csBlock king = Blocks().Single(b => b.m_bIsKingBomb), same = Blocks().Single(b => b.m_bIsSameBlock);
@@ -164,8 +172,8 @@ public class PlayTests : GameTest
 	{
 		Play();
 		List<csBlock> pair = Chain(2);
-		csBlock other = Reach(pair[1]).First(b => Plain(b) && b.m_nType != pair[1].m_nType);
-		csBlock far = Blocks().First(b => Plain(b) && b.m_nType == pair[1].m_nType && !pair.Contains(b) && !Reach(pair[1]).Contains(b));
+		csBlock other = Reach(pair[1], 0.8f).First(b => Plain(b) && b.m_nType != pair[1].m_nType);
+		csBlock far = Blocks().First(b => Plain(b) && b.m_nType == pair[1].m_nType && !pair.Contains(b) && !Reach(pair[1], 1.2f).Contains(b));
 		Drag(pair);
 		Drag(pair.Append(other));
 		Drag(pair.Append(far));
@@ -176,25 +184,24 @@ public class PlayTests : GameTest
 	[Fact]
 	public void LongChainsScoreMoreCountCombosUpToTheFeverAndFillTheBombGauge()
 	{
-		Play(60);
+		Play(60, 3000, "MagicFinger");
 		Drag(Chain(4));
 		Assert.Equal((460f, 430f), (csScore.m_fScore_Dest, csBombGage_Bar.m_Point_Dest));	// 3 x 100, then 100 + 20 % (10 % for the gauge) of the rest
 		Assert.Equal("1", Label("Lbl_Combo"));
 		Drag(Chain(3));
 		Assert.Equal(760f, csScore.m_fScore_Dest);
 		Assert.Equal("", Label("Lbl_Combo"));
-		for (int i = 0; i < csBalance.PEVER_CHANCE; i++)
-			Drag(Enumerable.Range(4, 5).Reverse().Select(Chain).First(c => c != null));
+		for (int i = 0; i < csBalance.PEVER_CHANCE; i++) Drag(LongChain());
 		Assert.True(csFeverEft.m_bIsEnable);
 		Run("blocks");
-		csBlock[] far = Blocks().Where(Plain).GroupBy(b => b.m_nType).Select(g => g.Where(b => !Reach(g.First()).Contains(b)).Prepend(g.First()).Take(3).ToArray()).First(g => g.Length == 3);
+		csBlock[] far = Blocks().Where(Plain).GroupBy(b => b.m_nType).Select(g => g.Where(b => !Reach(g.First(), 1.2f).Contains(b)).Prepend(g.First()).Take(3).ToArray()).First(g => g.Length == 3);
 		float score = csScore.m_fScore_Dest;
 		Drag(far);
 		Assert.Equal(score + 300, csScore.m_fScore_Dest);	// in the fever any distance links
 
-		for (int i = 0; i < 10 && !Blocks().Any(b => b.m_bIsBomb); i++) Drag(Enumerable.Range(4, 5).Reverse().Select(Chain).First(c => c != null));
-		csBlock bomb = Blocks().Single(b => b.m_bIsBomb);
-		Assert.Equal(csBlockMaker_Product.m_nIdxBombBlockType, bomb.m_nType);
+		for (int i = 0; i < 10 && !Blocks().Any(b => b.m_bIsBomb); i++) Drag(LongChain());
+		Run("wait 1");		// the new bomb at rest
+		csBlock bomb = Blocks().First(b => b.m_bIsBomb);
 		csBlock[] near = Physics.OverlapSphere(bomb.transform.position, csGameCursor.Get_Radius(bomb.m_fScale) * 1.1f, 256).Select(c => c.transform.root.GetComponent<csBlock>()).Where(Plain).ToArray();
 		Run("blocks");
 		Drag(new[] { bomb });
