@@ -274,7 +274,7 @@ public static class Scene_Game
 	public static string Drag(string[] a)
 	{
 		csBlock[] path = Args(a).Select(s => s_Blocks[int.Parse(s)]).ToArray();
-		if (path.Any(b => b == null)) return "a listed block is gone: list them again\n";
+		if (path.Length == 0 || path.Any(b => b == null)) return "drag over blocks of the last list (`blocks`)\n";
 		for (int i = 0; i < path.Length; i++)
 		{
 			Input.SetMouse(Point(path[i].transform.position), i == 0, false);
