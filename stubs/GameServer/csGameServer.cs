@@ -28,7 +28,7 @@ public class csGameServer
 	public JsonObject m_Data;
 	Dictionary<string, csServerUser> m_dicSession = new Dictionary<string, csServerUser>();
 	HashSet<string> m_setUsedCoupon = new HashSet<string>();
-	Dictionary<string, Func<csForm, JsonObject>> m_dicPath;
+	Dictionary<string, Func<csForm, JsonObject>> m_dicPath, m_dicGuestPath;
 	Random m_Random = new Random();
 	HttpListener m_Listener;
 	int m_nSeq = 1000;
@@ -125,6 +125,13 @@ public class csGameServer
 			["/Friend/PesterSocialCoin"] = f => Friend_Msg(f, false),
 			["/Friend/SetMessageBlock"] = f => { f.m_User.m_bMessageBlocked = bool.Parse(f.Str("messageBlocked")); return new JsonObject(); },
 		};
+		// a guest's game (no session): answered as for a player with no account, nothing stored
+		m_dicGuestPath = new Dictionary<string, Func<csForm, JsonObject>> {
+			["/Mission/GetMissionsOfUser"] = f => new JsonObject { ["ResponseMissionsOfUser"] = new JsonArray() },
+			["/Game/StartGame"] = f => new JsonObject { ["ScoreID"] = New_Seq() },
+			["/Game/StartFreeTrialGame"] = f => new JsonObject { ["ScoreID"] = New_Seq() },
+			["/MailBox/GetMailList"] = f => throw new csError(RESULT_NO_MAIL),	// an empty mailbox
+		};
 	}
 
 	//=================================================================================
@@ -158,7 +165,7 @@ public class csGameServer
 				string strPath = _Ctx.Request.Url.AbsolutePath;
 				if (!m_dicPath.TryGetValue(strPath, out Func<csForm, JsonObject> handler)) throw new csError(RESULT_BAD_REQUEST);
 				if (form.m_User == null && !strPath.StartsWith("/Precheck/") && strPath != "/Member/Login" && strPath != "/Member/Regist")
-					throw new csError(RESULT_DISCONNECT_SESSION);
+					handler = m_dicGuestPath.GetValueOrDefault(strPath) ?? throw new csError(RESULT_DISCONNECT_SESSION);
 				reply = handler(form);
 				reply["Result"] = RESULT_OK;
 			}

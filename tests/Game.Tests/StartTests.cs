@@ -54,8 +54,15 @@ public class StartTests : GameTest
 	public void G5_AGuestPlaysWithGuestItemsAndPetsAndNoServerMember()
 	{
 		Start();
-		Assert.Contains("scene: MENU\n", LogIn(false));
+		string screens = LogIn(false);
+		Assert.Contains("scene: MENU\n", screens);
 		Assert.Equal(5, csDoc.m_AryEquipPet.Count(p => p.m_bIsAwake));
+		csBalance.MAX_PLAY_TIME_DEFAULT = 5;		// a short round: a guest gets no balance data
+		screens += Run("click Btn_Menu_MISSION", "click Btn_Menu_RANKING", "click Btn_CloseTip", "click Btn_Start", "click Btn_KingBomb_On",
+			"click Btn_SameBlock_On", "click Btn_MagicFinger_On", "click Btn_AddTime_On", "click Btn_Start", "wait 15", "show");
+		Assert.Contains("Lbl_Score_Total", screens);
+		Assert.DoesNotContain("popup:", screens);
+		Assert.Equal("scene: MENU\n", Run("click Btn_Retry"));
 		Assert.Equal(4, Host.Server.m_dicUser.Count);
 		Assert.False(csNetMng.m_Cookie.SessionCookieIsSet);
 	}
