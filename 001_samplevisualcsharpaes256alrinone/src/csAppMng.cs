@@ -351,6 +351,8 @@ public class csAppMng : MonoBehaviour
 			//팁을 한번도 표시 하지 않았으면 표시.
 			if(_bIsForce || PlayerPrefs.HasKey("ShowedTip") == false)
 				csUtil.SetActivate(m_objRoot_Tip, true);
+			if(!_bIsForce)
+				PlayerPrefs.SetInt("ShowedTip", 1);
 		}
 		else {
 			csUtil.SetActivate(m_objRoot_Tip, false);

@@ -74,6 +74,7 @@ public class csFeverEft : MonoBehaviour
             m_Flash.Init(true);
 
             m_fFlow_Time = 0;
+            m_fDest_Time = TIME_DEFAULT;
 
 
             // BGM, 보컬

@@ -81,7 +81,7 @@ public class csKakaoMng : MonoBehaviour
 			csUser.m_nIdxList = list.Count;
 			list.Add( csUser );
 		}
-		csDoc.m_nNumAppFriend = m_listAppFriends.Count - 1;
+		csDoc.m_nNumAppFriend = m_MyInfo.m_nFriendCnt = m_listAppFriends.Count - 1;
 
 		NetReq_Friends_ProfileImg();
 		NetReq_Login( "/Member/Login", csHanGul.List.LOADING_GAMESERVER_LOGIN );

@@ -177,6 +177,7 @@ public class csMissionMng : MonoBehaviour {
 		m_objSelected_List_MissionItem.GetComponent<csList_Mission_Item>().Reset();
 
 		csMenu_Mission.m_Inst.Reset_Mark_Completed ( nCurCategory );
+		Check_TotalNumCompletedData();
 	}
 
 	private void Check_TotalNumCompletedData () {

@@ -110,8 +110,10 @@ public class csNetMng : MonoBehaviour
 			_pOnCompleteCB( root );
 		else if( _pOnErrorCB != null )
 			_pOnErrorCB( Code );
-		else
+		else if( Code == ResultCode.NO_NET )		// 응답 없음 : 다시 보내기
 			ShowReconnectPopup( null, null, _strErrorMsg.Length > 0 ? _strErrorMsg : Get_ErrorMsg( Code ) );
+		else		// 서버가 거절 : 다시 보내도 같음
+			csAppMng.m_csPopupMng.Set_Popup( true, csPopupMng.PopupType.OK, Get_ErrorMsg( Code ) );
 	}
 
 	// SET-COOKIE 에서 ASP.NET_SessionId=... 만 보관.

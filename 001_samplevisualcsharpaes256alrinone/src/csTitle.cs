@@ -39,6 +39,8 @@ public class csTitle : MonoBehaviour
 		case STATE.COMPLETED:
 			if( csKakaoMng.m_bIsKakaoLogIn )
 				csGCM.Instance.Regist_GCMHub();
+			else
+				m_State = STATE.LOGIN;		// 로그인 전 (모두닫기) : 등록할 것이 없음
 			break;
 
 		case STATE.HIDE:

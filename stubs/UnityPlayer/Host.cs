@@ -28,7 +28,7 @@ public static class Host
 
 	// typed commands: the words of the line (at most 3: the last keeps its spaces) -> what to print before the screen.
 	public static readonly Dictionary<string, Func<string[], string>> Commands = new Dictionary<string, Func<string[], string>> {
-		["click"] = a => Act(a, go => go.SendMessage("OnClick")),
+		["click"] = a => Act(a, go => go.SendMessage("OnClick"), a.Length > 2 ? int.Parse(a[2]) : 1),
 		["type"] = a => Act(a, go => go.GetComponent<UIInput>().text = a.Length > 2 ? a[2] : ""),
 		["touch"] = a => {
 			Vector3 p = new Vector3(float.Parse(a[1]), float.Parse(a[2]), 0);
@@ -122,18 +122,18 @@ public static class Host
 		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { return usage; }	// a mistyped argument
 	}
 
-	// NAME or Parent/NAME: an active object
-	public static GameObject Find(string path)
+	// NAME or Parent/NAME: the n-th active object of that name
+	public static GameObject Find(string path, int n = 1)
 	{
 		string[] p = path.Split('/');
-		return Engine.Objects.FirstOrDefault(go => go.activeInHierarchy && go.name == p[p.Length - 1]
-			&& (p.Length == 1 || (go.transform.parent != null && go.transform.parent.name == p[p.Length - 2])));
+		return Engine.Objects.Where(go => go.activeInHierarchy && go.name == p[p.Length - 1]
+			&& (p.Length == 1 || (go.transform.parent != null && go.transform.parent.name == p[p.Length - 2]))).ElementAtOrDefault(n - 1);
 	}
 
-	static string Act(string[] a, Action<GameObject> act)
+	static string Act(string[] a, Action<GameObject> act, int n = 1)
 	{
-		GameObject go = Find(a[1]);
-		if (go == null) return "no active object " + a[1] + "\n";
+		GameObject go = Find(a[1], n);
+		if (go == null) return "no active object " + a[1] + (n > 1 ? " " + n : "") + "\n";
 		act(go);
 		Settle();
 		return "";
@@ -155,7 +155,7 @@ public static class Host
 		{
 			GameObject[] lbl = live.Where(go => go.GetComponent<UILabel>() != null && Text(go).Length > 0 && !Under(go, pm.m_objPopup)).ToArray();
 			foreach (GameObject go in lbl) sb.Append("  " + Name(go, lbl) + ": " + Text(go) + "\n");
-			string sprites = string.Join(" ", live.Where(go => go.GetComponent<UISprite>() != null).Select(go => go.name));
+			string sprites = string.Join(" ", live.Where(go => go.GetComponent<UISprite>() != null).Select(go => go.name + (go.GetComponent<UISprite>().color.a < 1 ? "(dim)" : "")));
 			if (sprites.Length > 0) sb.Append("sprites: " + sprites + "\n");
 			GameObject[] btn = live.Where(go => go.GetComponents<MonoBehaviour>().Any(b => b.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)).ToArray();
 			if (btn.Length > 0) sb.Append("click: " + string.Join(" ", btn.Select(b => Name(b, btn))) + "\n");

@@ -56,7 +56,7 @@ public static class Scene_Menu
 			tab.m_objPanel = p;
 			tab.m_TargetCategoryTab = (csMissionMng.Category)i;
 			tabs[i] = tab.gameObject;
-			marks[i] = Build.Obj<UISprite>("Spr_Completed", tab.gameObject).gameObject;
+			marks[i] = Build.Obj<UISprite>("Spr_Completed_" + cats[i], p).gameObject;		// beside its tab: Reset_Tab shows a tab with all under it
 			tabsOn[i] = Build.Obj<UISprite>("Spr_Tab_" + cats[i], p).gameObject;
 			tab.m_objList_Mission = mng.m_objAryGrid_List_Mission[i] = Grid<csList_Mission>(tabsOn[i], "Mission_" + cats[i], null, pfMission);
 			tab.m_objList_Mission.GetComponent<csList_Mission>().m_TargetCategory = (csMissionMng.Category)i;

@@ -21,7 +21,7 @@ public class MenuTests : GameTest
 	// log out and in again: what the server keeps comes back
 	static void LogInAgain()
 	{
-		Run("click Btn_Menu_SETTING", "click Btn_LogOut", "click Btn_KakaoLogin", "click Btn_CloseTip");
+		Run("click Btn_Menu_SETTING", "click Btn_LogOut", "click Btn_KakaoLogin");
 	}
 
 	// a friend's row of the ranking
@@ -50,7 +50,9 @@ public class MenuTests : GameTest
 		Assert.DoesNotContain("Lbl_TipTitle", Run("click Btn_CloseTip", "show"));
 		Assert.Contains("Txt_MyName: 하늘", Run("click Btn_Menu_MY_INFO", "show"));
 		Assert.Equal(csMenuMng.MENU.MY_INFO, csMenuMng.m_CurMenu);
-		Assert.Contains("UI/Lbl_Name: 서연", Run("click Btn_Back", "show"));
+		string screen = Run("click Btn_Back", "show") + Coupon("WELCOME2014") + Run("click Btn_Close", "click Btn_CouponClose", "show");
+		Assert.Contains("UI/Lbl_Name: 서연", screen);
+		Assert.DoesNotContain("Lbl_TipTitle", screen);		// once an install
 		Assert.Equal(csMenuMng.MENU.RANKING, csMenuMng.m_CurMenu);
 		Assert.Contains("Lbl_TipTitle", Run("click Btn_ShowTip", "show"));
 	}
@@ -63,6 +65,7 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { "서연", "민지", "준호", "도윤", "하늘" }, names);
 		Assert.Contains("UI/Lbl_Score: 22,400", screen);
 		Assert.Contains("UI/Lbl_Rank: 4", screen);
+		Assert.Equal(5, screen.Split('\n').Count(l => l == "  UI/Lbl_FriendCnt: 4명"));		// mine too
 		Assert.True(Row("1003").m_objAryMedal[0].activeInHierarchy && Row("1002").m_objAryMedal[2].activeInHierarchy);
 		Assert.Contains("Lbl_RemainTimeWeeklyRank: 주간 랭킹 마감까지", screen);
 		Assert.Contains("Spr_Tab_SendGgum", screen);
@@ -103,11 +106,11 @@ public class MenuTests : GameTest
 	public void G10_PopcornGiftedThroughAPurchaseReachesTheFriendsMailbox()
 	{
 		Menu();
-		Run("click Tab_SendPopcorn", "click Btn_SendPopcorn", "click Btn_Yes");
+		Run("click Tab_SendPopcorn", "click Btn_SendPopcorn 2", "click Btn_Yes");		// the second row's
 		Assert.Equal(csShopMng.Mode.Popcorn, csShopMng.m_Mode);
 		Host.Activity.Test_PayNextPurchase();
-		Assert.Contains(string.Format(Txt(csHanGul.List.RESULT_MSG_COMPLETE_GIFT_POPCORN), "서연", 10), Run("click Btn_Buy"));
-		Assert.Single(Host.Server.m_dicUser["1003"].m_listMail, m => m.m_strSenderID == "1000" && m.m_nItemCode == 1 && m.m_nItemAmount == 10);
+		Assert.Contains(string.Format(Txt(csHanGul.List.RESULT_MSG_COMPLETE_GIFT_POPCORN), "민지", 10), Run("click Btn_Buy"));
+		Assert.Single(Host.Server.m_dicUser["1001"].m_listMail, m => m.m_strSenderID == "1000" && m.m_nItemCode == 1 && m.m_nItemAmount == 10);
 		Assert.Equal(20, Me.m_nAryCoin[1]);
 	}
 
@@ -141,14 +144,20 @@ public class MenuTests : GameTest
 		Run("click Btn_Invite", "click Btn_Yes", "click Btn_Close");
 		Assert.Contains(Txt(csHanGul.List.POPUP_CONTENTS_INVITE_BLOCKED), Run("click Btn_Invite", "click Btn_Yes"));	// 수아
 		Assert.Equal(2, Me.m_nInviteCount);
-		Assert.DoesNotContain("Btn_Invite", Run("click Btn_Close", "show"));
+		for (int i = 2; i < 20; i++) Run("click Btn_Close", "click Btn_Invite", "click Btn_Yes");
+		Assert.Equal(4, Me.m_listMail.Count(m => m.m_nMailType == 6));		// the rewards of 5, 10, 15 and 20 invites
+		Assert.Contains("하루에 20명까지만", Run("click Btn_Close", "click Btn_Invite", "click Btn_Yes"));		// Kakao's limit, the game's number
+		Assert.Equal(20, Me.m_nInviteCount);
 	}
 
 	[Fact]
 	public void G13_AMissionDoneIsClaimedOnceForItsReward()
 	{
 		Menu();
-		Run("click Btn_Menu_PET_SHOP", "click Btn_Slot_1", "click Btn_Buy", "click Btn_Close", "click Btn_Menu_RANKING", "click Btn_CloseTip");
+		Assert.DoesNotContain("Spr_Completed", Run("click Btn_Menu_MISSION", "click Tab_Weekly", "click Tab_Event", "show"));
+		Assert.DoesNotContain("Spr_NewMission", Run("show"));
+		Run("click Btn_Menu_PET_SHOP", "click Btn_Slot_1", "click Btn_Buy", "click Btn_Close", "click Btn_Menu_RANKING");
+		Assert.Contains("Spr_NewMission", Run("show"));
 		string screen = Run("click Btn_Menu_MISSION", "show");
 		Assert.Contains("Spr_Tab_Basic", screen);
 		Assert.Contains("Txt_RewCompleted: " + Txt(csHanGul.List.MISSION_COMPLETE), screen);
@@ -156,7 +165,9 @@ public class MenuTests : GameTest
 		Assert.Contains("쿠폰 10개를 얻었습니다", Run("click Btn_Reward"));
 		Assert.Equal((10, 10), (csDoc.m_nCoupon, Me.m_nAryCoin[4]));
 		Assert.Contains(3, Me.m_setRewarded);
-		Assert.DoesNotContain("Btn_Reward", Run("click Btn_Close", "show"));
+		screen = Run("click Btn_Close", "show");
+		Assert.DoesNotContain("Btn_Reward", screen);
+		Assert.DoesNotContain("Spr_NewMission", screen);
 		screen = Run("click Tab_Event", "show");
 		Assert.Contains("Lbl_Name: 3만점 이벤트", screen);
 		Assert.DoesNotContain("첫 펫", screen);
@@ -270,14 +281,14 @@ public class MenuTests : GameTest
 	{
 		Menu();
 		Assert.Contains(Txt(csHanGul.List.MSG_NONE_COUPON_NUMBER), Coupon(""));
-		Assert.Contains(Txt(csHanGul.List.RESULT_MSG_COUPON_NONE_ID), Run("click Btn_Close") + Coupon("XYZ"));
-		Assert.Contains(Txt(csHanGul.List.RESULT_MSG_COUPON_EXPIRE), Run("click Btn_No") + Coupon("XMAS2013"));
-		Assert.Contains(Txt(csHanGul.List.RESULT_MSG_COUPON_COMPLETE), Run("click Btn_No") + Coupon("WELCOME2014"));
+		Assert.Contains(Txt(csHanGul.List.RESULT_MSG_COUPON_NONE_ID) + "  buttons: Btn_Close\n", Run("click Btn_Close") + Coupon("XYZ"));	// OK: a resend gets the same
+		Assert.Contains(Txt(csHanGul.List.RESULT_MSG_COUPON_EXPIRE), Run("click Btn_Close") + Coupon("XMAS2013"));
+		Assert.Contains(Txt(csHanGul.List.RESULT_MSG_COUPON_COMPLETE), Run("click Btn_Close") + Coupon("WELCOME2014"));
 		Assert.Equal("scene: MENU\n", Run("click Btn_Close"));			// closing reloads the mailbox
 		Assert.Equal(2, csGiftMng.m_Inst.m_listData.Count);
 		Assert.Contains(Txt(csHanGul.List.RESULT_MSG_COUPON_EXPIRE), Coupon("WELCOME2014"));
 		Assert.Equal(2, Me.m_listMail.Count);
-		Assert.DoesNotContain("Input_Coupon", Run("click Btn_No", "click Btn_CouponClose", "show"));
+		Assert.DoesNotContain("Input_Coupon", Run("click Btn_Close", "click Btn_CouponClose", "show"));
 	}
 
 	[Fact]
@@ -316,11 +327,14 @@ public class MenuTests : GameTest
 		Menu();
 		csDoc.m_nGgum = 3;
 		csDoc.m_Time_RegenGgum = DateTime.Now;
-		Assert.Contains("Lbl_RegenGgumTime: 19:59", Run("wait 0.1", "show"));
+		string screen = Run("wait 0.1", "show");
+		Assert.Contains("Lbl_RegenGgumTime: 19:59", screen);
 		Assert.Equal(4, csDoc.m_nGgum);
-		Assert.Equal(new[] { 1f, 1f, 1f, 1f, 0.2f }, Enumerable.Range(0, 5).Select(i => GameObject.Find("Spr_Ggum_" + i).GetComponent<UISprite>().color.a));
+		Assert.Contains("Spr_Ggum_3 Spr_Ggum_4(dim)", screen);
 		csDoc.m_Time_RegenGgum = DateTime.Now;
-		Assert.DoesNotContain("Lbl_RegenGgumTime", Run("wait 0.1", "show"));
+		screen = Run("wait 0.1", "show");
+		Assert.DoesNotContain("Lbl_RegenGgumTime", screen);
+		Assert.DoesNotContain("(dim)", screen);
 		Assert.Equal(5, csDoc.m_nGgum);
 		csDoc.m_Time_RegenGgum = DateTime.Now;
 		Run("wait 0.1");

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -206,6 +207,26 @@ public class PlayTests : GameTest
 		Run("blocks");
 		Drag(new[] { bomb });
 		Assert.All(near.Append(bomb), b => Assert.True(b == null));
+	}
+
+	[Fact]
+	public void EveryFeverLastsItsDefaultTimeAndTheBrotherhoodPetsBonus()
+	{
+		Start();
+		LogIn();
+		Run("click Btn_CloseTip", "click Btn_FreeTrial");
+		UnityEngine.Random.seed = 2;
+		Run("click Btn_Yes", "wait 5");		// legend pets at the top level
+		FieldInfo dest = typeof(csFeverEft).GetField("m_fDest_Time", BindingFlags.NonPublic | BindingFlags.Static);
+		float time = GameObject.FindWithTag(csCommon.TAG_EFT_FEVER).GetComponent<csFeverEft>().TIME_DEFAULT
+			+ csBalance.GetPet_Stat((int)csDoc.ePET.BROTHERHOOD, 2, csBalance.MAX_PET_LEVEL);
+		for (int n = 0; n < 2; n++)
+		{
+			for (int i = 0; i < 20 && !csFeverEft.m_bIsEnable; i++) Drag(LongChain());
+			Assert.True(csFeverEft.m_bIsEnable);
+			Assert.Equal(time, (float)dest.GetValue(null));
+			Run("wait " + time);
+		}
 	}
 
 	[Fact]

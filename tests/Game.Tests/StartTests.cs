@@ -99,7 +99,7 @@ public class StartTests : GameTest
 	public void G29_KakaoLogInWaitsForThePushRegistrationBeforeMenu()
 	{
 		Start();
-		Run("click Btn_Agreement", "click Chk_Agree");
+		Run("click Btn_Agreement", "click Chk_Agree", "click Btn_CloseAll");		// whatever was clicked before
 		GameObject.Find("Btn_KakaoLogin").SendMessage("OnClick");
 		for (int i = 0; i < 300 && csTitle.m_Inst.m_State != csTitle.STATE.COMPLETED; i++) Engine.Frame();
 		Assert.NotNull(GameObject.Find("csGCM"));
