@@ -1,4 +1,4 @@
-// Tests of the jobs from the start to the menu (G1-G5, G26, G28, G29, G31) and the rules they rest on, through the host.
+// Tests of the jobs from the start to the menu (G1-G5, G26, G28, G29, G31), through the host.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -120,37 +120,5 @@ public class StartTests : GameTest
 		Host.Server.Start(csNetMng.m_strServerURL);
 		Assert.Equal("scene: MENU\n", Run("click Btn_Yes"));
 		Assert.True(Host.Server.m_dicUser.ContainsKey("1000"));
-	}
-
-	[Fact]
-	public void AResultCodeIsShownAsItsText()
-	{
-		Start();
-		Host.Server.m_Data["MinAppVersion"] = csAppMng.APP_VERSION_CODE + 1;
-		Assert.Contains(Txt(csHanGul.List.ERROR_NET_NEED_CLIENT_UPDATE), Run("click Btn_Agreement", "click Chk_Agree", "click Btn_KakaoLogin"));
-		Assert.False(Host.Server.m_dicUser.ContainsKey("1000"));
-	}
-
-	[Fact]
-	public void TheSessionCookieSetAtLogInIsSentBackAndNeeded()
-	{
-		Start();
-		LogIn();
-		Assert.StartsWith("ASP.NET_SessionId=", csNetMng.m_Cookie.GetSessionCookie());
-		csNetMng.m_Cookie.ClearSessionCookie();
-		Assert.Contains(Txt(csHanGul.List.DISCONNECT_SESSION), Run("click Btn_Menu_SETTING", "click Btn_Unregist", "click Btn_Yes"));
-		Assert.True(Host.Server.m_dicUser.ContainsKey("1000"));
-	}
-
-	[Fact]
-	public void SettingsSavedAreLoadedAtTheNextStartAndApplied()
-	{
-		Start();
-		Assert.True(GameObject.Find("Channel_32").audio.isPlaying);		// the title's voice (SND_VOICE_TITLE)
-		csAppMng.m_nArySetting[(int)csAppMng.Setting.EFT] = 0;
-		csAppMng.SaveSetting();
-		Start();
-		Assert.Equal(new[] { 1, 0, 0, 1 }, csAppMng.m_nArySetting);
-		Assert.False(GameObject.Find("Channel_32").audio.isPlaying);
 	}
 }

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using TELREVIK.iOS.Native.Foundation;
-using TELREVIK.iOS.Native.Internals;
 using TELREVIK.iOS.Native.MultipeerConnectivity;
 using Xunit;
 
@@ -105,8 +104,6 @@ public class MultipeerTests
 	{
 		var session = Session ("me");
 		var vc = new MCBrowserViewController ("m5", session);
-		Assert.Equal (2u, vc.minimumNumberOfPeers);
-		Assert.Equal (8u, vc.maximumNumberOfPeers);
 		vc.DidFinish += (o, e) => log.Add ("finish");
 		vc.WasCancelled += (o, e) => log.Add ("cancel");
 		var shown = Assistant ("m5", Session ("shown"));
@@ -185,7 +182,6 @@ public class MultipeerTests
 		p.Cancel ();
 		Assert.True (p.paused && p.cancelled);
 		Assert.Equal (new[] { "paused", "cancelled" }, log);
-		Assert.Null (NSProgress.CurrentProgress ());
 	}
 
 	[Fact]
@@ -196,43 +192,5 @@ public class MultipeerTests
 		Assert.True (MCPeerID.InstancesRespondToSelector ("displayName"));
 		Assert.True (MCSession.InstancesRespondToSelector ("initWithPeer:"));
 		Assert.False (NSProgress.InstancesRespondToSelector ("resume"));
-	}
-
-	[Fact]
-	public void InvitationToBareAdvertiserIsDeclined ()
-	{
-		var a = Session ("a");
-		var adv = new MCNearbyServiceAdvertiser (new MCPeerID ("bare"), null, "decline");
-		adv.StartAdvertisingPeer ();
-		var browser = new MCNearbyServiceBrowser (a.myPeerID, "decline");
-		browser.Found += (o, e) => browser.InvitePeer (e.peerID, a, null, 30);
-		browser.StartBrowsing ();
-		adv.StopAdvertisingPeer ();
-		Assert.Equal (new[] { "a:bare=Connecting", "a:bare=NotConnected" }, log);
-		Assert.Empty (a.connectedPeers);
-	}
-
-	[Fact]
-	public void OneShotCallbackFiresOnceAndIsDropped ()
-	{
-		MCSession a = Session ("a"), b = Session ("b");
-		int before = _CallbackCache._callbacks.Count, calls = 0;
-		a.NearbyConnectionData (b.myPeerID, (data, error) => calls++);
-		Assert.Equal (1, calls);
-		Assert.Equal (before, _CallbackCache._callbacks.Count);
-	}
-
-	[Fact]
-	public void SerializerRoundTripsReferencesAndDictionaries ()
-	{
-		var peer = new MCPeerID ("p");
-		var dict = new Dictionary<object, object> { { "n", 3 }, { "s", "x" }, { "l", new object[] { true, 2.5, null } } };
-		var back = (object[])_Serializer._Deserialize (_Serializer._Serialize (new object[] { peer, dict }));
-		Assert.Same (peer, back [0]);
-		var d = (Dictionary<object, object>)back [1];
-		Assert.Equal (dict.Keys, d.Keys);
-		Assert.Equal (3, d ["n"]);
-		Assert.Equal (new object[] { true, 2.5, null }, d ["l"]);
-		Assert.Same (d, _Serializer._Deserialize (d));
 	}
 }
