@@ -405,7 +405,6 @@ namespace UnityEngine
 
 		public static void SetSceneBuilder(int index, Action builder) { s_Builders[index] = builder; }
 
-		public static int loadedLevel { get; private set; }
 		public static bool isLoadingLevel { get { return s_Loads.Count > 0; } }
 
 		public static void LoadLevel(int index) { LoadLevelAsync(index); }
@@ -425,11 +424,7 @@ namespace UnityEngine
 			while (s_Loads.Count > 0)
 			{
 				KeyValuePair<int, AsyncOperation> load = s_Loads.Peek();
-				if (s_Builders.TryGetValue(load.Key, out Action builder))
-				{
-					Engine.Load(builder);
-					loadedLevel = load.Key;
-				}
+				if (s_Builders.TryGetValue(load.Key, out Action builder)) Engine.Load(builder);
 				else Debug.LogError("Level " + load.Key + " couldn't be loaded: no scene builder");
 				s_Loads.Dequeue();
 				load.Value.m_Done = true;
@@ -444,19 +439,18 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input
 	{
 		static Vector3 s_Mouse, s_Acceleration;
-		static bool s_Down, s_Up, s_Held;
+		static bool s_Down, s_Up;
 		static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get { return s_Mouse; } }
 		public static Vector3 acceleration { get { return s_Acceleration; } }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
-		public static bool GetMouseButton(int button) { return button == 0 && s_Held; }
 		public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key); }
 
 		public static void SetMouse(Vector3 position, bool down, bool up)
@@ -464,8 +458,6 @@ namespace UnityEngine
 			s_Mouse = position;
 			s_Down |= down;
 			s_Up |= up;
-			if (down) s_Held = true;
-			if (up) s_Held = false;
 		}
 		public static void SetKeyDown(KeyCode key) { s_Keys.Add(key); }
 		public static void SetAcceleration(Vector3 value) { s_Acceleration = value; }
@@ -479,7 +471,6 @@ namespace UnityEngine
 		internal static void ResetState()
 		{
 			EndFrame();
-			s_Held = false;
 			s_Mouse = s_Acceleration = Vector3.zero;
 		}
 	}

@@ -75,16 +75,11 @@ namespace UnityEngine
 		public void Stop() { m_Playing = false; }
 	}
 
-	public class Texture : Object
-	{
-		internal int m_Width, m_Height;
-		public virtual int width { get { return m_Width; } set { m_Width = value; } }
-		public virtual int height { get { return m_Height; } set { m_Height = value; } }
-	}
+	public class Texture : Object {}
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
+		public Texture2D(int width, int height) {}
 	}
 
 	// hands Call to the object the host registered for a Java class's static field

@@ -49,13 +49,10 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.transform; } }
 		public Rigidbody rigidbody { get { return m_GameObject.rigidbody; } }
-		public AudioSource audio { get { return m_GameObject.audio; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 		public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return m_GameObject.GetComponentInChildren<T>(); }
 		public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
-		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component

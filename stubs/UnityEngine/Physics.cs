@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force = 0 }
 
 	public struct RaycastHit
 	{
@@ -20,7 +20,6 @@ namespace UnityEngine
 		[SerializeField] bool m_IsTrigger;
 		internal Rigidbody m_Body;		// found at each physics step
 
-		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
 
 		internal bool Active { get { return !m_Destroyed && m_Enabled && gameObject.IsLive && gameObject.activeInHierarchy; } }
@@ -42,13 +41,11 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
-		[SerializeField] Vector3 m_Center;
 		[SerializeField] float m_Radius = 0.5f;
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 		public float radius { get { return m_Radius; } set { m_Radius = value; } }
 
-		internal Vector3 C { get { return WorldCenter(m_Center); } }
+		internal Vector3 C { get { return WorldCenter(Vector3.zero); } }
 		internal float R { get { Vector3 s = transform.lossyScale.Abs(); return m_Radius * Math.Max(s.x, Math.Max(s.y, s.z)); } }
 
 		internal override Vector3 Closest(Vector3 p)
@@ -124,7 +121,7 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
-			if (mode == ForceMode.Force || mode == ForceMode.Acceleration) force = force * Time.deltaTime;
+			if (mode == ForceMode.Force) force = force * Time.deltaTime;
 			velocity = velocity + force;		// mass 1
 		}
 

@@ -37,15 +37,12 @@ namespace UnityEngine
 		Dictionary<string, string> m_Headers = new Dictionary<string, string>();
 
 		public WWW(string url) : this(url, null, null) {}
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) {}
 		public WWW(string url, byte[] postData, Hashtable headers) { m_Task = Task.Run(() => Fetch(url, postData, headers)); }
 
-		public bool isDone { get { return m_Task.IsCompleted; } }
 		public string error { get { return m_Error; } }
-		public byte[] bytes { get { return m_Bytes; } }
 		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
 		public Dictionary<string, string> responseHeaders { get { return m_Headers; } }		// upper-case names, as Unity 4
-		public Texture2D texture { get { return ImageSize(m_Bytes); } }
+		public Texture2D texture { get { return new Texture2D(8, 8); } }
 
 		internal void Wait() { m_Task.Wait(); }
 
@@ -76,24 +73,6 @@ namespace UnityEngine
 				}
 			}
 			catch (Exception ex) { m_Error = ex.InnerException?.Message ?? ex.Message; }
-		}
-
-		// a texture the size the PNG or JPEG header says (Unity gives an 8x8 one for other data)
-		static Texture2D ImageSize(byte[] b)
-		{
-			if (b.Length >= 24 && b[0] == 0x89 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G')
-				return new Texture2D(b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19], b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23]);
-			if (b.Length >= 4 && b[0] == 0xFF && b[1] == 0xD8)
-				for (int i = 2; i + 8 < b.Length;)
-				{
-					if (b[i] != 0xFF) return new Texture2D(8, 8);
-					int m = b[i + 1];
-					if (m == 0xFF) { i++; continue; }
-					if (m >= 0xC0 && m <= 0xCF && m != 0xC4 && m != 0xC8 && m != 0xCC)
-						return new Texture2D(b[i + 7] << 8 | b[i + 8], b[i + 5] << 8 | b[i + 6]);
-					i += 2 + (b[i + 2] << 8 | b[i + 3]);
-				}
-			return new Texture2D(8, 8);
 		}
 	}
 }
