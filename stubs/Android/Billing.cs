@@ -4,18 +4,12 @@ using UnityEngine;
 // The game's Android activity (UnityPlayer.currentActivity): the Java methods the scripts Call, answering by UnitySendMessage.
 public partial class UnityPlayerActivity
 {
-	public string m_strInAppPublicKey;		// InAppInit's arguments
-	public bool m_bInAppDebug;
 	bool m_bPayNext;
 
 	// FOR TESTS ONLY: the next InAppBuyItem is paid (OnFinished_Buy). Nothing else calls it; without it every purchase fails.
 	public void Test_PayNextPurchase() { m_bPayNext = true; }
 
-	public void InAppInit(string publicKey, bool debug)
-	{
-		m_strInAppPublicKey = publicKey;
-		m_bInAppDebug = debug;
-	}
+	public void InAppInit(string publicKey, bool debug) { }
 
 	public void InAppBuyItem(string shopItemCode)
 	{
