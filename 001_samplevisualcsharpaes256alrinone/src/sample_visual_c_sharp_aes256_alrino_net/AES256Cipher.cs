@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 
 namespace sample_visual_c_sharp_aes256_alrino_net
@@ -14,7 +15,7 @@ namespace sample_visual_c_sharp_aes256_alrino_net
         }
         public static string AES_encrypt(string Input, string key)
         {
-            if (key.Length < 32)
+            if (key.Length > 0 && key.Length < 32)
             {
                 while (key.Length != 32)
                 {
@@ -31,7 +32,7 @@ namespace sample_visual_c_sharp_aes256_alrino_net
             aes.BlockSize=128;
             aes.Mode = CipherMode.CBC;
             aes.Padding = PaddingMode.PKCS7;
-            aes.Key = Encoding.UTF8.GetBytes(key);
+            aes.Key = Encoding.UTF8.GetBytes(key).Take(32).ToArray();
             aes.IV = new byte[16];
                         
             var encrypt = aes.CreateEncryptor(aes.Key, aes.IV);
@@ -52,7 +53,7 @@ namespace sample_visual_c_sharp_aes256_alrino_net
 
         public static string AES_decrypt(string Input, string key)
         {
-            if (key.Length < 32)
+            if (key.Length > 0 && key.Length < 32)
             {
                 while (key.Length != 32)
                 {
@@ -69,7 +70,7 @@ namespace sample_visual_c_sharp_aes256_alrino_net
             aes.BlockSize = 128;
             aes.Mode = CipherMode.CBC;
             aes.Padding = PaddingMode.PKCS7;
-            aes.Key = Encoding.UTF8.GetBytes(key);
+            aes.Key = Encoding.UTF8.GetBytes(key).Take(32).ToArray();
             aes.IV = new byte[16];
 
             var decrypt = aes.CreateDecryptor();
