@@ -275,7 +275,7 @@ public class csBlock : MonoBehaviour
 
             m_csBlockMng.m_BLOCK_NumSelected--;
 
-            if (m_bIsBomb || m_bIsSameBlock || m_bIsKingBomb)
+            if (m_csGameCursor.m_csTargetBlock.m_bIsBomb || m_csGameCursor.m_csTargetBlock.m_bIsSameBlock || m_csGameCursor.m_csTargetBlock.m_bIsKingBomb)
                 m_csBlockMng.m_BLOCK_NumSelectedBoomType--;
 
             csBlockMng.m_nAryCnt_BoomedBlockType[m_nType]--;

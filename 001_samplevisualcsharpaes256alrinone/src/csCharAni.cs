@@ -79,7 +79,7 @@ public class csCharAni : MonoBehaviour {
 				                    ));
 				
 				Init_State();
-				m_fTime_CharMagic = 0;
+				m_fDelay_CharMagic = m_fTime_CharMagic = 0;
 			}
 		}
 				

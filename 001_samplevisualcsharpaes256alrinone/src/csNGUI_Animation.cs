@@ -56,7 +56,7 @@ public class csNGUI_Animation : MonoBehaviour {
 							}
 						}
 
-						SetFrm ( m_nAryRnd[Random.Range ( 0, m_nAryRnd.Length )] );
+						SetFrm ( m_nAryRnd.Length > 0 ? m_nAryRnd[Random.Range ( 0, m_nAryRnd.Length )] : m_nCurFrm );
 					} else {
 						SetFrm ( m_nCurFrm + m_nDirFrm );
 					}
@@ -112,6 +112,7 @@ public class csNGUI_Animation : MonoBehaviour {
 
 		SetFrm ( _nIdxFrm );
 		m_AniWrapMode	= _AniWrapMode;
+		m_nDirFrm		= 1;
 		m_bIsPlaying	= m_AniWrapMode != AniWrapMode.ANIWRAP_MODE_FIX ? true : false;
 
 		if ( m_bIsPlaying && _fFrmRate > 0 ) {

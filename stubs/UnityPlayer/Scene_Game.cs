@@ -297,7 +297,7 @@ public static class Scene_Game
 	static string[] Args(string[] a) { return string.Join(" ", a.Skip(1)).Split(' ', StringSplitOptions.RemoveEmptyEntries); }
 
 	// the screen point (pixels from the bottom left) where the main camera shows a world point
-	static Vector3 Point(Vector3 world)
+	public static Vector3 Point(Vector3 world)
 	{
 		Camera cam = Camera.main;
 		Quaternion q = cam.transform.rotation;

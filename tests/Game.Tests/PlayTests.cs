@@ -97,7 +97,7 @@ public class PlayTests : GameTest
 		csBlock[] kind = Blocks().Where(b => b.m_nType == same.m_nType).ToArray();
 		float score = csScore.m_fScore_Dest;
 		Run("blocks");
-		Drag(new[] { same });
+		Drag(new[] { same, Reach(same, 0.8f).First(b => Plain(b) && b.m_nType == same.m_nType), same });	// back onto it: the same block alone
 		Assert.All(kind, b => Assert.True(b == null));
 		Assert.True(csScore.m_fScore_Dest > score);
 	}
@@ -169,6 +169,21 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
+	public void AFrameAnimationPlayedOnceAfterAPingPongStoppedOnItsWayBackRunsToItsEnd()
+	{
+		Play();
+		csNGUI_Animation ani = GameObject.Find("Ani_BombBlock").GetComponent<csNGUI_Animation>();	// 5 frames
+		ani.Play(0, csNGUI_Animation.AniWrapMode.ANIWRAP_MODE_PINGPONG, 10);
+		Run("wait 0.65");		// 0-1-2-3-4-3-2
+		ani.Stop();
+		bool bDone = false;
+		ani.Play(0, csNGUI_Animation.AniWrapMode.ANIWRAP_MODE_ONCE, 10, () => bDone = true);
+		Run("wait 1");
+		Assert.True(bDone);
+		Assert.Equal(4, ani.m_nCurFrm);
+	}
+
+	[Fact]
 	public void AChainTakesOnlyBlocksOfItsTypeInReachAndPopsFromThree()
 	{
 		Play();
@@ -227,6 +242,11 @@ public class PlayTests : GameTest
 			Assert.Equal(time, (float)dest.GetValue(null));
 			Run("wait " + time);
 		}
+		// the fever's pet magic over, a touch held on its blocks keeps the pet chosen
+		csCharAni pet = csBlockMng.m_Inst.m_csAryCharAni[(int)csDoc.ePET.BROTHERHOOD];
+		Input.SetMouse(Scene_Game.Point(Blocks().First(b => Plain(b) && b.m_nType == (int)csDoc.ePET.BROTHERHOOD).transform.position), true, false);
+		Run("wait 2");
+		Assert.Equal(csCharAni.State.STATE_SELECT, pet.Get_State());
 	}
 
 	[Fact]
