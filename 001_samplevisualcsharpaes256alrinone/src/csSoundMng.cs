@@ -89,7 +89,7 @@ public class csSoundMng : MonoBehaviour
 	
 	public void StopEFT()
 	{
-		AudioSource[] nArySource = GameObject.FindWithTag("AppMng").GetComponents<AudioSource>();
+		AudioSource[] nArySource = System.Array.FindAll(m_AryAudio, source => source != m_AryAudio[0]);	// [1]~[33] 효과음 채널
 
         foreach (AudioSource source in nArySource)
         {

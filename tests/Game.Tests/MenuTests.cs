@@ -298,8 +298,10 @@ public class MenuTests : GameTest
 		string screen = Run("click Btn_Menu_SETTING", "show");
 		Assert.Contains("LblKakaoID: 1000", screen);
 		Assert.Contains("LblVersion: v.1.2.0", screen);
+		Assert.True(GameObject.Find("Channel_32").audio.isPlaying);		// the title's voice
 		Run("click Btn_BGM_On", "click Btn_EFT_On", "click Btn_ZYRO_On");
 		Assert.False(GameObject.Find("Channel_0").audio.isPlaying);
+		Assert.False(GameObject.Find("Channel_32").audio.isPlaying);
 		Run("click Btn_BGM_Off");
 		Assert.True(GameObject.Find("Channel_0").audio.isPlaying);
 
