@@ -344,7 +344,7 @@ public class csGachaShopMng : MonoBehaviour {
       m_fSize_Accel = 0f;
     }
     
-    if ( m_objMachine.transform.position.y <= 0.02f && !m_bIsCheckedJump ) {
+    if ( m_objMachine.transform.position.y <= 0.02f && !m_bIsCheckedJump && m_nCntBroken <= MAX_BROKEN ) {
       m_csAppMng.Play_Sound(csSoundMng.List.SND_EFT_BLOCK_BOOM, false);
       
       m_Time_CheckJump = 0f;

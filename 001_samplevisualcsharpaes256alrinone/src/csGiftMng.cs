@@ -43,15 +43,15 @@ public class csGiftMng : MonoBehaviour {
 
     private void OnComplete_List_Gift(SimpleJSON.JSONNode root) {
         try {
+            // 기존 데이터 리셋.
+            m_listData.Clear();
+
             if (root[STR_JSON_ROOT_LIST_MAIL] != null) {
                 SimpleJSON.JSONNode mNode_Mail = root[STR_JSON_ROOT_LIST_MAIL];
 
                 // 전체 ID 리스트 갯수.
                 int nMail_Count = mNode_Mail.Count;
                 if (nMail_Count > 0) {
-                    // 기존 데이터 리셋.
-                    m_listData.Clear();
-
                     #region [ * 메일 리스트 초기화 * ]
                     for (int nInx = 0; nInx < nMail_Count; nInx++) {
                         SimpleJSON.JSONNode mNode_Mail_Data = mNode_Mail[nInx];

@@ -69,7 +69,7 @@ public class csList_Mission_Item : MonoBehaviour
 
 	void OnTriggerEnter(Collider _Coll)
 	{
-		if(enabled && !m_objUI.active)
+		if(enabled && !m_objUI.active && _Coll == m_collAryAreaScrollView[(int)m_Category])
 		{
 			csUtil.SetActivate(m_objUI, true);
 			Reset(m_Category, m_nIdxList);
@@ -79,7 +79,7 @@ public class csList_Mission_Item : MonoBehaviour
 
 	void OnTriggerStay(Collider other)
 	{
-		if(enabled && !m_objUI.active)
+		if(enabled && !m_objUI.active && other == m_collAryAreaScrollView[(int)m_Category])
 		{
 			csUtil.SetActivate(m_objUI, true);
 			Reset(m_Category, m_nIdxList);

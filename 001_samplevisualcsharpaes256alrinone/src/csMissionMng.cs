@@ -108,7 +108,7 @@ public class csMissionMng : MonoBehaviour {
 		WWWForm			pPostData	= null;
 		if ( _nCategory != -1 ) {
 			pPostData				= new WWWForm();
-			pPostData.AddField		( "missionClass=", ( _nCategory + 1 ) );
+			pPostData.AddField		( "missionClass", ( _nCategory + 1 ) );
 		}
 		csAppMng.m_csNetMng.Connect	( url, pPostData, OnComplete_List_My, null, csHanGul.Get( csHanGul.List.LOADING_MISSION_MY ), csHanGul.Get( csHanGul.List.ERROR_NET_MISSION_MY ), false );
 	}

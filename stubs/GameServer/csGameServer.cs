@@ -270,7 +270,7 @@ public class csGameServer
 
 	JsonObject Missions_Of_User(csForm _Form)
 	{
-		string strClass = _Form.All("missionClass=").Concat(_Form.All("missionClass")).FirstOrDefault()?.TrimStart('=');
+		string strClass = _Form.All("missionClass").FirstOrDefault();
 		return new JsonObject { ["ResponseMissionsOfUser"] = new JsonArray(m_Data["Missions"].AsArray()
 			.Where(m => strClass == null || (int)m["MissionClass"] == int.Parse(strClass))
 			.Select(m => (JsonNode)Mission_Json(_Form.m_User, m)).ToArray()) };
