@@ -1,4 +1,4 @@
-// Tests of the menu jobs (G6-G17, G22, G24, G25, G27, G30) and the rules they rest on, through the host's MENU scene.
+// Tests of the menus and the rules they rest on, through the host's MENU scene.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -43,7 +43,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G6_MenusChangeAndGoBackAndTheTipOpensAndCloses()
+	public void MenusChangeAndGoBackAndTheTipOpensAndCloses()
 	{
 		Start();
 		Assert.Contains("Lbl_TipTitle", LogIn() + Run("show"));		// the first menu after the title shows the tip
@@ -58,7 +58,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G7_TheWeeklyRankingListsFriendsByScoreWithMedalsTabsAndTimeLeft()
+	public void TheWeeklyRankingListsFriendsByScoreWithMedalsTabsAndTimeLeft()
 	{
 		string screen = Menu();
 		string[] names = screen.Split('\n').Where(l => l.StartsWith("  UI/Lbl_Name: ")).Select(l => l.Substring(15)).ToArray();
@@ -76,7 +76,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G8_GgumSentToAFriendWaitsItsDelayAndMyMessagesBlockAndUnblock()
+	public void GgumSentToAFriendWaitsItsDelayAndMyMessagesBlockAndUnblock()
 	{
 		Menu();
 		Assert.Contains(string.Format(Txt(csHanGul.List.ASK_SEND_GIFT_GGUM), "서연"), Run("click Btn_SendGgum"));
@@ -93,7 +93,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G9_PesteringAFriendSendsAKakaoMessageAndWaitsItsDelay()
+	public void PesteringAFriendSendsAKakaoMessageAndWaitsItsDelay()
 	{
 		Menu();
 		Assert.Contains(string.Format(Txt(csHanGul.List.ASK_PESTER_GGUM_MSG), "서연"), Run("click Tab_PesterGgum", "click Btn_PesterGgum"));
@@ -103,7 +103,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G10_PopcornGiftedThroughAPurchaseReachesTheFriendsMailbox()
+	public void PopcornGiftedThroughAPurchaseReachesTheFriendsMailbox()
 	{
 		Menu();
 		Run("click Tab_SendPopcorn", "click Btn_SendPopcorn 2", "click Btn_Yes");		// the second row's
@@ -115,7 +115,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G11_TheMailboxListsMailsTakesOneThenAll()
+	public void TheMailboxListsMailsTakesOneThenAll()
 	{
 		Menu();
 		Coupon("WELCOME2014");
@@ -131,7 +131,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G12_InvitingFriendsCountsTheInvitesAndWarnsOfBlockingFriends()
+	public void InvitingFriendsCountsTheInvitesAndWarnsOfBlockingFriends()
 	{
 		Menu();
 		string screen = Run("click Btn_Menu_INVITE", "show");
@@ -151,7 +151,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G13_AMissionDoneIsClaimedOnceForItsReward()
+	public void AMissionDoneIsClaimedOnceForItsReward()
 	{
 		Menu();
 		Assert.DoesNotContain("Spr_Completed", Run("click Btn_Menu_MISSION", "click Tab_Weekly", "click Tab_Event", "show"));
@@ -174,7 +174,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G14_BoostersEquipPetRanksAreChosenAndMyInfoShowsLevelsAndRecords()
+	public void BoostersEquipPetRanksAreChosenAndMyInfoShowsLevelsAndRecords()
 	{
 		Menu();
 		Assert.Contains("Txt_Name: 킹 폭탄", Run("click Btn_Menu_MY_ITEM", "click Btn_KingBomb", "show"));
@@ -198,7 +198,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G15_PetsAreBoughtWithPopcornAndLeveledWithGoldEachWithItsNotEnoughPopup()
+	public void PetsAreBoughtWithPopcornAndLeveledWithGoldEachWithItsNotEnoughPopup()
 	{
 		Menu();
 		Assert.Contains("Txt_Name: 브라더후드[노멀]", Run("click Btn_Menu_PET_SHOP", "click Btn_Slot_1", "show"));
@@ -223,7 +223,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G16_StartPaysAGgumAndTheBoostersGoldThenLoadsTheGame()
+	public void StartPaysAGgumAndTheBoostersGoldThenLoadsTheGame()
 	{
 		Menu();
 		Run("click Btn_Start", "click Btn_KingBomb");
@@ -234,7 +234,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G17_TheFreeTrialPlaysWithEverythingThenCountsDownToTheNextDay()
+	public void TheFreeTrialPlaysWithEverythingThenCountsDownToTheNextDay()
 	{
 		Menu();
 		Assert.Contains(Txt(csHanGul.List.ASK_START_FREE_TRIAL_GAME), Run("click Btn_FreeTrial"));
@@ -260,7 +260,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G22_GoldAndGgumAreBoughtWithPopcornAndPopcornWithMoneyOnlyWhenPaid()
+	public void GoldAndGgumAreBoughtWithPopcornAndPopcornWithMoneyOnlyWhenPaid()
 	{
 		Menu();
 		Assert.Contains("골드 5000개를 얻었습니다", Run("click Btn_Shop_Gold", "click Btn_Buy"));
@@ -277,7 +277,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G24_ACouponNumberIsNeededAGoodOneRewardsOnceBadOnesShowWhy()
+	public void ACouponNumberIsNeededAGoodOneRewardsOnceBadOnesShowWhy()
 	{
 		Menu();
 		Assert.Contains(Txt(csHanGul.List.MSG_NONE_COUPON_NUMBER), Coupon(""));
@@ -292,7 +292,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G25_SettingsShowIdAndVersionAndAreSavedAppliedAndLoadedAgain()
+	public void SettingsShowIdAndVersionAndAreSavedAppliedAndLoadedAgain()
 	{
 		Menu();
 		string screen = Run("click Btn_Menu_SETTING", "show");
@@ -317,14 +317,14 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void G27_TheWebPageOpens()
+	public void TheWebPageOpens()
 	{
 		Menu();
 		Assert.EndsWith("opened URL: http://www.kakao.com/\n", Run("click Btn_Menu_SETTING", "click Btn_OpenWeb"));
 	}
 
 	[Fact]
-	public void G30_GgumComesBackOneAtATimeWhileUnderTheCap()
+	public void GgumComesBackOneAtATimeWhileUnderTheCap()
 	{
 		Menu();
 		csDoc.m_nGgum = 3;

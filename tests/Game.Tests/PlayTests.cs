@@ -1,4 +1,4 @@
-// Tests of playing a round (G18-G21) and the gacha shop (G23), from the menu through the host's GAME and GACHASHOP
+// Tests of playing a round and the gacha shop, from the menu through the host's GAME and GACHASHOP
 // scenes, and the rules the round rests on. Rounds are short (the server's balance data) and their blocks come from a
 // fixed Random.seed.
 using System;
@@ -69,7 +69,7 @@ public class PlayTests : GameTest
 	static string Label(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
 
 	[Fact]
-	public void G18_ARoundFromTheMenuPopsAChainOfThreeAndEndsWhenTheTimeRunsOut()
+	public void ARoundFromTheMenuPopsAChainOfThreeAndEndsWhenTheTimeRunsOut()
 	{
 		Assert.Contains("Lbl_ReadyGo", Play());
 		Assert.Equal(csGameMng.GameState.GAME_PLAY, csGameMng.m_GameState);
@@ -83,7 +83,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void G19_BoostersGiveAKingBombASameBlockAWiderReachAndMoreTime()
+	public void BoostersGiveAKingBombASameBlockAWiderReachAndMoreTime()
 	{
 		Play(15, 5000, "KingBomb", "SameBlock", "MagicFinger", "AddTime");
 		Assert.InRange(csTimeGage.m_Remain_PlayTime, 15 + 5 - 1, 15 + 5);		// the round and the booster, less what passed since the ready-go
@@ -103,7 +103,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void G20_PauseStopsTheRoundAndResumeGoesOn()
+	public void PauseStopsTheRoundAndResumeGoesOn()
 	{
 		Play();
 		Assert.Contains("click: Btn_Resume", Run("click Btn_Pause", "show"));
@@ -119,7 +119,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void G21_AfterABestOver20000AContinueAndAnAllClearAreOfferedThenEndGameAndTheResults()
+	public void AfterABestOver20000AContinueAndAnAllClearAreOfferedThenEndGameAndTheResults()
 	{
 		Play(15, 3000, "KingBomb");
 		Run("blocks");
@@ -148,7 +148,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void G23_TheGachaShopTakesGoldAndAfterTheShakingGivesThePrize()
+	public void TheGachaShopTakesGoldAndAfterTheShakingGivesThePrize()
 	{
 		Start();
 		Host.Server.m_Data["CodeTable"]["GachaPrizeList"] = System.Text.Json.Nodes.JsonNode.Parse("[{\"ItemCode\": 4, \"ItemAmount\": 10, \"Weight\": 1}]");

@@ -1,4 +1,4 @@
-// Tests of the jobs from the start to the menu (G1-G5, G26, G28, G29, G31), through the host.
+// Tests of the way from the start to the menu, through the host.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,7 +8,7 @@ public class StartTests : GameTest
 	static string Txt(csHanGul.List s) { return csHanGul.Get(s); }
 
 	[Fact]
-	public void G1_StartMakesOneAppMngLoadsTextsAndGoesFromLogoToTitle()
+	public void StartMakesOneAppMngLoadsTextsAndGoesFromLogoToTitle()
 	{
 		Assert.Equal("scene: TITLE\n", Start());
 		Assert.Single(GameObject.FindGameObjectsWithTag("AppMng"));
@@ -16,7 +16,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void G2_PastTheDateLimitTheOverDateSceneQuitsOnATap()
+	public void PastTheDateLimitTheOverDateSceneQuitsOnATap()
 	{
 		Assert.Equal("scene: OVER_DATE\n", Start(() => Scene_Logo.Build_Scene(2020, 1, 1)));
 		Assert.DoesNotContain("app quit", Run("wait 1"));
@@ -24,7 +24,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void G3_LogInIsRefusedWithAPopupUntilTheTermsAreTicked()
+	public void LogInIsRefusedWithAPopupUntilTheTermsAreTicked()
 	{
 		Start();
 		Assert.Contains(Txt(csHanGul.List.POPUP_MSG_NEED_AGREEMENT), Run("click Btn_KakaoLogin"));
@@ -36,7 +36,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void G4_KakaoLogInMakesAMemberAndLoadsItsDataThenMenu()
+	public void KakaoLogInMakesAMemberAndLoadsItsDataThenMenu()
 	{
 		Start();
 		Host.Server.m_Data["CodeTable"]["PetLevelupPrice"] = 250;
@@ -51,7 +51,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void G5_AGuestPlaysWithGuestItemsAndPetsAndNoServerMember()
+	public void AGuestPlaysWithGuestItemsAndPetsAndNoServerMember()
 	{
 		Start();
 		string screens = LogIn(false);
@@ -68,7 +68,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void G26_LogOutKeepsTheMemberUnregisterRemovesIt()
+	public void LogOutKeepsTheMemberUnregisterRemovesIt()
 	{
 		Start();
 		LogIn();
@@ -83,7 +83,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void G28_EscapeAsksToQuitNoResumesYesQuitsAndEscapeClosesAPopup()
+	public void EscapeAsksToQuitNoResumesYesQuitsAndEscapeClosesAPopup()
 	{
 		Start();
 		Assert.Contains(Txt(csHanGul.List.POPUP_QUIT_APP), Run("key escape"));
@@ -96,7 +96,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void G29_KakaoLogInWaitsForThePushRegistrationBeforeMenu()
+	public void KakaoLogInWaitsForThePushRegistrationBeforeMenu()
 	{
 		Start();
 		Run("click Btn_Agreement", "click Chk_Agree", "click Btn_CloseAll");		// whatever was clicked before
@@ -109,7 +109,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void G31_AFailedRequestShowsTheErrorAndReconnectResendsIt()
+	public void AFailedRequestShowsTheErrorAndReconnectResendsIt()
 	{
 		Start();
 		Run("click Btn_Agreement", "click Chk_Agree");
