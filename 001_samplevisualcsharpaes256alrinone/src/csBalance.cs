@@ -17,7 +17,7 @@ public partial class csBalance : MonoBehaviour {
 
 	public	const	int			MAX_GGUM							= csCommon.MAX_UI_ICON_GGUM;	// 꾹 최대 갯수
 	public	const	int			MAX_KIND_PET						= csCommon.MAX_BLOCK_TYPE;		// 등급별 펫 종류 (블럭 색)
-	public	const	int			MAX_BLOCK_TYPE						= csCommon.MAX_PET_RANK;		// 펫 등급 수
+	public	const	int			MAX_PET_RANK							= csCommon.MAX_PET_RANK;		// 펫 등급 수
 	public	const	int			MAX_CNT_ITEMS						= csCommon.MAX_ITEM_TYPE;		// 아이템 종류
 	public	const	int			MAX_PLAYER_ITEMS					= MAX_CNT_ITEMS;				// 게스트, 무료체험에 지급하는 아이템
 

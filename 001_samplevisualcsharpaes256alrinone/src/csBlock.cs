@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class csBlock : MonoBehaviour
 {
     // 스프라이트 : 트리거 발동 후 발광 표현
-    private const string CHILD_NAME_SPR_EFT = "2_Spr_Block";
+    private const string CHILD_NAME_SPR_BLOCK = "2_Spr_Block";
 
     // 에니 스프라이트 : 트리거 발동 후 발광 표현
     private const string CHILD_NAME_ANISPR_EFT = "4_AniSpr_Eft";
@@ -117,7 +117,7 @@ public class csBlock : MonoBehaviour
 
 
 
-        m_sprBlock = transform.Find(CHILD_NAME_SPR_EFT).gameObject;
+        m_sprBlock = transform.Find(CHILD_NAME_SPR_BLOCK).gameObject;
     }
 
 

@@ -296,7 +296,7 @@ public class csBlockMng : MonoBehaviour {
 		int comboNumber				= Mathf.Max(m_BLOCK_NumSelected - 3, 0);
 		float boomSizeRatio			= 1.0f + comboNumber * 0.2f;
 		
-		int iBlockSizeCount			= m_BLOCK_NumSelected;
+		int nNumSelected			= m_BLOCK_NumSelected;
 		
 		if (Check_Block_Bomb_Boom(objAryBlocks)) {
 			_fItemScoreRatio		= csBalance.ITEM_SCORE_RATIO_SAMEBLOCK;
@@ -356,7 +356,7 @@ public class csBlockMng : MonoBehaviour {
 		float fBombPoint				= 0;
 		
 		if (bIsGetBombGage) {
-			fBombPoint					= csBombGage_Bar.Calc_Point(iBlockSizeCount);
+			fBombPoint					= csBombGage_Bar.Calc_Point(nNumSelected);
 		}
 		
 		if (_bIsCombo && m_csCombo.Add(m_BLOCK_NumSelected) ) {

@@ -32,6 +32,6 @@ public class csBtn_SendGgum : MonoBehaviour {
 			.m_strUserID;
 		
 		csPopupMng.m_Inst.Close_Popup();
-		csKakaoMng.m_Inst.NetReq_SendGfitGgum();
+		csKakaoMng.m_Inst.NetReq_SendGiftGgum();
 	}
 }

@@ -18,8 +18,8 @@ public class csCharAni : MonoBehaviour {
 	float						m_fTime_Bore;
 	//----------------
 	Vector3						m_vtScale_Default;
-	Vector3						m_fPos_Default;
-	Vector3						m_fPos_Jump;
+	Vector3						m_vtPos_Default;
+	Vector3						m_vtPos_Jump;
 	float						m_fDelay_CharMagic;
 	float						m_fTime_CharMagic;
 	
@@ -37,8 +37,8 @@ public class csCharAni : MonoBehaviour {
 			m_vtScale_Default = transform.localScale;
 		
 		//------------------------------
-		m_fPos_Jump = m_fPos_Default = transform.position;
-		m_fPos_Jump.y = m_fPos_Default.y + 0.5f;
+		m_vtPos_Jump = m_vtPos_Default = transform.position;
+		m_vtPos_Jump.y = m_vtPos_Default.y + 0.5f;
 		
 		//------------------------------
 		m_fDelay_CharMagic = 0.0f;
@@ -191,14 +191,14 @@ public class csCharAni : MonoBehaviour {
 				               	));
 				//위로.
 				iTween.MoveTo(gameObject, iTween.Hash(
-				              "position", m_fPos_Jump
+				              "position", m_vtPos_Jump
 				              ,"easeType", iTween.EaseType.easeOutQuad
 				              ,"time", 0.5f
 				              ,"delay", 0.2f
 				              ));
 				//아래로.
 				iTween.MoveTo(gameObject, iTween.Hash(
-				              "position", m_fPos_Default
+				              "position", m_vtPos_Default
 				              ,"easeType", iTween.EaseType.easeInQuad
 				              ,"time", 0.5f
 				              ,"delay", 0.8f
@@ -230,10 +230,10 @@ public class csCharAni : MonoBehaviour {
 			m_fDelay_CharMagic = 1.3f;		//튕기는 Tween 동안 Init_State 방지.
 			m_fTime_CharMagic = 0;
 				
-			Vector3 fPos_Eft = transform.position;
-			fPos_Eft.y += 0.025f * m_vtScale_Default.y;
-			fPos_Eft.z += 0.21f * m_vtScale_Default.z;
-			GameObject CharMagic = (GameObject)Instantiate( m_pfEftCharMagic, fPos_Eft, Quaternion.identity );
+			Vector3 vtPos_Eft = transform.position;
+			vtPos_Eft.y += 0.025f * m_vtScale_Default.y;
+			vtPos_Eft.z += 0.21f * m_vtScale_Default.z;
+			GameObject CharMagic = (GameObject)Instantiate( m_pfEftCharMagic, vtPos_Eft, Quaternion.identity );
 			CharMagic.transform.Rotate(Vector3.right, 330, Space.World);
 		}
 	}

@@ -59,7 +59,7 @@ public class csCouponPopup : MonoBehaviour {
         m_uiInput.label.text = m_strDftText;
     }
 
-    private void OnComplete_RegCoupon(SimpleJSON.JSONNode _strResult) {
+    private void OnComplete_RegCoupon(SimpleJSON.JSONNode root) {
         Reset_InputText();
         csPopupMng.m_Inst.Set_Popup(true, csPopupMng.PopupType.OK, csHanGul.Get(csHanGul.List.RESULT_MSG_COUPON_COMPLETE), string.Empty, string.Empty, null, null, delegate { csPopupMng.m_Inst.Close_Popup(); csGiftMng.m_Inst.NetReq_List_Gift(); });
     }

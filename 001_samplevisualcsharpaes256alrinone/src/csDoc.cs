@@ -90,13 +90,13 @@ public class csDoc : MonoBehaviour
 		for( int i = 0; i < csBalance.MAX_KIND_PET; i++ )
 			m_AryEquipPet[i] = new csPet();
 
-		for( int i = 0; i < (csBalance.MAX_KIND_PET * csBalance.MAX_BLOCK_TYPE); i++ )
+		for( int i = 0; i < (csBalance.MAX_KIND_PET * csBalance.MAX_PET_RANK); i++ )
 			m_AryInvenPet[i] = new csPet();
 
 		for( int i = 0; i < csBalance.MAX_KIND_PET; i++ )
 			m_AryBackup_EquipPet[i] = new csPet();
 
-		for( int i = 0; i < (csBalance.MAX_KIND_PET * csBalance.MAX_BLOCK_TYPE); i++ )
+		for( int i = 0; i < (csBalance.MAX_KIND_PET * csBalance.MAX_PET_RANK); i++ )
 			m_AryBackup_InvenPet[i] = new csPet();
 	}
 
@@ -128,17 +128,17 @@ public class csDoc : MonoBehaviour
 			Equip_Item( i, true );
 		Reset_Item();
 
-		int n_Block, n_Rank, nRand;
-		for( int i = 0; i < 5; i++ ) {
+		int n_Rank, n_Level, nRand;
+		for( int i = 0; i < csBalance.MAX_KIND_PET; i++ ) {
 			nRand = UnityEngine.Random.Range( 0, 100 );
 			if( nRand < 80 )
-				n_Block = 0;
+				n_Rank = csCommon.PET_RANK_NORMAL;
 			else if( nRand < 95 )
-				n_Block = 1;
+				n_Rank = csCommon.PET_RANK_RARE;
 			else
-				n_Block = 2;
-			n_Rank = UnityEngine.Random.Range( 10, 21 );
-			Awake_Inven_Pet( i, n_Block, n_Rank );
+				n_Rank = csCommon.PET_RANK_LEGEND;
+			n_Level = UnityEngine.Random.Range( 10, 21 );
+			Awake_Inven_Pet( i, n_Rank, n_Level );
 		}
 	}
 
@@ -169,7 +169,7 @@ public class csDoc : MonoBehaviour
 		}
 		for( int i = 0; i < csBalance.MAX_KIND_PET; i++ )
 			m_AryBackup_EquipPet[i].Set( m_AryEquipPet[i] );
-		for( int i = 0; i < (csBalance.MAX_KIND_PET * csBalance.MAX_BLOCK_TYPE); i++ )
+		for( int i = 0; i < (csBalance.MAX_KIND_PET * csBalance.MAX_PET_RANK); i++ )
 			m_AryBackup_InvenPet[i].Set( m_AryInvenPet[i] );
 	}
 
@@ -184,7 +184,7 @@ public class csDoc : MonoBehaviour
 			}
 			for( int i = 0; i < csBalance.MAX_KIND_PET; i++ )
 				m_AryEquipPet[i].Set( m_AryBackup_EquipPet[i] );
-			for( int i = 0; i < (csBalance.MAX_KIND_PET * csBalance.MAX_BLOCK_TYPE); i++ )
+			for( int i = 0; i < (csBalance.MAX_KIND_PET * csBalance.MAX_PET_RANK); i++ )
 				m_AryInvenPet[i].Set( m_AryBackup_InvenPet[i] );
 		}
 	}
@@ -348,7 +348,7 @@ public class csDoc : MonoBehaviour
 	static void Reset_Inven_Pet()
 	{
 		int nIdx = 0;
-		for( int n_Rank = 0; n_Rank < csBalance.MAX_BLOCK_TYPE; n_Rank++ ) {
+		for( int n_Rank = 0; n_Rank < csBalance.MAX_PET_RANK; n_Rank++ ) {
 			for( int n_Block = 0; n_Block < csBalance.MAX_KIND_PET; n_Block++ ) {
 				m_AryInvenPet[nIdx].Set( false, n_Block, n_Rank, 1 );
 				nIdx++;

@@ -3,20 +3,20 @@ using UnityEngine;
 
 public class csForcer : MonoBehaviour 
 {
-	private	Vector3			m_vtPos;
+	private	Vector3			m_vtForce;
 	public  float			POWER = 0.01f;
 
 	// Use this for initialization
 	void Start () 
 	{
-		m_vtPos = transform.up * POWER;
+		m_vtForce = transform.up * POWER;
 	}
 
 	void OnTriggerEnter(Collider _Coll)
 	{
 		if (_Coll.transform.parent.CompareTag("GachaBall"))
 		{
-			_Coll.transform.parent.gameObject.rigidbody.AddForce(m_vtPos, ForceMode.Force);
+			_Coll.transform.parent.gameObject.rigidbody.AddForce(m_vtForce, ForceMode.Force);
 		}
 	}
 

@@ -193,7 +193,7 @@ public class csKakaoMng : MonoBehaviour
 	//   N E T W O R K   :   꿈 선물, 조르기
 	//=================================================================================
 	// /Friend/SendSocialCoin  form: friendID  reply: Result
-	public void NetReq_SendGfitGgum()
+	public void NetReq_SendGiftGgum()
 	{
 		NetReq_Friend( "/Friend/SendSocialCoin", csHanGul.List.LOADING_SEND_GIFT_GGUM );
 	}

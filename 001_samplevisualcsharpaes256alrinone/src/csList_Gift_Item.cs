@@ -160,14 +160,14 @@ public class csList_Gift_Item : MonoBehaviour
     
     private void Reset_RecvGiftBtn()
     {
-        int indexidx = (int)ItemIndex.Max - 1;    // pet이 4
+        int nIdxBtn = (int)ItemIndex.idxPet;    // pet이 4
 
         if ((int)m_pGiftData.m_ItemType < (int)csCommon.ItemType.Item_Misc_Start)
         {
-            indexidx = (int)m_pGiftData.m_ItemType - 1;     // ItemCode중에 펫 빼고 1,2,3,4 를 사용
+            nIdxBtn = (int)m_pGiftData.m_ItemType - 1;     // ItemCode중에 펫 빼고 1,2,3,4 를 사용
         }
 
-        for (int i = 0; i < (int)ItemIndex.Max; ++i)    csUtil.SetActivate(m_objAryBtn[i], (i == indexidx));
+        for (int i = 0; i < (int)ItemIndex.Max; ++i)    csUtil.SetActivate(m_objAryBtn[i], (i == nIdxBtn));
 
     }
   

@@ -3,7 +3,7 @@ using UnityEngine;
 public class csMenu_MyItem : MonoBehaviour
 {
 	private const string STR_JSON_ROOT_START_GAME = "StartGameResult";
-	public const string STR_GAME_ID = "ScoreID";
+	public const string STR_SCORE_ID = "ScoreID";
 	
 	public static csMenu_MyItem m_Inst;
 	
@@ -390,7 +390,7 @@ public class csMenu_MyItem : MonoBehaviour
 		
 		try
 		{
-			csDoc.m_strScoreID = root[STR_GAME_ID].Value.ToString();
+			csDoc.m_strScoreID = root[STR_SCORE_ID].Value.ToString();
 		}
 		catch
 		{}

@@ -13,7 +13,7 @@ public class csMissionMng : MonoBehaviour {
 	private const string	STR_COMMENT					= "Comment";
 	private const string	STR_DEST_POINT				= "TargetPoint";
 	private const string	STR_REWARD_ITEM_TYPE		= "RewardItem";
-	private const string	STR_REWAED_ITEM_NUM			= "RewardAmount";
+	private const string	STR_REWARD_ITEM_NUM			= "RewardAmount";
 
 	public enum	Category	{ SEvent = 0, Weekly, Daily, Basic, Max, None = -1, };
 	public enum	Status		{ Completed = 0, Running, Finished, Max, };
@@ -83,7 +83,7 @@ public class csMissionMng : MonoBehaviour {
 					pTmp.m_nDestPoint					= js_Tmp[STR_DEST_POINT].AsInt;
 
 					pTmp.m_nRewItemType					= js_Tmp[STR_REWARD_ITEM_TYPE].AsInt;
-					pTmp.m_nRewItemNum					= js_Tmp[STR_REWAED_ITEM_NUM].AsInt;
+					pTmp.m_nRewItemNum					= js_Tmp[STR_REWARD_ITEM_NUM].AsInt;
 
 					nCategory							= js_Tmp[STR_CATEGORY].AsInt - 1;
 
