@@ -217,7 +217,7 @@ public partial class csBalance : MonoBehaviour {
 				xAryNode = root[STR_JSON_ROOT_LIST_PET_BLOCK_BONUS_GAP];
 
 				nNum = Mathf.Min( m_nAryPet_Block_Bonus_Gap.Length, xAryNode.Count );
-				for(int n=0; n<(int)nNum; ++n){
+				for(int n=0; n<nNum; ++n){
 					m_nAryPet_Block_Bonus_Gap[ n ] = xAryNode[n].AsInt;	
 				}
 			}

@@ -284,7 +284,7 @@ public class csBlock : MonoBehaviour
 
         // sfx: 콤보 블록 터지는 시퀀스에 따른 사운드
         int nNum_SND_COMBO_BOOM1 = Mathf.Min(m_csBlockMng.m_BLOCK_NumSelected, 8) - 1; // 최대 9가지 소리
-        csGameMng.m_csAppMng.Play_Sound((csSoundMng.List)(csSoundMng.List.SND_EFT_BLOCK_TOUCH_1 - nNum_SND_COMBO_BOOM1), false);
+        csGameMng.m_csAppMng.Play_Sound(csSoundMng.List.SND_EFT_BLOCK_TOUCH_1 - nNum_SND_COMBO_BOOM1, false);
 
 
 

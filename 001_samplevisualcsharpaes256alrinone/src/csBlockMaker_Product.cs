@@ -34,7 +34,7 @@ public class csBlockMaker_Product : MonoBehaviour {
     void Update()
     {
         if ( ( m_csBlockMng.m_CntTotalBlock < csBalance.MAX_BLOCK_NUM ) && 
-             ( (int)csGameMng.m_GameState < (int)csGameMng.GameState.GAME_TIMEOVER ) )
+             ( csGameMng.m_GameState < csGameMng.GameState.GAME_TIMEOVER ) )
         {
             m_Time_Gap += Time.deltaTime;
 

@@ -171,8 +171,8 @@ public static string Get_ItemInfo(ItemCode _ItemCode, int _nNum)
 		int nIdx_Pet = (int)_ItemCode-(int)Item_Code;
 
 		StrInfo = string.Format("{0} {1}", 
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_RANK_0+nIdx_Type)) , 
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_0+nIdx_Pet)) );
+			csHanGul.Get(csHanGul.List.PET_RANK_0+nIdx_Type) , 
+			csHanGul.Get(csHanGul.List.PET_0+nIdx_Pet) );
 	}
 	
 	return StrInfo;
@@ -198,8 +198,8 @@ public static string Get_PetNameByItemCode(ItemCode _ItemCode)
 		int nIdx_Pet = (int)_ItemCode-(int)Item_Code;
 
 		return string.Format("{0} {1}", 
-			csHanGul.Get((csHanGul.List)(MAX_PET_TYPE+nIdx_Type)) , 
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_0+nIdx_Pet)) );
+			csHanGul.Get(csHanGul.List.PET_RANK_0+nIdx_Type) , 
+			csHanGul.Get(csHanGul.List.PET_0+nIdx_Pet) );
 	}
 	else {
 		return string.Empty;
@@ -249,8 +249,8 @@ public static string GetMsg_GettingItem(ItemCode _ItemCode, int _nNum)
 		}
 		
 		StrInfo = string.Format(StrFormat, 
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_RANK_0+nIdx_Type)) , 
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_0+nIdx_Pet)) );
+			csHanGul.Get(csHanGul.List.PET_RANK_0+nIdx_Type) , 
+			csHanGul.Get(csHanGul.List.PET_0+nIdx_Pet) );
 	}
 	
 	return StrInfo;
@@ -293,8 +293,8 @@ public static string GetMsg_RecvGift(string _strNickName,ItemCode _ItemCode, int
 		//[닉네임]님으로 부터 [펫속성][펫종족] 펫을 선물 받았습니다!
 		StrInfo = string.Format(csHanGul.Get(csHanGul.List.MSG_GIFT_RECV_PET), 
 			_strNickName,
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_RANK_0+nIdx_Type)) , 
-			csHanGul.Get((csHanGul.List)(csHanGul.List.PET_0+nIdx_Pet)) );						
+			csHanGul.Get(csHanGul.List.PET_RANK_0+nIdx_Type) , 
+			csHanGul.Get(csHanGul.List.PET_0+nIdx_Pet) );						
 	}
 	return StrInfo;
 }

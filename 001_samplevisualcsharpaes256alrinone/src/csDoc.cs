@@ -300,10 +300,9 @@ public class csDoc : MonoBehaviour
 			if( csAppMng.m_Cur_Scene == csAppMng.Scene.MENU ) {
 				switch( csMenuMng.m_CurMenu ) {
 				case csMenuMng.MENU.MY_ITEM:
-					bool bIs = true;
-					csMenu_MyItem.m_bIsResetLevel	= bIs;
-					csMenu_MyItem.m_bIsResetWnd		= bIs;
-					csMenu_MyItem.m_bIsResetPet		= bIs;
+					csMenu_MyItem.m_bIsResetLevel	= true;
+					csMenu_MyItem.m_bIsResetWnd		= true;
+					csMenu_MyItem.m_bIsResetPet		= true;
 					break;
 				case csMenuMng.MENU.PET_SHOP:
 					csMenu_PetShop.m_bIsReset = true;
@@ -312,7 +311,7 @@ public class csDoc : MonoBehaviour
 			}
 
 			csAppMng.m_csSoundMng.Play( csSoundMng.List.SND_VOICE_WOW );
-			csAppMng.m_csSoundMng.Play( (csSoundMng.List)(csSoundMng.List.SND_VOICE_PET_0 + n_Block) );
+			csAppMng.m_csSoundMng.Play( csSoundMng.List.SND_VOICE_PET_0 + n_Block );
 		}
 
 		if( _bIsShowPopup && _nNum >= 0 )
@@ -408,8 +407,7 @@ public class csDoc : MonoBehaviour
 	//-------------------------------------------------------------------
 	public static csPet Get_Inven_Pet( int _nBlockType, int _nRank )
 	{
-		csPet csPet = m_AryInvenPet[_nBlockType + (_nRank * csBalance.MAX_KIND_PET)];
-		return csPet;
+		return m_AryInvenPet[_nBlockType + (_nRank * csBalance.MAX_KIND_PET)];
 	}
 
 	//=====================================================================================================

@@ -6,7 +6,7 @@ public class csGachaBall : MonoBehaviour
 	{
 		if (csGachaShopMng.m_State < csGachaShopMng.State.BOOM)
 		{
-			rigidbody.AddForce(csShake.m_vtAryMove_World[(int)csShake.SCENE_IDX_GACHASHOP], ForceMode.Force);
+			rigidbody.AddForce(csShake.m_vtAryMove_World[csShake.SCENE_IDX_GACHASHOP], ForceMode.Force);
 		}
 	}
 }

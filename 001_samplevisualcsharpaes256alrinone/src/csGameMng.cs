@@ -368,7 +368,7 @@ public class csGameMng : MonoBehaviour
 
 		if (csDoc.m_bIsFreeTrialGame)
 		{
-			string strServerFuncName = (string)csNetMng.m_strServerURL + "/Game/EndFreeTrialGame";
+			string strServerFuncName = csNetMng.m_strServerURL + "/Game/EndFreeTrialGame";
 
 			WWWForm form_data = new WWWForm();
 			form_data.AddField("scoreID", csDoc.m_strScoreID);
@@ -384,7 +384,7 @@ public class csGameMng : MonoBehaviour
 		}
 		else
 		{
-			string strServerFuncName = (string)csNetMng.m_strServerURL + "/Game/EndGame";
+			string strServerFuncName = csNetMng.m_strServerURL + "/Game/EndGame";
 
 			WWWForm form_data = new WWWForm();
 			form_data.AddField("scoreID", csDoc.m_strScoreID);

@@ -225,7 +225,6 @@ public class csGiftMng : MonoBehaviour {
     }
 
     private int CompareTo_ListData(GiftData _X, GiftData _Y) {
-        int a = _X.m_timeExpire.CompareTo(_Y.m_timeExpire);
-        return a;
+        return _X.m_timeExpire.CompareTo(_Y.m_timeExpire);
     }
 }

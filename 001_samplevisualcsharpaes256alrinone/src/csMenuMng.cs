@@ -360,7 +360,7 @@ public class csMenuMng : MonoBehaviour {
 	}
 
 	public static void Reset_InfoWindow_PetSkill_Txt( GameObject[] _objAryTxt_Info, int _nBlockType, int _nRank ) {
-		csHanGul.List nHanGul		= (csHanGul.List)((int)csHanGul.List.PET_0_INFO_0 + _nBlockType * 2);
+		csHanGul.List nHanGul		= csHanGul.List.PET_0_INFO_0 + _nBlockType * 2;
 		csUtil.SetUILabel_Txt( _objAryTxt_Info[0], csHanGul.Get( nHanGul ) );
 		
 		csPet pInven				= csDoc.Get_Inven_Pet( _nBlockType, _nRank );

@@ -221,13 +221,13 @@ public class csMenu_MyItem : MonoBehaviour
 			switch(m_CurWnd)
 			{
 				case Wnd.ITEM:
-					csUtil.SetUILabel_Txt(m_objTxt_Name, csHanGul.Get((csHanGul.List)((int)csHanGul.List.ITEM_0 + m_Item_Cursor)));
+					csUtil.SetUILabel_Txt(m_objTxt_Name, csHanGul.Get(csHanGul.List.ITEM_0 + m_Item_Cursor));
 					
-					csHanGul.List listStartInfo = (csHanGul.List)csHanGul.List.ITEM_0_INFO_0 + m_Item_Cursor * 2;
+					csHanGul.List listStartInfo = csHanGul.List.ITEM_0_INFO_0 + m_Item_Cursor * 2;
 					for(int i=0; i<2; ++i)
 					{
 						csUtil.SetUILabel_Txt(m_objAryTxt_Info[i], csHanGul.Get(listStartInfo));
-						listStartInfo = (csHanGul.List)((int)listStartInfo + 1);
+						listStartInfo = listStartInfo + 1;
 					}
 					
 					csUtil.SetUILabel_Txt(m_objAryTxt_Info[2], string.Empty);
@@ -242,8 +242,8 @@ public class csMenu_MyItem : MonoBehaviour
 						
 						
 						csUtil.SetUILabel_Txt(m_objTxt_Name, 
-							csHanGul.Get((csHanGul.List)((int)csHanGul.List.PET_0 + m_EquipPet_Cursor)) + 
-							csHanGul.Get((csHanGul.List)((int)csHanGul.List.PET_RANK_0 + rank)));
+							csHanGul.Get(csHanGul.List.PET_0 + m_EquipPet_Cursor) + 
+							csHanGul.Get(csHanGul.List.PET_RANK_0 + rank));
 						
 						csMenuMng.Reset_InfoWindow_PetSkill_Txt(m_objAryTxt_Info, m_EquipPet_Cursor, rank);
 					}
@@ -253,8 +253,8 @@ public class csMenu_MyItem : MonoBehaviour
 					if(m_EquipPet_Cursor != -1 && m_InvenPet_Cursor != -1)
 					{
 						csUtil.SetUILabel_Txt(m_objTxt_Name, 
-							csHanGul.Get((csHanGul.List)((int)csHanGul.List.PET_0 + m_EquipPet_Cursor)) + 
-							csHanGul.Get((csHanGul.List)((int)csHanGul.List.PET_RANK_0 + m_InvenPet_Cursor)));
+							csHanGul.Get(csHanGul.List.PET_0 + m_EquipPet_Cursor) + 
+							csHanGul.Get(csHanGul.List.PET_RANK_0 + m_InvenPet_Cursor));
 						
 						// 한단계 낮은 펫의 등급이 승급되지 않았다면,
 						if( m_InvenPet_Cursor > 0 && 
@@ -264,8 +264,8 @@ public class csMenu_MyItem : MonoBehaviour
 							string str = 
 								string.Format("{0} {1} {2} {3}",
 											  csHanGul.Get(csHanGul.List.MARK_CONSULT),
-											  csHanGul.Get((csHanGul.List)((int)csHanGul.List.PET_RANK_EX_0 + m_InvenPet_Cursor)),
-											  csHanGul.Get((csHanGul.List)((int)csHanGul.List.PET_0 + m_EquipPet_Cursor)),
+											  csHanGul.Get(csHanGul.List.PET_RANK_EX_0 + m_InvenPet_Cursor),
+											  csHanGul.Get(csHanGul.List.PET_0 + m_EquipPet_Cursor),
 											  csHanGul.Get(csHanGul.List.UPPER_PET_CAN_NOT_BUY_0));
 							
 							csUtil.SetUILabel_Txt(m_objAryTxt_Info[0], str);

@@ -81,11 +81,11 @@ public class csMenu_PetShop : MonoBehaviour
 				csUtil.SetUILabel_Txt(m_objTxt_Price_PopCorn, m_nPrice_PopCorn.ToString());
 			}
 
-			csUtil.SetUILabel_Txt(m_objTxt_Name, csHanGul.Get((csHanGul.List)(0 + nIdxType)) + csHanGul.Get((csHanGul.List)(15 + nIdxRank)));
+			csUtil.SetUILabel_Txt(m_objTxt_Name, csHanGul.Get(csHanGul.List.PET_0 + nIdxType) + csHanGul.Get(csHanGul.List.PET_RANK_0 + nIdxRank));
 
 			if( nIdxRank > 0 && !csDoc.Get_Inven_Pet(nIdxType, nIdxRank).m_bIsAwake && !csDoc.Get_Inven_Pet(nIdxType, nIdxRank-1).m_bIsAwake )
 			{
-				string strTmp = string.Format("{0} {1} {2} {3}", csHanGul.Get(csHanGul.List.MARK_CONSULT), csHanGul.Get((csHanGul.List)(34 + nIdxRank)), csHanGul.Get((csHanGul.List)(0 + nIdxType)), csHanGul.Get(csHanGul.List.UPPER_PET_CAN_NOT_BUY_0));
+				string strTmp = string.Format("{0} {1} {2} {3}", csHanGul.Get(csHanGul.List.MARK_CONSULT), csHanGul.Get(csHanGul.List.PET_RANK_EX_0 + nIdxRank), csHanGul.Get(csHanGul.List.PET_0 + nIdxType), csHanGul.Get(csHanGul.List.UPPER_PET_CAN_NOT_BUY_0));
 				csUtil.SetUILabel_Txt(m_objAryTxt_Info[0], strTmp);
 				csUtil.SetUILabel_Txt(m_objAryTxt_Info[1], string.Format("    {0}", csHanGul.Get(csHanGul.List.UPPER_PET_CAN_NOT_BUY_1)));
 				csUtil.SetUILabel_Txt(m_objAryTxt_Info[2], string.Empty);

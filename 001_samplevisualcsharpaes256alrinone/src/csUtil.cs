@@ -13,7 +13,7 @@ public class csUtil : MonoBehaviour {
             {
                 if ( ( _strTag == null ) || hit.transform.parent.CompareTag( _strTag ) )
                 {
-                    hit.transform.parent.rigidbody.rigidbody.AddExplosionForce(_fForce, _vtPos, _fRadius);
+                    hit.transform.parent.rigidbody.AddExplosionForce(_fForce, _vtPos, _fRadius);
                 }
             }
         }

@@ -92,7 +92,7 @@ public class csGameServer
 				JsonObject l = Lobby(f);
 				return new JsonObject { ["MessageBlockList"] = l["FriendMessageBlockList"].DeepClone(), ["ScoreList"] = l["FriendScoreList"].DeepClone(), ["CountList"] = l["FriendCountList"].DeepClone() };
 			},
-			["/Pet/GetPetList"] = f => new JsonObject { ["PetList"] = new JsonArray(f.m_User.m_dicPet.Select(kv => (JsonNode)new JsonObject { ["PetCode"] = kv.Key, ["Level"] = kv.Value.m_nLevel, ["IsSelected"] = kv.Value.m_bIsSelected }).ToArray()) },
+			["/Pet/GetPetList"] = f => new JsonObject { ["PetList"] = new JsonArray(f.m_User.m_dicPet.Select(kv => new JsonObject { ["PetCode"] = kv.Key, ["Level"] = kv.Value.m_nLevel, ["IsSelected"] = kv.Value.m_bIsSelected }).ToArray()) },
 			["/Pet/BuyPet"] = Buy_Pet,
 			["/Pet/PetLevelUp"] = Pet_LevelUp,
 			["/Item/GetSocialCoinInfo"] = f => { Regen_Ggum(f.m_User); return new JsonObject { ["ItemAmount"] = f.m_User.m_nAryCoin[GGUM], ["NextGenTimeForSocialCoin"] = Ggum_Ticks(f.m_User) }; },
@@ -273,7 +273,7 @@ public class csGameServer
 		string strClass = _Form.All("missionClass").FirstOrDefault();
 		return new JsonObject { ["ResponseMissionsOfUser"] = new JsonArray(m_Data["Missions"].AsArray()
 			.Where(m => strClass == null || (int)m["MissionClass"] == int.Parse(strClass))
-			.Select(m => (JsonNode)Mission_Json(_Form.m_User, m)).ToArray()) };
+			.Select(m => Mission_Json(_Form.m_User, m)).ToArray()) };
 	}
 
 	JsonObject Mission_Reward(csForm _Form)
