@@ -151,7 +151,7 @@ public class csBlock : MonoBehaviour
             if (transform.position.y < csBlockMng.LIMIT_ZYRO_Y)
             {
                 // 중력의 반대 방향으로 이동 (Z축으로 이동 불가)
-                rigidbody.AddForce(csShake.m_vtAryMove_World[0], ForceMode.Force);
+                rigidbody.AddForce(csShake.m_vtAryMove_World[csShake.SCENE_IDX_GAME], ForceMode.Force);
             }
         }
     }
@@ -369,7 +369,7 @@ public class csBlock : MonoBehaviour
                         float fRadius = csGameCursor.Get_Radius(m_csGameCursor.m_csTargetBlock.m_fScale, true);
 
                         // 구형 영역 충돌체 모두 찾기
-                        Collider[] hitColliders = Physics.OverlapSphere(m_csGameCursor.m_objTargetBlock.transform.position, fRadius, 256);
+                        Collider[] hitColliders = Physics.OverlapSphere(m_csGameCursor.m_objTargetBlock.transform.position, fRadius, csCommon.LAYER_IDX_BLOCK);
 
                         // 각 요소(충돌체) 체크
                         int i;

@@ -23,8 +23,7 @@ public class csBlockMaker_Product : MonoBehaviour {
 
         m_csBlockMng.m_nIdxStartBlockType++;
 
-        int nLenBlockType = 5;
-        if ( m_csBlockMng.m_nIdxStartBlockType + 1 > nLenBlockType )
+        if ( m_csBlockMng.m_nIdxStartBlockType + 1 > csCommon.MAX_BLOCK_TYPE )
         {
             m_csBlockMng.m_nIdxStartBlockType = 0;
         }
@@ -44,8 +43,7 @@ public class csBlockMaker_Product : MonoBehaviour {
 
                 ++m_nIdxBlockType;
 
-                int nLenBlockType = 5;
-                if ( m_nIdxBlockType + 1 > nLenBlockType )
+                if ( m_nIdxBlockType + 1 > csCommon.MAX_BLOCK_TYPE )
                 {
                     m_nIdxBlockType = 0;
                 }

@@ -41,10 +41,10 @@ public class csBlockMng : MonoBehaviour {
 			[HideInInspector]
 	public			  int						m_BLOCK_NumSameBlock;			// 같은블과 개수
 
-	public			  GameObject[]				m_pfAryBlock				= new GameObject[5];
-	public			  GameObject[]				m_pfAryBombBlock			= new GameObject[5];
-	public			  GameObject[]				m_pfAryItemKingBombBlock	= new GameObject[5];
-	public			  GameObject[]				m_pfAryItemSameBlock		= new GameObject[5];
+	public			  GameObject[]				m_pfAryBlock				= new GameObject[csCommon.MAX_BLOCK_TYPE];
+	public			  GameObject[]				m_pfAryBombBlock			= new GameObject[csCommon.MAX_BLOCK_TYPE];
+	public			  GameObject[]				m_pfAryItemKingBombBlock	= new GameObject[csCommon.MAX_BLOCK_TYPE];
+	public			  GameObject[]				m_pfAryItemSameBlock		= new GameObject[csCommon.MAX_BLOCK_TYPE];
 	public			  GameObject 				m_pfEft_Block_Boom_Big;
 	public			  GameObject 				m_pfEft_Block_Boom_Small;
 	public			  GameObject 				m_pfEft_Bomb_Boom;
@@ -56,7 +56,7 @@ public class csBlockMng : MonoBehaviour {
 			[HideInInspector]
 	public			  Vector3					m_vtPosBlackHall;
 	
-	public			  GameObject[]				m_pfAryPet					= new GameObject[5];
+	public			  GameObject[]				m_pfAryPet					= new GameObject[csCommon.MAX_BLOCK_TYPE];
 	public			  GameObject 				m_objPet_Yellow;
 	public			  GameObject 				m_objPet_Green;
 	public			  GameObject 				m_objPet_Blue;
@@ -64,9 +64,9 @@ public class csBlockMng : MonoBehaviour {
 	public			  GameObject 				m_Point_Time;
 	public			  GameObject 				m_Point_BombGage;
 	
-	private			  csUIPet[]					m_csUIPet					= new csUIPet[5];
+	private			  csUIPet[]					m_csUIPet					= new csUIPet[csCommon.MAX_BLOCK_TYPE];
 			[HideInInspector]
-	public			  csCharAni[]				m_csAryCharAni				= new csCharAni[5];
+	public			  csCharAni[]				m_csAryCharAni				= new csCharAni[csCommon.MAX_BLOCK_TYPE];
 			[HideInInspector]
 	public			  Vector3					m_vtPosPet_Yellow;
 			[HideInInspector]
@@ -81,12 +81,12 @@ public class csBlockMng : MonoBehaviour {
 	public			  Vector3					m_vtPosPoint_BombGage;
 	
 			[HideInInspector]
-	public			  int[]						m_nAryBlockSizeCnt			= new int[5];
+	public			  int[]						m_nAryBlockSizeCnt			= new int[csCommon.MAX_BLOCK_TYPE];
 
 			[HideInInspector]
-	public static			int[]						m_nAryBlockTypeCnt			= new int[5];
+	public static			int[]						m_nAryBlockTypeCnt			= new int[csCommon.MAX_BLOCK_TYPE];
 			[HideInInspector]
-	public static			int[]						m_nAryCnt_BoomedBlockType	= new int[5];
+	public static			int[]						m_nAryCnt_BoomedBlockType	= new int[csCommon.MAX_BLOCK_TYPE];
 	private					ArrayList					m_AryList_BoomedBLock_Pos;
 	private					ArrayList					m_AryList_BoomedBLock_Scale;
 
@@ -121,7 +121,7 @@ public class csBlockMng : MonoBehaviour {
 	void Awake() {
 		m_Inst							= this;
 		
-		m_nIdxStartBlockType			= Random.Range( 0,  5 );
+		m_nIdxStartBlockType			= Random.Range( 0,  csCommon.MAX_BLOCK_TYPE );
 	}
 	
 	
@@ -143,7 +143,7 @@ public class csBlockMng : MonoBehaviour {
 		m_vtPosPoint_BombGage			= m_Point_BombGage.transform.position;
 		m_vtPosPoint_BombGage.z			= -6f;
 		
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < csCommon.MAX_BLOCK_TYPE; i++) {
 			m_csUIPet[i]				= m_pfAryPet[i].GetComponent<csUIPet>();
 			m_csAryCharAni[i]			= null;
 		}
@@ -165,7 +165,7 @@ public class csBlockMng : MonoBehaviour {
 		
 		Init_BoomedBlockTypeCnt();
 		
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < csCommon.MAX_BLOCK_TYPE; i++) {
 			m_nAryBlockTypeCnt[i] = 0;
 		}
 
@@ -190,12 +190,12 @@ public class csBlockMng : MonoBehaviour {
 		
 		m_fAryBlockSize[n]			= 1f;
 		
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < csCommon.MAX_BLOCK_TYPE; i++) {
 			m_nAryBlockSizeCnt[i]	= Random.Range(0, LEN_BLOCK_SIZES);
 		}
 
-		m_bIsItem_SameBlock			= (0 < csDoc.m_nAryItem[1]);		// A1++
-		m_bIsItem_KingBomb			= (0 < csDoc.m_nAryItem[0]);		// B1++
+		m_bIsItem_SameBlock			= (0 < csDoc.m_nAryItem[csCommon.ITEM_TYPE_SAME_BLOCK]);		// A1++
+		m_bIsItem_KingBomb			= (0 < csDoc.m_nAryItem[csCommon.ITEM_TYPE_KING_BOMB]);		// B1++
 		m_nCntBlockSameBlock		= 0;
 		m_nCntBlockKingBomb			= 0;
 		m_nCntBlockCoin				= 0;
@@ -279,7 +279,7 @@ public class csBlockMng : MonoBehaviour {
 	}
 	
 	public void PET_InitAll() {
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < csCommon.MAX_BLOCK_TYPE; i++) {
 			if (m_csAryCharAni[i] == null) {
 				m_csAryCharAni[i]			= m_csUIPet[i].Get_Actived_Pet().GetComponent<csCharAni>();
 			}
@@ -379,12 +379,12 @@ public class csBlockMng : MonoBehaviour {
 	}
 
 	
-	private					bool[]						m_bArySameBlock					= new bool[5];
+	private					bool[]						m_bArySameBlock					= new bool[csCommon.MAX_BLOCK_TYPE];
 
 
 	
 	private void Init_ArySameBlock() {
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < csCommon.MAX_BLOCK_TYPE; i++) {
 			m_bArySameBlock[i]		= false;
 		}
 	}
@@ -430,7 +430,7 @@ public class csBlockMng : MonoBehaviour {
 			foreach(GameObject objBlock in _objAryBlocks) {
 				csBlock			= objBlock.GetComponent<csBlock>();
 				if (csBlock.m_bIsSelected && csBlock.m_bIsKingBomb) {
-					Collider[] ccAll = Physics.OverlapSphere(Vector3.zero, csGameCursor.HIT_AREA_RADIUS * 2, 256);
+					Collider[] ccAll = Physics.OverlapSphere(Vector3.zero, csGameCursor.HIT_AREA_RADIUS * 2, csCommon.LAYER_IDX_BLOCK);
 					foreach(var collider in ccAll) {
 						collider.transform.root.GetComponent<csBlock>().Selected_Boom(false);
 					}
@@ -454,7 +454,7 @@ public class csBlockMng : MonoBehaviour {
 					Vector3 vtBlockPos		= objBlock.transform.position;
 					vtBlockPos.z			= 0;
 					
-					Collider[] ccAll = Physics.OverlapSphere(vtBlockPos, csGameCursor.Get_Radius(csBlock.m_fScale) * 1.1f, 256);
+					Collider[] ccAll = Physics.OverlapSphere(vtBlockPos, csGameCursor.Get_Radius(csBlock.m_fScale) * 1.1f, csCommon.LAYER_IDX_BLOCK);
 					foreach(var collider in ccAll) {
 						collider.transform.root.GetComponent<csBlock>().Selected_Boom(false);
 					}
@@ -470,14 +470,14 @@ public class csBlockMng : MonoBehaviour {
 	
 	
 	private void Init_BoomedBlockTypeCnt() {
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < csCommon.MAX_BLOCK_TYPE; i++) {
 			m_nAryCnt_BoomedBlockType[i] = 0;
 		}
 	}
 	
 	
 	private void Check_PetMagic_BoomBlock(float _fBombPoint = 0) {
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < csCommon.MAX_BLOCK_TYPE; i++) {
 			if (i != (int)csDoc.ePET.BROTHERHOOD) {
 				if (csGameMng.m_GameState == csGameMng.GameState.GAME_PLAY || i != (int)csDoc.ePET.DORA) {
 					if ((m_nAryCnt_BoomedBlockType[i] + 1) > EFT_PET_MAGIC_BOOM_BLOCK_NUM) {

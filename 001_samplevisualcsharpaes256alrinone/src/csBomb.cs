@@ -132,7 +132,7 @@ public class csBomb : MonoBehaviour
 
         Init_Scale() ;
 
-        csBlockMaker_Product.m_nIdxBombBlockType = Random.Range( 0 , 0+5 ) ;// 폭탄블럭은 보라,빨강,노랑,초록,하늘 5종류중 하나입니다 (0~6 전체 블럭)
+        csBlockMaker_Product.m_nIdxBombBlockType = Random.Range( 0 , csCommon.MAX_BLOCK_TYPE ) ;// 폭탄블럭은 보라,빨강,노랑,초록,하늘 5종류중 하나입니다 (0~6 전체 블럭)
         m_csNGUI_Ani_BombBlock.Play( csBlockMaker_Product.m_nIdxBombBlockType , 
 		                            csNGUI_Animation.AniWrapMode.ANIWRAP_MODE_FIX , 0 , null ) ;
 

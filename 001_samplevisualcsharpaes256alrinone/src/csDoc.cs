@@ -52,15 +52,15 @@ public class csDoc : MonoBehaviour
 	//=================================================================================
 	//  S E T T I N G S
 	//=================================================================================
-	public static bool[] m_bAryItemEquip	= new bool[4];
-	public static int[] m_nAryItem			= new int[4];
-	public static csPet[] m_AryEquipPet		= new csPet[5];
-	public static csPet[] m_AryInvenPet		= new csPet[15];
+	public static bool[] m_bAryItemEquip	= new bool[csBalance.MAX_CNT_ITEMS];
+	public static int[] m_nAryItem			= new int[csBalance.MAX_CNT_ITEMS];
+	public static csPet[] m_AryEquipPet		= new csPet[csBalance.MAX_KIND_PET];
+	public static csPet[] m_AryInvenPet		= new csPet[csCommon.MAX_PET_TYPE];
 
-	public static bool[] m_bAryBackup_ItemEquip	= new bool[4];
-	public static int[] m_nAryBackup_Item		= new int[4];
-	public static csPet[] m_AryBackup_EquipPet	= new csPet[5];
-	public static csPet[] m_AryBackup_InvenPet	= new csPet[15];
+	public static bool[] m_bAryBackup_ItemEquip	= new bool[csBalance.MAX_CNT_ITEMS];
+	public static int[] m_nAryBackup_Item		= new int[csBalance.MAX_CNT_ITEMS];
+	public static csPet[] m_AryBackup_EquipPet	= new csPet[csBalance.MAX_KIND_PET];
+	public static csPet[] m_AryBackup_InvenPet	= new csPet[csCommon.MAX_PET_TYPE];
 
 	//=================================================================================
 	//   R E S O U R C E S
@@ -242,7 +242,7 @@ public class csDoc : MonoBehaviour
 	public static bool Take_Item( csCommon.ItemCode _ItemCode, int _nNum = 0, bool _bIsShowPopup = true, bool _bIsInitRegenGgumTime = false )
 	{
 		if( _ItemCode == csCommon.ItemCode.NONE ) return false;
-		if( (int)_ItemCode > 3005 ) return false;
+		if( _ItemCode > csCommon.ItemCode.PET_LG_4 ) return false;
 
 		bool	bRlt = true;
 		string	strMsg = csCommon.GetMsg_GettingItem( _ItemCode, _nNum );
@@ -563,7 +563,7 @@ public class csDoc : MonoBehaviour
 			m_nWeeklyPlayCount			= root[STR_WEEKLY_PLAY_CNT].AsInt;
 
 			csKakaoMng.m_MyInfo.m_bIsBlockedMsg_Game = root[STR_KAKAO_MSG_BLOCKED].AsBool;
-			csAppMng.m_nArySetting[2] = csKakaoMng.m_MyInfo.m_bIsBlockedMsg_Game ? 0 : 1;
+			csAppMng.m_nArySetting[(int)csAppMng.Setting.MSG] = csKakaoMng.m_MyInfo.m_bIsBlockedMsg_Game ? 0 : 1;
 
 			m_nPopcorn	= root[STR_NUM_POPCORN].AsInt;
 			m_nGold		= root[STR_NUM_GOLD].AsInt;

@@ -46,7 +46,7 @@ public class csGameMng : MonoBehaviour
 		GAME_SCORE,
 	}
 	public static float m_fTakenGold = 0.0f;
-	public static GameState m_GameState = 0;
+	public static GameState m_GameState = GameState.GAME_READY;
 	delegate void Update_StateCB();
 	Update_StateCB Update_State = null;
 
@@ -235,7 +235,7 @@ public class csGameMng : MonoBehaviour
 					if (Physics.Raycast(m_MainCamera.ScreenPointToRay(Input.mousePosition),
 						out m_Touch_HitInfo,
 						Mathf.Abs(m_MainCamera.transform.position.z),
-						1 << 8))
+						csCommon.LAYER_IDX_BLOCK))
 					{
 						m_Touch_HitInfo.collider.transform.root.GetComponent<csBlock>().Enter_Touch();
 					}
@@ -247,7 +247,7 @@ public class csGameMng : MonoBehaviour
 
 		case csCommon.TouchSts.TOUCH_UP:
 			{
-				if (m_csBlockMng.m_BLOCK_NumSelected + 1 > 3 ||
+				if (m_csBlockMng.m_BLOCK_NumSelected + 1 > csBlockMng.EXPLODE_MIN_NUM_BLOCKS ||
 					m_csBlockMng.m_BLOCK_NumSelectedBoomType > 0)
 				{
 					m_csBlockMng.BLOCK_Explode(m_csGameCursor.m_objTargetBlock.transform.position, true, true, 1.0f);

@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class csIconGgum : MonoBehaviour
 {
-	public GameObject[] m_objAryGgumIcon = new GameObject[5];
-	UISprite[] m_sprAryGgumIcon = new UISprite[5];
+	public GameObject[] m_objAryGgumIcon = new GameObject[csCommon.MAX_UI_ICON_GGUM];
+	UISprite[] m_sprAryGgumIcon = new UISprite[csCommon.MAX_UI_ICON_GGUM];
 
 	int m_nNum = -1;
 	Color COLOR_DFT = new Color(1.0f, 1.0f, 1.0f, 1.0f);
@@ -11,7 +11,7 @@ public class csIconGgum : MonoBehaviour
 
 	void Start()
 	{
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < csCommon.MAX_UI_ICON_GGUM; i++)
 		{
 			m_sprAryGgumIcon[i] = m_objAryGgumIcon[i].GetComponent<UISprite>();
 		}
@@ -23,7 +23,7 @@ public class csIconGgum : MonoBehaviour
 		{
 			m_nNum = csDoc.m_nGgum;
 
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < csCommon.MAX_UI_ICON_GGUM; i++)
 			{
 				m_sprAryGgumIcon[i].color = i < m_nNum ? COLOR_DFT : COLOR_DISABLE;
 			}

@@ -76,7 +76,7 @@ public class csList_Gift_Item : MonoBehaviour
     {
         if (enabled && m_objUI.active &&
              _Coll == m_collAreaScrollView &&
-             m_nShowCnt > 6)
+             m_nShowCnt > csCommon.MAX_SHOW_SCROLLVIEW_LIST)
         {
             csUtil.SetActivate(m_objUI, false);
 

@@ -40,7 +40,7 @@ public class csList_Invite_Item : MonoBehaviour
 
 	void OnTriggerExit(Collider _Coll)
 	{
-		if(enabled && m_objUI.active && _Coll == m_collAreaScrollView && m_nShowCnt > 6)
+		if(enabled && m_objUI.active && _Coll == m_collAreaScrollView && m_nShowCnt > csCommon.MAX_SHOW_SCROLLVIEW_LIST)
 		{
 			csUtil.SetActivate(m_objUI, false);
 			m_nShowCnt--;

@@ -3,13 +3,13 @@ using UnityEngine;
 public class csList_Mission_Item : MonoBehaviour
 {
 	public GameObject[] m_objAryBG = new GameObject[2];
-	public GameObject[] m_objAryIconTitle = new GameObject[4];
+	public GameObject[] m_objAryIconTitle = new GameObject[csMissionMng.MAX_CATEGORY];
 	public GameObject	m_objUI;
 	public GameObject	m_objRope;
 	public GameObject	m_objName;
 	public GameObject	m_objComment;
 
-	public GameObject[] m_objAryReward = new GameObject[3];
+	public GameObject[] m_objAryReward = new GameObject[csMissionMng.MAX_TYPE_STATUS];
 	public GameObject	m_objRewCompletedTxt;
 	public GameObject[] m_objAryRewCompletedIcon = new GameObject[4];
 	public GameObject	m_objRewCompletedNum;
@@ -31,12 +31,12 @@ public class csList_Mission_Item : MonoBehaviour
 															   csCommon.ItemCode.COUPON
 															 };
 	// for optimize
-	private static Collider[] m_collAryAreaScrollView = new Collider[4];
-	public static int[] m_nAryShowCnt = new int[4];
+	private static Collider[] m_collAryAreaScrollView = new Collider[csMissionMng.MAX_CATEGORY];
+	public static int[] m_nAryShowCnt = new int[csMissionMng.MAX_CATEGORY];
 
 	void Awake()
 	{
-		for(int i=0;i<4;i++)
+		for(int i=0;i<csMissionMng.MAX_CATEGORY;i++)
 		{
 			m_collAryAreaScrollView[i] = null;
 		}
@@ -45,7 +45,7 @@ public class csList_Mission_Item : MonoBehaviour
 	void OnEnable()
 	{
 		csUtil.SetActivate(m_objUI, false);
-		for(int i=0;i<4;i++)
+		for(int i=0;i<csMissionMng.MAX_CATEGORY;i++)
 		{
 			m_nAryShowCnt[i] = 0;
 		}
@@ -60,7 +60,7 @@ public class csList_Mission_Item : MonoBehaviour
 
 	void OnTriggerExit(Collider _Coll)
 	{
-		if(enabled && m_objUI.active && _Coll == m_collAryAreaScrollView[(int)m_Category] && m_nAryShowCnt[(int)m_Category] > 6)
+		if(enabled && m_objUI.active && _Coll == m_collAryAreaScrollView[(int)m_Category] && m_nAryShowCnt[(int)m_Category] > csCommon.MAX_SHOW_SCROLLVIEW_LIST)
 		{
 			csUtil.SetActivate(m_objUI, false);
 			m_nAryShowCnt[(int)m_Category]--;
@@ -148,7 +148,7 @@ public class csList_Mission_Item : MonoBehaviour
 
 	private void Reset_IconTitle()
 	{
-		for(int i=0;i<4;++i)
+		for(int i=0;i<csMissionMng.MAX_CATEGORY;++i)
 		{
 			csUtil.SetActivate(m_objAryIconTitle[i], i == (int)m_Category);
 		}
@@ -156,7 +156,7 @@ public class csList_Mission_Item : MonoBehaviour
 
 	private void Reset_Reward()
 	{
-		for(int i=0;i<3;++i)
+		for(int i=0;i<csMissionMng.MAX_TYPE_STATUS;++i)
 		{
 			csUtil.SetActivate(m_objAryReward[i], i == (int)m_pData.m_nStatus);
 		}

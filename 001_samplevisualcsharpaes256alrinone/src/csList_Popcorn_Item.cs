@@ -31,7 +31,7 @@ public class csList_Popcorn_Item : MonoBehaviour
 			csUtil.SetActivate(m_objAryIcon[i], (i == m_nIndex));
 
         string strPrice;
-        if (csAppMng.m_nTypeOS == 2)
+        if (csAppMng.m_nTypeOS == csAppMng.OS_TYPE_IOS)
             strPrice = string.Format(csHanGul.Get(csHanGul.List.PRICE_MONEY_KOR), item.m_nPrice);
         else
             strPrice = string.Format(csHanGul.Get(csHanGul.List.PRICE_MONEY_KOR), item.m_nPrice);

@@ -17,14 +17,14 @@ public class csList_Rank_Item : MonoBehaviour
 	public GameObject m_objLblRemainTime_PesterGgum;
 	
 	public GameObject[] m_objArySpr_BG = new GameObject[2];
-	public GameObject[] m_objAryMedal = new GameObject[3];
+	public GameObject[] m_objAryMedal = new GameObject[RANK_BEST_3];
 	public GameObject[] m_objAryScore = new GameObject[2];
 	public GameObject[] m_objAryPanel_SendBtns = new GameObject[csMenu_Ranking.MAX_TAB];
 	public GameObject[] m_objAryBtn_SendGgum = new GameObject[4];
 	public GameObject[] m_objAryBtn_SendPopcorn = new GameObject[3];
 	public GameObject[] m_objAryBtn_PesterGgum = new GameObject[3];
 	public GameObject[] m_objAryRank = new GameObject[2];
-	public GameObject[] m_objAryRankBest3 = new GameObject[3];
+	public GameObject[] m_objAryRankBest3 = new GameObject[RANK_BEST_3];
 	
 	static Collider m_collAreaScrollView = null;
 	private UILabel m_lblRemainTime_SendGgum;
@@ -77,7 +77,7 @@ public class csList_Rank_Item : MonoBehaviour
 	{
 		if(enabled && m_objUI.active && _Coll == m_collAreaScrollView)
 		{
-			if(m_nShowCnt > 6)
+			if(m_nShowCnt > csCommon.MAX_SHOW_SCROLLVIEW_LIST)
 			{
 				csUtil.SetActivate(m_objUI, false);
 				--m_nShowCnt;
@@ -147,7 +147,7 @@ public class csList_Rank_Item : MonoBehaviour
 		
 		csUtil.SetUILabel_Txt(m_objName, m_pKakaoUser.m_strNickname);
 		
-		if(csAppMng.m_bIsChecked && csAppMng.m_nTypeOS == 2)
+		if(csAppMng.m_bIsChecked && csAppMng.m_nTypeOS == csAppMng.OS_TYPE_IOS)
 		{
 			csUtil.SetActivate(m_objFriendCntBG, false);
 			csUtil.SetActivate(m_objFriendCnt, false);
@@ -174,7 +174,7 @@ public class csList_Rank_Item : MonoBehaviour
 	
 	public void Reset_SendBtn()
 	{
-		if(csAppMng.m_bIsChecked && csAppMng.m_nTypeOS == 2)
+		if(csAppMng.m_bIsChecked && csAppMng.m_nTypeOS == csAppMng.OS_TYPE_IOS)
 		{
 			for(int i=0; i<4; ++i)
 			{

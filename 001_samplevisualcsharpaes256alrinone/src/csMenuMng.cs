@@ -73,8 +73,8 @@ public class csMenuMng : MonoBehaviour {
 	private bool m_bIsCompleted_2;
 
 	public GameObject m_objCam_Helper;
-	public GameObject[] m_objAryGrid_List_Mission = new GameObject[4];
-	public csList_Mission[] m_csAryList_Mission = new csList_Mission[4];
+	public GameObject[] m_objAryGrid_List_Mission = new GameObject[csMissionMng.MAX_CATEGORY];
+	public csList_Mission[] m_csAryList_Mission = new csList_Mission[csMissionMng.MAX_CATEGORY];
 	private bool m_bIsFirstShowPopUp = true;
 	public float m_Delay_FirstShowPopUp = 1f;
 
@@ -97,7 +97,7 @@ public class csMenuMng : MonoBehaviour {
 		m_csList_Gift = m_objGrid_List_Gift.GetComponent<csList_Gift>();
 
 		// 미션
-		for ( int i = 0; i < 4; ++i ) {
+		for ( int i = 0; i < csMissionMng.MAX_CATEGORY; ++i ) {
 			m_csAryList_Mission[i] = m_objAryGrid_List_Mission[i].GetComponent<csList_Mission>();
 		}
 
@@ -339,7 +339,7 @@ public class csMenuMng : MonoBehaviour {
 			case MENU.MISSION :
 			{
 				csUtil.SetActivate( m_objAryGrid_List_Mission[(int)csMenu_Mission.m_CurTab], _bShow );
-				for ( int i = 0; i < 4; ++i ) {
+				for ( int i = 0; i < csMissionMng.MAX_CATEGORY; ++i ) {
 					m_csAryList_Mission[i].Remove_ListAll();
 				}
 			}
@@ -440,7 +440,7 @@ public class csUILbl_RegenGgumTime : MonoBehaviour {
 	}
 	
 	public void Check_Time() {
-		if ( csDoc.m_nGgum < 5 ) {
+		if ( csDoc.m_nGgum < csBalance.MAX_GGUM ) {
 			m_RemainTime		= csDoc.m_Time_RegenGgum - System.DateTime.Now;
 			if ( m_RemainTime <= System.TimeSpan.Zero ) {
 				csDoc.Take_Item( csCommon.ItemCode.GGUM, 1, false, true );
@@ -450,7 +450,7 @@ public class csUILbl_RegenGgumTime : MonoBehaviour {
 	}
 	
 	public void Reset_Time() {
-		if ( csDoc.m_nGgum < 5 ) {
+		if ( csDoc.m_nGgum < csBalance.MAX_GGUM ) {
 			m_lblTime.text		= string.Format( "{0:00}:{1:00}", m_RemainTime.Minutes,
 			                                                          m_RemainTime.Seconds );
 		}

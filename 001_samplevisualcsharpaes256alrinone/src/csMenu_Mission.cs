@@ -3,9 +3,9 @@ using UnityEngine;
 public class csMenu_Mission : MonoBehaviour
 {
 	public static csMenu_Mission m_Inst;
-	public GameObject[] m_objAryTabDisable = new GameObject[4];
-	public GameObject[] m_objAryTabEnable = new GameObject[4];
-	public GameObject[] m_objAryMarkCompeleted = new GameObject[4];
+	public GameObject[] m_objAryTabDisable = new GameObject[csMissionMng.MAX_CATEGORY];
+	public GameObject[] m_objAryTabEnable = new GameObject[csMissionMng.MAX_CATEGORY];
+	public GameObject[] m_objAryMarkCompeleted = new GameObject[csMissionMng.MAX_CATEGORY];
 
 	public static csMissionMng.Category m_CurTab = csMissionMng.Category.Daily;
 

@@ -17,22 +17,22 @@ public class csMenu_MyItem : MonoBehaviour
 	public GameObject m_objBtn_LvUp;
 	public GameObject m_objBtn_BuyNow;
 	
-	public GameObject[] m_objAryItemEnable = new GameObject[4];
-	public GameObject[] m_objAryItemDisable = new GameObject[4];
+	public GameObject[] m_objAryItemEnable = new GameObject[csBalance.MAX_CNT_ITEMS];
+	public GameObject[] m_objAryItemDisable = new GameObject[csBalance.MAX_CNT_ITEMS];
 	
-	public GameObject[] m_objAryEquip_Pet = new GameObject[5];
-	private csUIPet[] m_csAryUIPet = new csUIPet[5];
-	public GameObject[] m_objAryEquip_Pet_Cursor = new GameObject[5];
+	public GameObject[] m_objAryEquip_Pet = new GameObject[csBalance.MAX_KIND_PET];
+	private csUIPet[] m_csAryUIPet = new csUIPet[csBalance.MAX_KIND_PET];
+	public GameObject[] m_objAryEquip_Pet_Cursor = new GameObject[csBalance.MAX_KIND_PET];
 	
-	public GameObject[] m_objAryRank_Pet = new GameObject[5];
+	public GameObject[] m_objAryRank_Pet = new GameObject[csBalance.MAX_KIND_PET];
 	
-	public GameObject[] m_objAryPetRank_Gamma = new GameObject[3];
-	public GameObject[] m_objAryPetRank_Lock = new GameObject[3];
-	public GameObject[] m_objAryPetRank_Cursor = new GameObject[3];
+	public GameObject[] m_objAryPetRank_Gamma = new GameObject[csBalance.MAX_PET_RANK];
+	public GameObject[] m_objAryPetRank_Lock = new GameObject[csBalance.MAX_PET_RANK];
+	public GameObject[] m_objAryPetRank_Cursor = new GameObject[csBalance.MAX_PET_RANK];
 	
-	public GameObject[] m_objAryTxt_ItemPrice = new GameObject[4];
-	public GameObject[] m_objAryTxt_Equip_PetLevel = new GameObject[5];
-	public GameObject[] m_objAryTxt_PetRank_Level = new GameObject[3];
+	public GameObject[] m_objAryTxt_ItemPrice = new GameObject[csBalance.MAX_CNT_ITEMS];
+	public GameObject[] m_objAryTxt_Equip_PetLevel = new GameObject[csBalance.MAX_KIND_PET];
+	public GameObject[] m_objAryTxt_PetRank_Level = new GameObject[csBalance.MAX_PET_RANK];
 	public GameObject[] m_objAryTxt_Info = new GameObject[3];
 	
 	private int m_nPrice_PopCorn = 0;
@@ -65,7 +65,7 @@ public class csMenu_MyItem : MonoBehaviour
 	{
 		m_Inst = this;
 		
-		for(int i=0; i<5; ++i)
+		for(int i=0; i<csBalance.MAX_KIND_PET; ++i)
 		{
 			m_csAryUIPet[i] = m_objAryEquip_Pet[i].GetComponent<csUIPet>();
 		}
@@ -76,7 +76,7 @@ public class csMenu_MyItem : MonoBehaviour
 		m_bIsNetReq_StartGame = false;
 		
 		// 상점 아이템 가격 텍스트 갱신
-		for(int i=0; i<4; ++i)
+		for(int i=0; i<csBalance.MAX_CNT_ITEMS; ++i)
 		{ csUtil.SetUILabel_Txt(m_objAryTxt_ItemPrice[i], csBalance.m_nAryItemPrice[i].ToString()); }
 	}
 	
@@ -170,7 +170,7 @@ public class csMenu_MyItem : MonoBehaviour
 			csUtil.SetUILabel_Txt(m_objTxt_Price_Gold, m_nPrice_Gold.ToString());
 		}
 		
-		for(int i=0; i<5; ++i)
+		for(int i=0; i<csBalance.MAX_KIND_PET; ++i)
 		{
 			bool bIsActivate = (i == m_EquipPet_Cursor) ? true : false;
 			
@@ -181,17 +181,17 @@ public class csMenu_MyItem : MonoBehaviour
 			{
 				int cursor = i;
 				
-				for(int j=0; j<3; ++j)
+				for(int j=0; j<csBalance.MAX_PET_RANK; ++j)
 				{
 					csUtil.SetActivate(m_objAryPetRank_Lock[j], !csDoc.m_AryInvenPet[cursor].m_bIsAwake);
-					cursor += 5;
+					cursor += csBalance.MAX_KIND_PET;
 				}
 			}
 		}
 		
 		if(m_EquipPet_Cursor != -1)
 		{
-			for(int i=0; i<3; ++i)
+			for(int i=0; i<csBalance.MAX_PET_RANK; ++i)
 			{
 				csUtil.SetActivate(m_objAryPetRank_Gamma[i], false);
 				csUtil.SetActivate(m_objAryTxt_PetRank_Level[i], true);
@@ -200,7 +200,7 @@ public class csMenu_MyItem : MonoBehaviour
 		}
 		else
 		{
-			for(int i=0; i<3; ++i)
+			for(int i=0; i<csBalance.MAX_PET_RANK; ++i)
 			{
 				csUtil.SetActivate(m_objAryPetRank_Lock[i], false);
 				csUtil.SetActivate(m_objAryPetRank_Gamma[i], false);
@@ -287,7 +287,7 @@ public class csMenu_MyItem : MonoBehaviour
 	
 	private void Reset_Item()
 	{
-		for(int i=0; i<4; ++i)
+		for(int i=0; i<csBalance.MAX_CNT_ITEMS; ++i)
 		{
 			if(csDoc.m_bAryItemEquip[i])
 			{
@@ -310,7 +310,7 @@ public class csMenu_MyItem : MonoBehaviour
 	
 	private void Reset_Pet()
 	{
-		for(int i=0; i<5; ++i)
+		for(int i=0; i<csBalance.MAX_KIND_PET; ++i)
 		{ m_csAryUIPet[i].Set_Rank(csDoc.m_AryEquipPet[i].m_nRank); }
 		
 		m_bIsResetPet = false;
@@ -318,7 +318,7 @@ public class csMenu_MyItem : MonoBehaviour
 	
 	private void Reset_Level()
 	{		
-		for(int i=0; i<5; ++i)
+		for(int i=0; i<csBalance.MAX_KIND_PET; ++i)
 		{
 			if(csDoc.m_AryEquipPet[i].m_nLevel > 0)
 			{
@@ -333,7 +333,7 @@ public class csMenu_MyItem : MonoBehaviour
 		
 		if(m_EquipPet_Cursor != -1)
 		{
-			for(int i=0; i<3; ++i)
+			for(int i=0; i<csBalance.MAX_PET_RANK; ++i)
 			{ 
 				csUtil.SetUILabel_Txt(m_objAryTxt_PetRank_Level[i], 
 					csHanGul.Get(csHanGul.List.MARK_LV) +
@@ -353,7 +353,7 @@ public class csMenu_MyItem : MonoBehaviour
 		string strURL = csNetMng.m_strServerURL + "/Game/StartGame";
 		WWWForm form = new WWWForm();
 		
-		for(int i=0; i<4; ++i)
+		for(int i=0; i<csBalance.MAX_CNT_ITEMS; ++i)
 		{
 			if(csDoc.m_bAryItemEquip[i])
 			{
@@ -361,7 +361,7 @@ public class csMenu_MyItem : MonoBehaviour
 			}
 		}
 		
-		for(int i=0; i<5; ++i)
+		for(int i=0; i<csBalance.MAX_KIND_PET; ++i)
 		{
 			int nRank = csDoc.m_AryEquipPet[i].m_nRank;
 			if(nRank > -1)
@@ -396,7 +396,7 @@ public class csMenu_MyItem : MonoBehaviour
 		{}
 		finally
 		{
-			for(int i=0; i<4; ++i)
+			for(int i=0; i<csBalance.MAX_CNT_ITEMS; ++i)
 			{
 				if(csDoc.m_bAryItemEquip[i])
 				{ csDoc.m_nGold -= csBalance.m_nAryItemPrice[i]; }

@@ -67,8 +67,8 @@ public class csMenu_PetShop : MonoBehaviour
 		csUtil.SetActivate(m_objInfoWnd, flgIsActive);
 		if(flgIsActive)
 		{
-			int nIdxRank = m_nCursor / 5;
-			int nIdxType = m_nCursor % 5;
+			int nIdxRank = m_nCursor / csBalance.MAX_KIND_PET;
+			int nIdxType = m_nCursor % csBalance.MAX_KIND_PET;
 
 			flgIsActive = !csDoc.m_AryInvenPet[m_nCursor].m_bIsAwake && (nIdxRank == 0 || csDoc.Get_Inven_Pet(nIdxType, nIdxRank - 1).m_bIsAwake);
 			csUtil.SetActivate(m_objBtn_Buy, flgIsActive);

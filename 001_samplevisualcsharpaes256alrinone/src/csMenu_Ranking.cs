@@ -40,7 +40,7 @@ public class csMenu_Ranking : MonoBehaviour
 	
 	void Reset_Tab()
 	{
-		if(csAppMng.m_bIsChecked || csAppMng.m_nTypeOS == 2)
+		if(csAppMng.m_bIsChecked || csAppMng.m_nTypeOS == csAppMng.OS_TYPE_IOS)
 		{
 			csUtil.SetActivate(m_objPanel_Tab, false);
 		}

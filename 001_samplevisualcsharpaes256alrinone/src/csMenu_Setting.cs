@@ -9,8 +9,8 @@ public class csMenu_Setting : MonoBehaviour
     public GameObject           m_objLblKakaoID;
     public GameObject           m_objLblVersion;
     public GameObject           m_objPanel_Msg;
-    public GameObject[]         m_objAryBtn_On = new GameObject[4];
-    public GameObject[]         m_objAryBtn_Off = new GameObject[4];
+    public GameObject[]         m_objAryBtn_On = new GameObject[(int)csAppMng.Setting.MAX];
+    public GameObject[]         m_objAryBtn_Off = new GameObject[(int)csAppMng.Setting.MAX];
 
 
     // ---------------------------Public Field
@@ -37,12 +37,9 @@ public class csMenu_Setting : MonoBehaviour
 
     void OnEnable()
     {
-        int MaxCnt = 4;
-        int NotBtnIdx = 2;
-
-        for (int i = 0; i < MaxCnt; ++i)
+        for (int i = 0; i < (int)csAppMng.Setting.MAX; ++i)
         {
-            if (i != NotBtnIdx)
+            if (i != (int)csAppMng.Setting.MSG)
             {
                 Set_BtnItem(i, csAppMng.m_nArySetting[i], false);
             }
@@ -55,7 +52,7 @@ public class csMenu_Setting : MonoBehaviour
         }
 
         // iOS 일 때, 
-        if (csAppMng.m_nTypeOS == 2)
+        if (csAppMng.m_nTypeOS == csAppMng.OS_TYPE_IOS)
         {
             csUtil.SetActivate(m_objPanel_Msg, !csAppMng.m_bIsChecked);
         }

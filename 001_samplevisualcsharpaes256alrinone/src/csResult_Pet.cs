@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class csResult_Pet : MonoBehaviour 
 {
-	public GameObject[]		m_sprAryPet	= new GameObject[ 5 ] ;
+	public GameObject[]		m_sprAryPet	= new GameObject[ csBalance.MAX_KIND_PET ] ;
 
 
 
 	public void Select( int _nIdx )
 	{
-		for( int i=0 ; i < 5 ; ++i )
+		for( int i=0 ; i < csBalance.MAX_KIND_PET ; ++i )
 		{
 			m_sprAryPet[ i ].active	= (i == _nIdx) ;
 		}

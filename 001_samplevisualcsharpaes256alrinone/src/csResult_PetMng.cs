@@ -2,19 +2,19 @@ using UnityEngine;
 
 public class csResult_PetMng : MonoBehaviour 
 {
-	public GameObject[]		m_objResultPet	= new GameObject[ 5 ] ;
+	public GameObject[]		m_objResultPet	= new GameObject[ csBalance.MAX_KIND_PET ] ;
 
-	csResult_Pet[]			m_csAryResult_Pet	= new csResult_Pet[ 5 ] ;
+	csResult_Pet[]			m_csAryResult_Pet	= new csResult_Pet[ csBalance.MAX_KIND_PET ] ;
 
 	// Use this for initialization
 	void Start()
 	{
-		int[]	nAryRandomedIdx	= new int[ 5 ] ;
-		int[]	nAry			= new int[ 5 ] ;
-		int		nNumRemain		= 5 ;
+		int[]	nAryRandomedIdx	= new int[ csBalance.MAX_KIND_PET ] ;
+		int[]	nAry			= new int[ csBalance.MAX_KIND_PET ] ;
+		int		nNumRemain		= csBalance.MAX_KIND_PET ;
 		int		nRandIdx ;
 
-		for( int i=0 ; i < 5 ; ++i )
+		for( int i=0 ; i < csBalance.MAX_KIND_PET ; ++i )
 		{
 			m_csAryResult_Pet[ i ]	= m_objResultPet[ i ].GetComponent<csResult_Pet>() ;
 
@@ -22,7 +22,7 @@ public class csResult_PetMng : MonoBehaviour
 			nAryRandomedIdx[ i ]	= -1 ;
 		}
 
-		for( int i=0 ; i < 5 ; ++i )
+		for( int i=0 ; i < csBalance.MAX_KIND_PET ; ++i )
 		{
 			nRandIdx	= Random.Range( 0 , nNumRemain ) ;
 			nAryRandomedIdx[ i ]	= nAry[ nRandIdx ] ;

@@ -259,7 +259,7 @@ public class csShopMng : MonoBehaviour
 
     Mode GetMode(csCommon.ItemCode _ItemCode)
     {
-        if ((int)_ItemCode >= 101 && (int)_ItemCode <= 10006)
+        if (_ItemCode >= csCommon.ItemCode.SHOP_POPCORN && _ItemCode <= csCommon.ItemCode.FIN_ALL_CLEAR)
         {
             if (_ItemCode == csCommon.ItemCode.KING_BOMB) return Mode.KingBomb;
             if (_ItemCode == csCommon.ItemCode.SAME_BLOCK) return Mode.SameBlock;
@@ -267,12 +267,12 @@ public class csShopMng : MonoBehaviour
             if (_ItemCode == csCommon.ItemCode.ADD_TIME) return Mode.AddTime;
             if (_ItemCode == csCommon.ItemCode.FIN_ALL_CLEAR) return Mode.FIN_AllClear;
             if (_ItemCode == csCommon.ItemCode.FIN_CONTINUE) return Mode.FIN_Continue;            
-            if ((int)_ItemCode >= 3001) return Mode.Pet_Legend;
-            if ((int)_ItemCode >= 2001) return Mode.Pet_Rare;
-            if ((int)_ItemCode >= 1001) return Mode.Pet_Normal;
-            if ((int)_ItemCode >= 301) return Mode.Ggum;
-            if ((int)_ItemCode >= 201) return Mode.Gold;
-            if ((int)_ItemCode >= 101) return Mode.Popcorn;
+            if (_ItemCode >= csCommon.ItemCode.PET_LG_0) return Mode.Pet_Legend;
+            if (_ItemCode >= csCommon.ItemCode.PET_RA_0) return Mode.Pet_Rare;
+            if (_ItemCode >= csCommon.ItemCode.PET_NM_0) return Mode.Pet_Normal;
+            if (_ItemCode >= csCommon.ItemCode.SHOP_GGUM) return Mode.Ggum;
+            if (_ItemCode >= csCommon.ItemCode.SHOP_GOLD) return Mode.Gold;
+            if (_ItemCode >= csCommon.ItemCode.SHOP_POPCORN) return Mode.Popcorn;
         }
 
         return Mode.None;
@@ -417,16 +417,16 @@ public class csShopMng : MonoBehaviour
 
                         // 아이템
                         case Mode.KingBomb:
-                            csBalance.m_nAryItemPrice[0] = nodeItem[STR_PRICE].AsInt;
+                            csBalance.m_nAryItemPrice[csCommon.ITEM_TYPE_KING_BOMB] = nodeItem[STR_PRICE].AsInt;
                             break;
                         case Mode.SameBlock:
-                            csBalance.m_nAryItemPrice[1] = nodeItem[STR_PRICE].AsInt;
+                            csBalance.m_nAryItemPrice[csCommon.ITEM_TYPE_SAME_BLOCK] = nodeItem[STR_PRICE].AsInt;
                             break;
                         case Mode.MagicFinger:
-                            csBalance.m_nAryItemPrice[2] = nodeItem[STR_PRICE].AsInt;
+                            csBalance.m_nAryItemPrice[csCommon.ITEM_TYPE_MAGIC_FINGER] = nodeItem[STR_PRICE].AsInt;
                             break;
                         case Mode.AddTime:
-                            csBalance.m_nAryItemPrice[3] = nodeItem[STR_PRICE].AsInt;
+                            csBalance.m_nAryItemPrice[csCommon.ITEM_TYPE_ADD_TIME] = nodeItem[STR_PRICE].AsInt;
                             break;
                         // 게임후
                         case Mode.FIN_Continue:

@@ -23,7 +23,7 @@ public class csSlot_InviteReward : MonoBehaviour
 
     #region Declare Func
 
-    private static int[]    const_nAryItemIconIndex = { 1, 2, 4 };
+    private static int[]    const_nAryItemIconIndex = { (int)csCommon.ItemCode.POPCORN, (int)csCommon.ItemCode.GOLD, (int)csCommon.ItemCode.COUPON };
 
     private void OnEnable()
     {

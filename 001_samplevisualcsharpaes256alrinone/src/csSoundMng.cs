@@ -123,7 +123,7 @@ public class csSoundMng : MonoBehaviour
 
         if (nIdxSnd < (int)List.SND_VOICE_READY)
         {
-            if (csAppMng.m_nArySetting[0] != (int)csOption.TOGGLE.OFF)
+            if (csAppMng.m_nArySetting[(int)csAppMng.Setting.BGM] != (int)csOption.TOGGLE.OFF)
             {
                 m_AryAudio[0].Stop();
                 m_AryAudio[0].clip = m_AryAudioClip[nIdxSnd];
@@ -133,7 +133,7 @@ public class csSoundMng : MonoBehaviour
         }
         else
         {
-            if (csAppMng.m_nArySetting[1] != (int)csOption.TOGGLE.OFF)
+            if (csAppMng.m_nArySetting[(int)csAppMng.Setting.EFT] != (int)csOption.TOGGLE.OFF)
             {
                 int nIdxChannel = 1;
                 // Block Noise는 채널 겹치지 않게

@@ -16,7 +16,7 @@ public class csUILbl_Num : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        if ( (int)m_ItemCode < 1001 )
+        if ( m_ItemCode < csCommon.ItemCode.PET_NM_0 )
         {
             int nNum = csDoc.Get_ItemNum(m_ItemCode);
 
@@ -26,9 +26,9 @@ public class csUILbl_Num : MonoBehaviour {
 
                 if ( m_ItemCode == csCommon.ItemCode.GGUM )
                 {
-                    if ( m_nNum > 5 )
+                    if ( m_nNum > csBalance.MAX_GGUM )
                     {
-                        m_Label.text = string.Format("+{0}",  m_nNum-5 );
+                        m_Label.text = string.Format("+{0}",  m_nNum-csBalance.MAX_GGUM );
                     }
                     else
                     {

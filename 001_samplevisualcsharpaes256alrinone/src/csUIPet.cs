@@ -3,21 +3,21 @@ using UnityEngine;
 public class csUIPet : MonoBehaviour
 {
 
-    public GameObject[] m_objAryPet = new GameObject[3];
+    public GameObject[] m_objAryPet = new GameObject[csCommon.MAX_PET_RANK];
 
     int m_nIdxActivedRankPet;
 
 
     public void Set_Rank( int _nRank )
     {
-        bool bFreeAni = _nRank == -1;
+        bool bFreeAni = _nRank == csCommon.PET_RANK_ZOMBIE;
 
         if ( bFreeAni == true )
         {
             ++_nRank;
         }
 
-        for ( int i = 0; i < 3; ++i )
+        for ( int i = 0; i < csCommon.MAX_PET_RANK; ++i )
         {
             m_objAryPet[i].active = (i == _nRank);
         }

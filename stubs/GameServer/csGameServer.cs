@@ -21,7 +21,7 @@ public class csGameServer
 
 	public const string KEY_COOKIE_AUTH = "ASP.NET_SessionId";
 	public const int MAX_GGUM = 5;
-	const int POPCORN = 1, GOLD = 2, GGUM = 3, COUPON = 4;
+	public const int POPCORN = 1, GOLD = 2, GGUM = 3, COUPON = 4;
 	const int MAIL_SOCIAL_COIN = 0, MAIL_FRIEND = 1, MAIL_SEVENT = 4, MAIL_INVITE_REW = 6;	// csGiftMng.GiftType
 
 	public Dictionary<string, csServerUser> m_dicUser = new Dictionary<string, csServerUser>();	// by Kakao id

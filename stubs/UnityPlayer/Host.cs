@@ -82,7 +82,7 @@ public static class Host
 		Application.SetSceneBuilder((int)csAppMng.Scene.GAME, Scene_Game.Build_Scene);
 		Application.SetSceneBuilder((int)csAppMng.Scene.GACHASHOP, Scene_GachaShop.Build_Scene);
 
-		Application.LoadLevel(0);
+		Application.LoadLevel((int)csAppMng.Scene.LOGO);
 		Settle();
 		return Screen(false);
 	}

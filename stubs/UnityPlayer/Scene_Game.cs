@@ -61,13 +61,13 @@ public static class Scene_Game
 		// pets: one per block colour, the rank-0 one shown
 		GameObject anim = Anim();
 		GameObject magic = Eft("Eft_CharMagic", 1.5f);
-		GameObject[] pets = new GameObject[5];
-		for (int i = 0; i < 5; i++)
+		GameObject[] pets = new GameObject[csCommon.MAX_BLOCK_TYPE];
+		for (int i = 0; i < csCommon.MAX_BLOCK_TYPE; i++)
 		{
 			pets[i] = Build.Obj("Pet_" + COLOR[i]);
 			pets[i].transform.position = new Vector3(-2f + i, -4.4f, -1f);
 			csUIPet ui = pets[i].AddComponent<csUIPet>();
-			for (int r = 0; r < 3; r++)
+			for (int r = 0; r < csCommon.MAX_PET_RANK; r++)
 			{
 				ui.m_objAryPet[r] = Char(Build.Obj("Rank_" + r, pets[i]), anim);
 				ui.m_objAryPet[r].GetComponent<csCharAni>().m_pfEftCharMagic = magic;
@@ -82,7 +82,7 @@ public static class Scene_Game
 		GameObject runAway = Build.Prefab("RunAway_Char");
 		runAway.AddComponent<csRunAway>();
 		runAway.AddComponent<csBookingDestroy>();
-		for (int t = 0; t < 5; t++)
+		for (int t = 0; t < csCommon.MAX_BLOCK_TYPE; t++)
 		{
 			mng.m_pfAryBlock[t] = Block("Block", t, anim, runAway);
 			mng.m_pfAryBombBlock[t] = Block("BombBlock", t, anim, runAway);
@@ -139,7 +139,7 @@ public static class Scene_Game
 		{
 			csResult_Pet pet = Build.Obj<csResult_Pet>("Pet_" + i, res.m_objPanel_Pet);
 			pets.m_objResultPet[i] = pet.gameObject;
-			for (int k = 0; k < 5; k++) pet.m_sprAryPet[k] = Build.Obj<UISprite>("Spr_Pet_" + COLOR[k], pet.gameObject).gameObject;
+			for (int k = 0; k < csCommon.MAX_BLOCK_TYPE; k++) pet.m_sprAryPet[k] = Build.Obj<UISprite>("Spr_Pet_" + COLOR[k], pet.gameObject).gameObject;
 		}
 		res.m_objBtn_Rank = Build.Hide(Wired("Btn_Rank", res.gameObject, () => To_Menu(csMenuMng.MENU.RANKING)));
 		res.m_objBtn_Retry = Build.Hide(Wired("Btn_Retry", res.gameObject, () => To_Menu(csMenuMng.MENU.MY_ITEM)));

@@ -164,7 +164,7 @@ public static class Scene_Menu
 			my.m_objAryEquip_Pet_Cursor[i] = Build.Obj<UISprite>("Spr_Cursor", pet.gameObject).gameObject;
 			my.m_objAryTxt_Equip_PetLevel[i] = Build.Label("Txt_Level", pet.gameObject).gameObject;
 		}
-		for (int r = 0; r < 3; r++)
+		for (int r = 0; r < csCommon.MAX_PET_RANK; r++)
 		{
 			GameObject btn = Build.Obj<csBtn_RankPet>("Btn_Rank_" + r, p).gameObject;
 			btn.GetComponent<csBtn_RankPet>().m_RankIndex = r;

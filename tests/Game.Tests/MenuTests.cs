@@ -81,7 +81,7 @@ public class MenuTests : GameTest
 		Menu();
 		Assert.Contains(string.Format(Txt(csHanGul.List.ASK_SEND_GIFT_GGUM), "서연"), Run("click Btn_SendGgum"));
 		Assert.Contains("Lbl_RemainTime_SendGgum: 07:59", Run("click Btn_Yes", "show"));
-		Assert.Single(Host.Server.m_dicUser["1003"].m_listMail, m => m.m_strSenderID == "1000" && m.m_nItemCode == 3);
+		Assert.Single(Host.Server.m_dicUser["1003"].m_listMail, m => m.m_strSenderID == "1000" && m.m_nItemCode == csGameServer.GGUM);
 		Assert.Equal("1003", Host.Activity.m_listKakaoMessages.Single().m_strTarget);
 		Assert.False(Row("1003").m_objAryBtn_SendGgum[0].activeInHierarchy);
 
@@ -110,8 +110,8 @@ public class MenuTests : GameTest
 		Assert.Equal(csShopMng.Mode.Popcorn, csShopMng.m_Mode);
 		Host.Activity.Test_PayNextPurchase();
 		Assert.Contains(string.Format(Txt(csHanGul.List.RESULT_MSG_COMPLETE_GIFT_POPCORN), "민지", 10), Run("click Btn_Buy"));
-		Assert.Single(Host.Server.m_dicUser["1001"].m_listMail, m => m.m_strSenderID == "1000" && m.m_nItemCode == 1 && m.m_nItemAmount == 10);
-		Assert.Equal(20, Me.m_nAryCoin[1]);
+		Assert.Single(Host.Server.m_dicUser["1001"].m_listMail, m => m.m_strSenderID == "1000" && m.m_nItemCode == csGameServer.POPCORN && m.m_nItemAmount == 10);
+		Assert.Equal(20, Me.m_nAryCoin[csGameServer.POPCORN]);
 	}
 
 	[Fact]
@@ -125,7 +125,7 @@ public class MenuTests : GameTest
 		Assert.Contains("팝콘 5개를 얻었습니다", Run("click Btn_Recv_Popcorn"));
 		Assert.Equal((25, 1), (csDoc.m_nPopcorn, Me.m_listMail.Count));
 		Assert.Contains(Txt(csHanGul.List.MSG_SUCC_GET_ALL_ITEM), Run("click Btn_Close", "click Btn_RecvAll"));
-		Assert.Equal((35, 35, 0), (csDoc.m_nPopcorn, Me.m_nAryCoin[1], Me.m_listMail.Count));
+		Assert.Equal((35, 35, 0), (csDoc.m_nPopcorn, Me.m_nAryCoin[csGameServer.POPCORN], Me.m_listMail.Count));
 		Assert.DoesNotContain("Lbl_Comment", Run("click Btn_Close", "show"));
 		Assert.Equal("scene: MENU\n", Run("click Btn_Menu_RANKING"));	// an empty mailbox (-104) is no error
 	}
@@ -145,7 +145,7 @@ public class MenuTests : GameTest
 		Assert.Contains(Txt(csHanGul.List.POPUP_CONTENTS_INVITE_BLOCKED), Run("click Btn_Invite", "click Btn_Yes"));	// 수아
 		Assert.Equal(2, Me.m_nInviteCount);
 		for (int i = 2; i < 20; i++) Run("click Btn_Close", "click Btn_Invite", "click Btn_Yes");
-		Assert.Equal(4, Me.m_listMail.Count(m => m.m_nMailType == 6));		// the rewards of 5, 10, 15 and 20 invites
+		Assert.Equal(4, Me.m_listMail.Count(m => m.m_nMailType == (int)csGiftMng.GiftType.InviteRew));		// the rewards of 5, 10, 15 and 20 invites
 		Assert.Contains("하루에 20명까지만", Run("click Btn_Close", "click Btn_Invite", "click Btn_Yes"));		// Kakao's limit, the game's number
 		Assert.Equal(20, Me.m_nInviteCount);
 	}
@@ -163,7 +163,7 @@ public class MenuTests : GameTest
 		Assert.Contains("Txt_RewCompleted: " + Txt(csHanGul.List.MISSION_COMPLETE), screen);
 		Assert.Contains("Running/Txt_RewRunning: 0 / 1", screen);
 		Assert.Contains("쿠폰 10개를 얻었습니다", Run("click Btn_Reward"));
-		Assert.Equal((10, 10), (csDoc.m_nCoupon, Me.m_nAryCoin[4]));
+		Assert.Equal((10, 10), (csDoc.m_nCoupon, Me.m_nAryCoin[csGameServer.COUPON]));
 		Assert.Contains(3, Me.m_setRewarded);
 		screen = Run("click Btn_Close", "show");
 		Assert.DoesNotContain("Btn_Reward", screen);
@@ -178,11 +178,11 @@ public class MenuTests : GameTest
 	{
 		Menu();
 		Assert.Contains("Txt_Name: 킹 폭탄", Run("click Btn_Menu_MY_ITEM", "click Btn_KingBomb", "show"));
-		Assert.Equal(1, csDoc.m_nAryItem[0]);
+		Assert.Equal(1, csDoc.m_nAryItem[csCommon.ITEM_TYPE_KING_BOMB]);
 		Assert.Contains("Btn_KingBomb ", Run("click Btn_KingBomb_On", "show"));
-		Assert.Equal(0, csDoc.m_nAryItem[0]);
+		Assert.Equal(0, csDoc.m_nAryItem[csCommon.ITEM_TYPE_KING_BOMB]);
 
-		Me.m_nAryCoin[1] = csDoc.m_nPopcorn = 40;
+		Me.m_nAryCoin[csGameServer.POPCORN] = csDoc.m_nPopcorn = 40;
 		Assert.Contains("Txt_Name: 엔젤라[레어]", Run("click Btn_Pet_0", "click Btn_Rank_1", "show"));
 		Assert.Contains("[레어] 엔젤라", Run("click Btn_BuyNow"));
 		Assert.Equal(1, csDoc.m_AryEquipPet[0].m_nRank);
@@ -203,7 +203,7 @@ public class MenuTests : GameTest
 		Menu();
 		Assert.Contains("Txt_Name: 브라더후드[노멀]", Run("click Btn_Menu_PET_SHOP", "click Btn_Slot_1", "show"));
 		Assert.Contains("[노멀] 브라더후드", Run("click Btn_Buy"));
-		Assert.Equal((10, 10), (csDoc.m_nPopcorn, Me.m_nAryCoin[1]));
+		Assert.Equal((10, 10), (csDoc.m_nPopcorn, Me.m_nAryCoin[csGameServer.POPCORN]));
 		Assert.True(Me.m_dicPet.ContainsKey(1002) && csDoc.m_AryInvenPet[1].m_bIsAwake);
 		Assert.Contains(Txt(csHanGul.List.ERROR_NET_NOT_ENOUGH_POPCORN), Run("click Btn_Close", "click Btn_Slot_6", "click Btn_Buy"));
 		Run("click Btn_Yes");
@@ -214,8 +214,8 @@ public class MenuTests : GameTest
 
 		Assert.Contains("Txt_Price_Gold: 200", Run("click Btn_Menu_MY_ITEM", "click Btn_Pet_0", "show"));
 		Assert.Contains("Btn_Pet_0/Txt_Level: Lv.2", Run("click Btn_LvUp", "show"));
-		Assert.Equal((2800, 2800, 2), (csDoc.m_nGold, Me.m_nAryCoin[2], Me.m_dicPet[1001].m_nLevel));
-		Me.m_nAryCoin[2] = csDoc.m_nGold = 399;
+		Assert.Equal((2800, 2800, 2), (csDoc.m_nGold, Me.m_nAryCoin[csGameServer.GOLD], Me.m_dicPet[1001].m_nLevel));
+		Me.m_nAryCoin[csGameServer.GOLD] = csDoc.m_nGold = 399;
 		Assert.Contains(Txt(csHanGul.List.ERROR_NET_NOT_ENOUGH_GOLD), Run("click Btn_LvUp"));
 		Run("click Btn_Yes");
 		Assert.Equal(csShopMng.Mode.Gold, csShopMng.m_Mode);
@@ -228,7 +228,7 @@ public class MenuTests : GameTest
 		Menu();
 		Run("click Btn_Start", "click Btn_KingBomb");
 		Assert.StartsWith("scene: GAME", Run("click Btn_Start"));
-		Assert.Equal((4, 2500), (Me.m_nAryCoin[3], Me.m_nAryCoin[2]));
+		Assert.Equal((4, 2500), (Me.m_nAryCoin[csGameServer.GGUM], Me.m_nAryCoin[csGameServer.GOLD]));
 		Assert.Equal((4, 2500, 1), (csDoc.m_nGgum, csDoc.m_nGold, csDoc.m_nPlayCount));
 		Assert.True(Me.m_dicGame.ContainsKey(csDoc.m_strScoreID));
 	}
@@ -241,7 +241,7 @@ public class MenuTests : GameTest
 		Assert.StartsWith("scene: GAME", Run("click Btn_Yes"));
 		Assert.True(csDoc.m_bIsFreeTrialGame && Me.m_dicGame[csDoc.m_strScoreID]);
 		Assert.True(Me.m_dtNextFreeTrial > DateTime.Now.AddHours(23.9));
-		Assert.Equal(5, csDoc.m_AryEquipPet.Count(p => p.m_nRank == 2 && p.m_nLevel == csBalance.MAX_PET_LEVEL));
+		Assert.Equal(5, csDoc.m_AryEquipPet.Count(p => p.m_nRank == csCommon.PET_RANK_LEGEND && p.m_nLevel == csBalance.MAX_PET_LEVEL));
 		Assert.All(csDoc.m_nAryItem, n => Assert.Equal(1, n));
 		Assert.False(csDoc.m_bIsEnable_FreeTrialGame);
 	}
@@ -266,14 +266,14 @@ public class MenuTests : GameTest
 		Assert.Contains("골드 5000개를 얻었습니다", Run("click Btn_Shop_Gold", "click Btn_Buy"));
 		Assert.Contains("꿈 1개를 얻었습니다", Run("click Btn_Close", "click Btn_CloseShop", "click Btn_Shop_Ggum", "click Btn_Buy"));
 		Assert.Contains("Lbl_Ggum: +1", Run("click Btn_Close", "click Btn_CloseShop", "show"));
-		Assert.Equal((14, 8000, 6), (Me.m_nAryCoin[1], Me.m_nAryCoin[2], Me.m_nAryCoin[3]));
+		Assert.Equal((14, 8000, 6), (Me.m_nAryCoin[csGameServer.POPCORN], Me.m_nAryCoin[csGameServer.GOLD], Me.m_nAryCoin[csGameServer.GGUM]));
 		Assert.Equal((14, 8000, 6), (csDoc.m_nPopcorn, csDoc.m_nGold, csDoc.m_nGgum));
 
 		Assert.Contains(Txt(csHanGul.List.ERROR_NET_PURCHASE_FAIL), Run("click Btn_Shop_Popcorn", "click Btn_Buy"));
-		Assert.Equal(14, Me.m_nAryCoin[1]);
+		Assert.Equal(14, Me.m_nAryCoin[csGameServer.POPCORN]);
 		Host.Activity.Test_PayNextPurchase();
 		Assert.Contains("팝콘 10개를 얻었습니다", Run("click Btn_Yes"));		// the purchase tried again
-		Assert.Equal((24, 24), (csDoc.m_nPopcorn, Me.m_nAryCoin[1]));
+		Assert.Equal((24, 24), (csDoc.m_nPopcorn, Me.m_nAryCoin[csGameServer.POPCORN]));
 	}
 
 	[Fact]
@@ -337,10 +337,10 @@ public class MenuTests : GameTest
 		screen = Run("wait 0.1", "show");
 		Assert.DoesNotContain("Lbl_RegenGgumTime", screen);
 		Assert.DoesNotContain("(dim)", screen);
-		Assert.Equal(5, csDoc.m_nGgum);
+		Assert.Equal(csBalance.MAX_GGUM, csDoc.m_nGgum);
 		csDoc.m_Time_RegenGgum = DateTime.Now;
 		Run("wait 0.1");
-		Assert.Equal(5, csDoc.m_nGgum);
+		Assert.Equal(csBalance.MAX_GGUM, csDoc.m_nGgum);
 	}
 
 	[Fact]
@@ -364,7 +364,7 @@ public class MenuTests : GameTest
 		Assert.Contains(Txt(csHanGul.List.ERROR_NET_NOT_ENOUGH_GGUM), Run("click Btn_Start", "click Btn_Start"));
 		Run("click Btn_Yes");
 		Assert.Equal(csShopMng.Mode.Ggum, csShopMng.m_Mode);
-		csDoc.m_nGgum = 5;
+		csDoc.m_nGgum = csBalance.MAX_GGUM;
 		csDoc.m_nGold = 499;
 		Assert.Contains(Txt(csHanGul.List.ERROR_NET_NOT_ENOUGH_GOLD_START_GAME), Run("click Btn_CloseShop", "click Btn_KingBomb", "click Btn_Start"));
 		Assert.Empty(Me.m_dicGame);
@@ -372,7 +372,7 @@ public class MenuTests : GameTest
 		csDoc.m_nPopcorn = 100;		// the server has 20 for a rare pet of 30
 		Assert.Contains(Txt(csHanGul.List.ERROR_NET_NOT_ENOUGH_POPCORN), Run("click Btn_No", "click Btn_Menu_PET_SHOP", "click Btn_Slot_5", "click Btn_Buy"));
 		Assert.False(Me.m_dicPet.ContainsKey(2001) || csDoc.m_AryInvenPet[5].m_bIsAwake);
-		Assert.Equal(20, Me.m_nAryCoin[1]);
+		Assert.Equal(20, Me.m_nAryCoin[csGameServer.POPCORN]);
 	}
 
 	[Fact]

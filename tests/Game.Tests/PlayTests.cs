@@ -34,7 +34,7 @@ public class PlayTests : GameTest
 	// the blocks in a share of the game's reach of b (csBlock.Enter_Touch): a margin for blocks still moving a little
 	static IEnumerable<csBlock> Reach(csBlock b, float share)
 	{
-		return Physics.OverlapSphere(b.transform.position, csGameCursor.Get_Radius(b.m_fScale, true) * share, 256).Select(c => c.transform.root.GetComponent<csBlock>());
+		return Physics.OverlapSphere(b.transform.position, csGameCursor.Get_Radius(b.m_fScale, true) * share, csCommon.LAYER_IDX_BLOCK).Select(c => c.transform.root.GetComponent<csBlock>());
 	}
 
 	// numbers the blocks (`blocks`) and finds a path of n plain blocks of one type, each in reach of the one before
@@ -86,11 +86,11 @@ public class PlayTests : GameTest
 	public void BoostersGiveAKingBombASameBlockAWiderReachAndMoreTime()
 	{
 		Play(15, 5000, "KingBomb", "SameBlock", "MagicFinger", "AddTime");
-		Assert.InRange(csTimeGage.m_Remain_PlayTime, 15 + 5 - 1, 15 + 5);		// the round and the booster, less what passed since the ready-go
+		Assert.InRange(csTimeGage.m_Remain_PlayTime, 15 + csBalance.ITEM_ADD_PLAY_TIME - 1, 15 + csBalance.ITEM_ADD_PLAY_TIME);		// the round and the booster, less what passed since the ready-go
 		Assert.Equal(csGameCursor.Get_Radius(1) * csBalance.ITEM_MAGIC_FINGER_ADD_RADIUS_SCALE, csGameCursor.Get_Radius(1, true));
 		Run("wait 2");		// the blocks at rest
 		csBlock king = Blocks().Single(b => b.m_bIsKingBomb), same = Blocks().Single(b => b.m_bIsSameBlock);
-		csBlock[] near = Physics.OverlapSphere(Vector3.zero, csGameCursor.HIT_AREA_RADIUS * 2, 256).Select(c => c.transform.root.GetComponent<csBlock>()).Where(Plain).ToArray();
+		csBlock[] near = Physics.OverlapSphere(Vector3.zero, csGameCursor.HIT_AREA_RADIUS * 2, csCommon.LAYER_IDX_BLOCK).Select(c => c.transform.root.GetComponent<csBlock>()).Where(Plain).ToArray();
 		Run("blocks");
 		Drag(new[] { king });
 		Assert.All(near.Append(king), b => Assert.True(b == null));
@@ -138,11 +138,11 @@ public class PlayTests : GameTest
 		Drag(Blocks().Where(b => b.m_bIsSameBlock));
 		Assert.Contains("click: Btn_Pause Btn_Item_Continue Btn_No_Item_Continue", Run("wait 16", "show"));
 		Run("click Btn_Item_Continue");
-		Assert.Equal((15, 15), (csDoc.m_nPopcorn, Me.m_nAryCoin[1]));
+		Assert.Equal((15, 15), (csDoc.m_nPopcorn, Me.m_nAryCoin[csGameServer.POPCORN]));
 		Assert.Equal(csBalance.ITEM_ADD_PLAY_TIME, csTimeGage.m_Remain_PlayTime, 1);
 		Assert.Contains("Btn_Item_AllClear Btn_No_Item_AllClear", Run("wait 12", "show"));
 		screen = Run("click Btn_Item_AllClear", "wait 3", "show");
-		Assert.Equal((13, 13), (csDoc.m_nPopcorn, Me.m_nAryCoin[1]));
+		Assert.Equal((13, 13), (csDoc.m_nPopcorn, Me.m_nAryCoin[csGameServer.POPCORN]));
 		Assert.Empty(Blocks());
 		Assert.Contains("Lbl_Score_Total: " + csPopup_Result.m_nFixedTotalScore.ToString("n0"), screen);
 	}
@@ -163,7 +163,7 @@ public class PlayTests : GameTest
 		Assert.Contains("Spr_Prize_COUPON", screen);
 		Assert.Contains("Lbl_My_GOLD: 2,500", screen);
 		Assert.Contains("Lbl_My_COUPON: 10", screen);
-		Assert.Equal((2500, 10), (Me.m_nAryCoin[2], Me.m_nAryCoin[4]));
+		Assert.Equal((2500, 10), (Me.m_nAryCoin[csGameServer.GOLD], Me.m_nAryCoin[csGameServer.COUPON]));
 		Assert.Contains("click: Btn_Gacha_GOLD", Run("click Btn_Retry", "show"));
 		Assert.Equal("scene: MENU\n", Run("click Btn_Exit"));
 	}
@@ -218,7 +218,7 @@ public class PlayTests : GameTest
 		for (int i = 0; i < 10 && !Blocks().Any(b => b.m_bIsBomb); i++) Drag(LongChain());
 		Run("wait 1");		// the new bomb at rest
 		csBlock bomb = Blocks().First(b => b.m_bIsBomb);
-		csBlock[] near = Physics.OverlapSphere(bomb.transform.position, csGameCursor.Get_Radius(bomb.m_fScale) * 1.1f, 256).Select(c => c.transform.root.GetComponent<csBlock>()).Where(Plain).ToArray();
+		csBlock[] near = Physics.OverlapSphere(bomb.transform.position, csGameCursor.Get_Radius(bomb.m_fScale) * 1.1f, csCommon.LAYER_IDX_BLOCK).Select(c => c.transform.root.GetComponent<csBlock>()).Where(Plain).ToArray();
 		Run("blocks");
 		Drag(new[] { bomb });
 		Assert.All(near.Append(bomb), b => Assert.True(b == null));
@@ -234,7 +234,7 @@ public class PlayTests : GameTest
 		Run("click Btn_Yes", "wait 5");		// legend pets at the top level
 		FieldInfo dest = typeof(csFeverEft).GetField("m_fDest_Time", BindingFlags.NonPublic | BindingFlags.Static);
 		float time = GameObject.FindWithTag(csCommon.TAG_EFT_FEVER).GetComponent<csFeverEft>().TIME_DEFAULT
-			+ csBalance.GetPet_Stat((int)csDoc.ePET.BROTHERHOOD, 2, csBalance.MAX_PET_LEVEL);
+			+ csBalance.GetPet_Stat((int)csDoc.ePET.BROTHERHOOD, csCommon.PET_RANK_LEGEND, csBalance.MAX_PET_LEVEL);
 		for (int n = 0; n < 2; n++)
 		{
 			for (int i = 0; i < 20 && !csFeverEft.m_bIsEnable; i++) Drag(LongChain());

@@ -42,7 +42,7 @@ public class StartTests : GameTest
 		Host.Server.m_Data["CodeTable"]["PetLevelupPrice"] = 250;
 		Assert.EndsWith("scene: MENU\n", LogIn());
 		var user = Host.Server.m_dicUser["1000"];
-		Assert.Equal((user.m_nAryCoin[1], user.m_nAryCoin[2], user.m_nAryCoin[3]), (csDoc.m_nPopcorn, csDoc.m_nGold, csDoc.m_nGgum));
+		Assert.Equal((user.m_nAryCoin[csGameServer.POPCORN], user.m_nAryCoin[csGameServer.GOLD], user.m_nAryCoin[csGameServer.GGUM]), (csDoc.m_nPopcorn, csDoc.m_nGold, csDoc.m_nGgum));
 		Assert.True(csDoc.m_AryInvenPet[0].m_bIsAwake);				// pet 1001, the new member's
 		Assert.Equal(new[] { "1000", "1001", "1002", "1003", "1004" }, csKakaoMng.m_listAppFriends.Select(u => u.m_strUserID).Order());
 		Assert.Equal(22400, csKakaoMng.m_listAppFriends.Find(u => u.m_strUserID == "1003").m_nScore);	// from the lobby
