@@ -40,7 +40,7 @@ public class MultipeerTests
 	}
 
 	[Fact]
-	public void M1_PeerAndSession ()
+	public void PeerAndSession ()
 	{
 		MCSession a = Session ("a"), b = Session ("b");
 		Assert.Equal ("a", a.myPeerID.displayName);
@@ -55,7 +55,7 @@ public class MultipeerTests
 	}
 
 	[Fact]
-	public void M2_AdvertiserWithoutUI ()
+	public void AdvertiserWithoutUI ()
 	{
 		var adv = new MCNearbyServiceAdvertiser (new MCPeerID ("adv"), new Dictionary<object, object> { { "k", "v" } }, "m2");
 		Assert.Equal ("v", adv.discoveryInfo ["k"]);
@@ -73,7 +73,7 @@ public class MultipeerTests
 	}
 
 	[Fact]
-	public void M3_BrowseFoundLostInvite ()
+	public void BrowseFoundLostInvite ()
 	{
 		MCSession a = Session ("a"), b = Session ("b");
 		var assistant = Assistant ("m3", b);
@@ -87,7 +87,7 @@ public class MultipeerTests
 	}
 
 	[Fact]
-	public void M4_AssistantAcceptsInvitation ()
+	public void AssistantAcceptsInvitation ()
 	{
 		MCSession a = Session ("a"), b = Session ("b");
 		var assistant = Assistant ("m4", b);
@@ -100,7 +100,7 @@ public class MultipeerTests
 	}
 
 	[Fact]
-	public void M5_BrowserViewController ()
+	public void BrowserViewController ()
 	{
 		var session = Session ("me");
 		var vc = new MCBrowserViewController ("m5", session);
@@ -121,7 +121,7 @@ public class MultipeerTests
 	}
 
 	[Fact]
-	public void M6_ConnectOutOfBand ()
+	public void ConnectOutOfBand ()
 	{
 		MCSession a = Session ("a"), b = Session ("b");
 		NSData offer = null;
@@ -135,7 +135,7 @@ public class MultipeerTests
 	}
 
 	[Fact]
-	public void M7_SendAndReceiveData ()
+	public void SendAndReceiveData ()
 	{
 		MCSession a = Session ("a"), b = Session ("b"), c = Session ("c");
 		Connect (a, b, "m7");
@@ -145,7 +145,7 @@ public class MultipeerTests
 	}
 
 	[Fact]
-	public void M8_SendAndReceiveResource ()
+	public void SendAndReceiveResource ()
 	{
 		MCSession a = Session ("a"), b = Session ("b");
 		Connect (a, b, "m8");
@@ -164,7 +164,7 @@ public class MultipeerTests
 	}
 
 	[Fact]
-	public void M9_Progress ()
+	public void Progress ()
 	{
 		var p = new NSProgress ();
 		p.totalUnitCount = 4;
@@ -185,7 +185,7 @@ public class MultipeerTests
 	}
 
 	[Fact]
-	public void M10_CapabilityChecks ()
+	public void CapabilityChecks ()
 	{
 		Assert.True (MCSession.ClassExists && MCBrowserViewController.ClassExists && NSProgress.ClassExists);
 		Assert.True (MCSession.InstancesRespondToSelector ("sendData:toPeers:withMode:error:"));
