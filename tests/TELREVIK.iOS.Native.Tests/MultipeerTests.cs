@@ -46,7 +46,7 @@ public class MultipeerTests
 		Assert.Equal ("a", a.myPeerID.displayName);
 		Assert.Equal (MCEncryptionPreference.Required, new MCSession (a.myPeerID, null, MCEncryptionPreference.Required).encryptionPreference);
 		Assert.Empty (a.connectedPeers);
-		Connect (a, b, "m1");
+		Connect (a, b, "peer-session");
 		Assert.Same (b.myPeerID, Assert.Single (a.connectedPeers));
 		log.Clear ();
 		a.Disconnect ();
@@ -57,9 +57,9 @@ public class MultipeerTests
 	[Fact]
 	public void AdvertiserWithoutUI ()
 	{
-		var adv = new MCNearbyServiceAdvertiser (new MCPeerID ("adv"), new Dictionary<object, object> { { "k", "v" } }, "m2");
+		var adv = new MCNearbyServiceAdvertiser (new MCPeerID ("adv"), new Dictionary<object, object> { { "k", "v" } }, "advertiser");
 		Assert.Equal ("v", adv.discoveryInfo ["k"]);
-		var browser = new MCNearbyServiceBrowser (new MCPeerID ("br"), "m2");
+		var browser = new MCNearbyServiceBrowser (new MCPeerID ("br"), "advertiser");
 		browser.Found += (o, e) => log.Add ("found " + e.peerID.displayName);
 		browser.StartBrowsing ();
 		adv.StartAdvertisingPeer ();
@@ -76,8 +76,8 @@ public class MultipeerTests
 	public void BrowseFoundLostInvite ()
 	{
 		MCSession a = Session ("a"), b = Session ("b");
-		var assistant = Assistant ("m3", b);
-		var browser = new MCNearbyServiceBrowser (a.myPeerID, "m3");
+		var assistant = Assistant ("browse", b);
+		var browser = new MCNearbyServiceBrowser (a.myPeerID, "browse");
 		browser.Found += (o, e) => { log.Add ("found " + e.peerID.displayName + " " + e.info ["k"]); browser.InvitePeer (e.peerID, a, null, 30); };
 		browser.Lost += (o, e) => log.Add ("lost " + e.peerID.displayName);
 		browser.StartBrowsing ();
@@ -90,10 +90,10 @@ public class MultipeerTests
 	public void AssistantAcceptsInvitation ()
 	{
 		MCSession a = Session ("a"), b = Session ("b");
-		var assistant = Assistant ("m4", b);
+		var assistant = Assistant ("assistant", b);
 		Assert.Same (b, assistant.session);
 		Assert.Equal ("v", assistant.discoveryInfo ["k"]);
-		new MCNearbyServiceBrowser (a.myPeerID, "m4").InvitePeer (b.myPeerID, a, null, 30);
+		new MCNearbyServiceBrowser (a.myPeerID, "assistant").InvitePeer (b.myPeerID, a, null, 30);
 		Assert.True (UP_StandInOnly_tap (assistant.Uuid, "Accept"));
 		Assert.Equal (new[] { "a:b=Connecting", "will present", "dismissed", "b:a=Connecting", "a:b=Connected", "b:a=Connected" }, log);
 		Assert.Same (a.myPeerID, Assert.Single (b.connectedPeers));
@@ -103,15 +103,15 @@ public class MultipeerTests
 	public void BrowserViewController ()
 	{
 		var session = Session ("me");
-		var vc = new MCBrowserViewController ("m5", session);
+		var vc = new MCBrowserViewController ("browser-vc", session);
 		vc.DidFinish += (o, e) => log.Add ("finish");
 		vc.WasCancelled += (o, e) => log.Add ("cancel");
-		var shown = Assistant ("m5", Session ("shown"));
+		var shown = Assistant ("browser-vc", Session ("shown"));
 		Assert.False (UP_StandInOnly_tap (vc.Uuid, "Done"));
 		Assert.True (UP_StandInOnly_tap (vc.Uuid, "shown"));
 		UP_StandInOnly_tap (shown.Uuid, "Accept");
 		vc.shouldPresentNearbyHandler = (v, peer, info) => peer.displayName != "hidden";
-		Assistant ("m5", Session ("hidden"));
+		Assistant ("browser-vc", Session ("hidden"));
 		Assert.False (UP_StandInOnly_tap (vc.Uuid, "hidden"));
 		Assert.True (UP_StandInOnly_tap (vc.Uuid, "Done"));
 		vc.minimumNumberOfPeers = 3;
@@ -138,7 +138,7 @@ public class MultipeerTests
 	public void SendAndReceiveData ()
 	{
 		MCSession a = Session ("a"), b = Session ("b"), c = Session ("c");
-		Connect (a, b, "m7");
+		Connect (a, b, "send-data");
 		Assert.True (a.SendData (new NSData (Encoding.UTF8.GetBytes ("hi")), a.connectedPeers, MCSessionSendDataMode.Reliable, null));
 		Assert.False (a.SendData (new NSData (new byte[] { 1 }), new object[] { c.myPeerID }, MCSessionSendDataMode.Unreliable, null));
 		Assert.Equal ("b:a says hi", log.Last ());
@@ -148,7 +148,7 @@ public class MultipeerTests
 	public void SendAndReceiveResource ()
 	{
 		MCSession a = Session ("a"), b = Session ("b");
-		Connect (a, b, "m8");
+		Connect (a, b, "send-resource");
 		string file = Path.GetTempFileName ();
 		File.WriteAllText (file, "twelve bytes");
 		NSProgress received = null;
