@@ -281,7 +281,7 @@ public event System.EventHandler<DidFinishReceivingResourceWithNameEventArgs> Di
     }
     remove {
         if (_Delegate != null) {
-            _Delegate._DidFinishReceivingResourceWithNameHandlers -= value;;
+            _Delegate._DidFinishReceivingResourceWithNameHandlers -= value;
         }
     }
 }
@@ -313,7 +313,7 @@ public event System.EventHandler<DidReceiveEventArgs> DidReceive {
     }
     remove {
         if (_Delegate != null) {
-            _Delegate._DidReceiveHandlers -= value;;
+            _Delegate._DidReceiveHandlers -= value;
         }
     }
 }
@@ -347,7 +347,7 @@ public event System.EventHandler<DidStartReceivingResourceWithNameEventArgs> Did
     }
     remove {
         if (_Delegate != null) {
-            _Delegate._DidStartReceivingResourceWithNameHandlers -= value;;
+            _Delegate._DidStartReceivingResourceWithNameHandlers -= value;
         }
     }
 }
@@ -379,7 +379,7 @@ public event System.EventHandler<DidChangeEventArgs> DidChange {
     }
     remove {
         if (_Delegate != null) {
-            _Delegate._DidChangeHandlers -= value;;
+            _Delegate._DidChangeHandlers -= value;
         }
     }
 }
