@@ -123,7 +123,7 @@ namespace TELREVIK.iOS.Native.Foundation
 		}
 		public virtual Action cancellationHandler {
 			set { 
-				UP_NSProgress_set_cancellationHandler(Uuid, value == null ? "" : _CallbackCache._Add (new _CallbackCache.HelperDelegate(_set_cancellationHandler_value_callback), (Delegate)value, this));
+				UP_NSProgress_set_cancellationHandler(Uuid, value == null ? "" : _CallbackCache._Add (new _CallbackCache.HelperDelegate(_set_cancellationHandler_value_callback), value, this));
 			}
 		}
 		private static object _set_cancellationHandler_value_callback(Delegate _callbackGeneric, Dictionary<string, object> args)
@@ -134,7 +134,7 @@ namespace TELREVIK.iOS.Native.Foundation
 		}
 		public virtual Action pausingHandler {
 			set { 
-				UP_NSProgress_set_pausingHandler(Uuid, value == null ? "" : _CallbackCache._Add (new _CallbackCache.HelperDelegate(_set_pausingHandler_value_callback), (Delegate)value, this));
+				UP_NSProgress_set_pausingHandler(Uuid, value == null ? "" : _CallbackCache._Add (new _CallbackCache.HelperDelegate(_set_pausingHandler_value_callback), value, this));
 			}
 		}
 		private static object _set_pausingHandler_value_callback(Delegate _callbackGeneric, Dictionary<string, object> args)

@@ -31,7 +31,7 @@ namespace TELREVIK.iOS.Native.MultipeerConnectivity
 		
 		private Action<MCAdvertiserAssistant> _advertiserAssistantDidDismissInvitation__handler {
 			set { 
-				UP_MCAdvertiserAssistantDelegate_set__advertiserAssistantDidDismissInvitation__handler(Uuid, value == null ? "" : _CallbackCache._Add (new _CallbackCache.HelperDelegate(_set__advertiserAssistantDidDismissInvitation__handler_value_callback), (Delegate)value, this));
+				UP_MCAdvertiserAssistantDelegate_set__advertiserAssistantDidDismissInvitation__handler(Uuid, value == null ? "" : _CallbackCache._Add (new _CallbackCache.HelperDelegate(_set__advertiserAssistantDidDismissInvitation__handler_value_callback), value, this));
 			}
 		}
 		private static object _set__advertiserAssistantDidDismissInvitation__handler_value_callback(Delegate _callbackGeneric, Dictionary<string, object> args)
@@ -44,7 +44,7 @@ namespace TELREVIK.iOS.Native.MultipeerConnectivity
 		
 		private Action<MCAdvertiserAssistant> _advertiserAssitantWillPresentInvitation__handler {
 			set { 
-				UP_MCAdvertiserAssistantDelegate_set__advertiserAssitantWillPresentInvitation__handler(Uuid, value == null ? "" : _CallbackCache._Add (new _CallbackCache.HelperDelegate(_set__advertiserAssitantWillPresentInvitation__handler_value_callback), (Delegate)value, this));
+				UP_MCAdvertiserAssistantDelegate_set__advertiserAssitantWillPresentInvitation__handler(Uuid, value == null ? "" : _CallbackCache._Add (new _CallbackCache.HelperDelegate(_set__advertiserAssitantWillPresentInvitation__handler_value_callback), value, this));
 			}
 		}
 		private static object _set__advertiserAssitantWillPresentInvitation__handler_value_callback(Delegate _callbackGeneric, Dictionary<string, object> args)
