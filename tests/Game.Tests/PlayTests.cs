@@ -86,7 +86,7 @@ public class PlayTests : GameTest
 	public void BoostersGiveAKingBombASameBlockAWiderReachAndMoreTime()
 	{
 		Play(15, 5000, "KingBomb", "SameBlock", "MagicFinger", "AddTime");
-		Assert.InRange(csTimeGage.m_Remain_PlayTime, 15 + csBalance.ITEM_ADD_PLAY_TIME - 1, 15 + csBalance.ITEM_ADD_PLAY_TIME);		// the round and the booster, less what passed since the ready-go
+		Assert.InRange(csTimeGage.m_Remain_PlayTime, 15 + 5 - 1, 15 + 5);		// the round and the booster, less what passed since the ready-go
 		Assert.Equal(csGameCursor.Get_Radius(1) * csBalance.ITEM_MAGIC_FINGER_ADD_RADIUS_SCALE, csGameCursor.Get_Radius(1, true));
 		Run("wait 2");		// the blocks at rest
 		csBlock king = Blocks().Single(b => b.m_bIsKingBomb), same = Blocks().Single(b => b.m_bIsSameBlock);
@@ -94,10 +94,17 @@ public class PlayTests : GameTest
 		Run("blocks");
 		Drag(new[] { king });
 		Assert.All(near.Append(king), b => Assert.True(b == null));
+		csBlock mate = Reach(same, 0.8f).FirstOrDefault(b => Plain(b) && b.m_nType == same.m_nType);
+		if (mate == null)		// none of its kind in reach in this layout: one is put beside it
+		{
+			mate = Blocks().First(b => Plain(b) && b.m_nType == same.m_nType);
+			mate.transform.position = same.transform.position + Vector3.right * (same.transform.position.x < 0 ? 1 : -1) * csGameCursor.Get_Radius(same.m_fScale, true) * 0.5f;
+			Run("wait 1");
+		}
 		csBlock[] kind = Blocks().Where(b => b.m_nType == same.m_nType).ToArray();
 		float score = csScore.m_fScore_Dest;
 		Run("blocks");
-		Drag(new[] { same, Reach(same, 0.8f).First(b => Plain(b) && b.m_nType == same.m_nType), same });	// back onto it: the same block alone
+		Drag(new[] { same, mate, same });	// back onto it: the same block alone
 		Assert.All(kind, b => Assert.True(b == null));
 		Assert.True(csScore.m_fScore_Dest > score);
 	}
